@@ -29,6 +29,11 @@ namespace WPF.Common
         public bool IsDeleteEnabled { get; set; }
         public bool IsSaveEnabled { get; set; }
         public bool IsCancelEnabled { get; set; }
+        public bool IsPrintEnabled { get; set; }
+        public bool IsPostingEnabled { get; set; }
+        public bool IsPrintDocumentViewModel { get; set; }
+        public bool IsLookUpMasterEnable { get; set; }
+        public bool IsGridEnable { get; set; }
         public bool IsPrimaryInputControlEnabled { get; set; }
         public bool IsAllInputControlEnabled { get; set; }
         public bool IsCompanyInputEnabled { get; set; }
@@ -72,7 +77,16 @@ namespace WPF.Common
             if (!IsPrintValid())
                 return;
             DataSet data = GetLinkedReportNativeDataSource();
-            ReportViewer.Show(ReportFileName, data, FormulaFields);
+            if (data == null)
+            {
+                DataTable table = GetReportNativeDataSource();
+                if (table != null)
+                {
+                    data = new DataSet();
+                    data.Tables.Add(table.Copy());
+                }
+            }
+            ReportViewer.Show(ReportFileName, data, GetSubReportNativeDataSource(), FormulaFields);
         }
         #endregion
 
@@ -86,6 +100,8 @@ namespace WPF.Common
         protected virtual void PopulateReportParameters() { }
         protected virtual void PopulateFormulaFields() { }
         public virtual DataSet GetLinkedReportNativeDataSource() { return null; }
+        public virtual DataTable GetReportNativeDataSource() { return null; }
+        public virtual Dictionary<String, object> GetSubReportNativeDataSource() { return null; }
         #endregion
 
         #region Function

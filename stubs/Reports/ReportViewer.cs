@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 
 namespace NorreVex.Stubs
 {
@@ -18,12 +19,23 @@ namespace NorreVex.Stubs
         }
 
         /// <summary>
-        /// Writes the report's tables and a FormulaFields table to Folder/&lt;reportFileName&gt;.xml
-        /// and returns the file's path.
+        /// Writes the report's tables, its sub-reports' tables (named after the sub-report) and a
+        /// FormulaFields table to Folder/&lt;reportFileName&gt;.xml and returns the file's path.
         /// </summary>
-        public static string Show(string reportFileName, DataSet data, Dictionary<string, object> formulaFields)
+        public static string Show(string reportFileName, DataSet data, Dictionary<string, object> subReports, Dictionary<string, object> formulaFields)
         {
             var report = data == null ? new DataSet("Report") : data.Copy();
+            if (subReports != null)
+                foreach (var subReport in subReports)
+                {
+                    var tables = subReport.Value is DataSet ? ((DataSet)subReport.Value).Tables.Cast<DataTable>() : new[] { subReport.Value as DataTable };
+                    foreach (var table in tables.Where(t => t != null))
+                    {
+                        var copy = table.Copy();
+                        copy.TableName = subReport.Key + (subReport.Value is DataSet ? "." + table.TableName : "");
+                        report.Tables.Add(copy);
+                    }
+                }
             var fields = report.Tables.Add("FormulaFields");
             fields.Columns.Add("Name");
             fields.Columns.Add("Value");

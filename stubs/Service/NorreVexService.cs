@@ -1,6 +1,6 @@
 // Stand-in for the back-end service behind Common.service and its SQL Server database: the real
 // server cannot be had. It does the work on an in-process SQLite database (Mono.Data.Sqlite),
-// created from schema.sql and seed.sql; reports.sql holds the report procedures.
+// created from schema*.sql and seed*.sql; reports*.sql hold the report procedures.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -30,16 +30,21 @@ namespace NorreVex.Stubs
             connection.Open();
             if (Convert.ToInt32(Scalar("SELECT COUNT(*) FROM sqlite_master")) == 0)
             {
-                Execute(Resource("schema.sql"));
-                Execute(Resource("seed.sql"));
+                Execute(Resources("schema"));
+                Execute(Resources("seed"));
             }
         }
 
         #region Helpers
-        static string Resource(string name)
+        /// <summary>
+        /// The text of the .sql files named kind.sql, then kind.*.sql (one a part), in name order.
+        /// </summary>
+        static string Resources(string kind)
         {
-            using (var reader = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream(name)))
-                return reader.ReadToEnd();
+            var assembly = Assembly.GetExecutingAssembly();
+            return String.Join(Environment.NewLine, assembly.GetManifestResourceNames()
+                .Where(n => n == kind + ".sql" || n.StartsWith(kind + ".")).OrderBy(n => n != kind + ".sql").ThenBy(n => n, StringComparer.Ordinal)
+                .Select(n => new StreamReader(assembly.GetManifestResourceStream(n)).ReadToEnd()));
         }
 
         SqliteCommand Command(string sql, IDictionary<string, object> parameters)
@@ -180,7 +185,7 @@ namespace NorreVex.Stubs
         /// </summary>
         DataSet Report(string procedure, IDictionary<string, object> parameters)
         {
-            var match = Regex.Match(Resource("reports.sql"), @"^-- @" + Regex.Escape(procedure) + @"\s*$(.*?)(?=^-- @|\z)", RegexOptions.Multiline | RegexOptions.Singleline);
+            var match = Regex.Match(Resources("reports"), @"^-- @" + Regex.Escape(procedure) + @"\s*$(.*?)(?=^-- @|\z)", RegexOptions.Multiline | RegexOptions.Singleline);
             if (!match.Success)
                 throw new ArgumentException("Unknown report procedure " + procedure);
             var data = new DataSet(procedure);
@@ -227,7 +232,7 @@ namespace NorreVex.Stubs
         }
         #endregion
 
-        #region Company and plant
+        #region Company, plant, business area and sales point
         public CompanySetting GetSY100010ByID(string CompanyCD)
         {
             return Query<CompanySetting>("SELECT * FROM SY100010 WHERE COMPANYCD = @p0", CompanyCD).FirstOrDefault();
@@ -237,6 +242,18 @@ namespace NorreVex.Stubs
         public List<Mig_SY101010_S_Result> Mig_SY101010_S(int? RowStart, int? RowFinish, string Where, string OrderBy)
         {
             return Page<Mig_SY101010_S_Result>("Mig_SY101010_S", RowStart, RowFinish, Where, OrderBy);
+        }
+
+        public int Mig_SY102010_C(string Where) { return Count("Mig_SY102010_S", Where); }
+        public List<Mig_SY102010_S_Result> Mig_SY102010_S(int? RowStart, int? RowFinish, string Where, string OrderBy)
+        {
+            return Page<Mig_SY102010_S_Result>("Mig_SY102010_S", RowStart, RowFinish, Where, OrderBy);
+        }
+
+        public int Mig_SY103010_C(string Where) { return Count("Mig_SY103010_S", Where); }
+        public List<Mig_SY103010_S_Result> Mig_SY103010_S(int? RowStart, int? RowFinish, string Where, string OrderBy)
+        {
+            return Page<Mig_SY103010_S_Result>("Mig_SY103010_S", RowStart, RowFinish, Where, OrderBy);
         }
         #endregion
 
