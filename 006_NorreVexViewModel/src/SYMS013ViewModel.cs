@@ -384,7 +384,7 @@ namespace NorreVex.ViewModel
 
         void CurrentHeader_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            Mig_INS02_GetData_Result _Result = (Mig_INS02_GetData_Result)sender;
+            Mig_SYMS013_GetData_H_Result _Result = (Mig_SYMS013_GetData_H_Result)sender;
 
             var where = "";
             object Sender = 0;
