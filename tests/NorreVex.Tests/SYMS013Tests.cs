@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using System.Linq;
+using DAL.DomainObject;
+using NorreVex.ViewModel;
+using WPF.Common;
+using Xunit;
+
+namespace NorreVex.Tests
+{
+    public class SYMS013Tests : ScreenTest
+    {
+        readonly SYMS013ViewModel screen = new SYMS013ViewModel();
+
+        public SYMS013Tests()
+        {
+            screen.AdjustDefaultControl();
+        }
+
+        static SY100020 Stored(string salesPoint)
+        {
+            return Common.service.Mig_SYMS013_GetData_H("C01", "P01", "BA1", salesPoint).Single();
+        }
+
+        [Fact]
+        public void EditAndSaveStoresTheLoginsSetup()
+        {
+            Assert.Equal("SP1", screen.CurrentHeader.SALESPOINTCD);
+            Assert.Equal("SETUP", screen.CurrentHeader.MODIFYBY);
+            Assert.True(screen.IsEditEnabled);
+
+            screen.EditCommand.Execute(null);
+            Assert.True(screen.IsSaveEnabled);
+            Assert.Equal(new[] { "Submit Success!!" }, Answering(() => screen.SaveCommand.Execute(null)));
+
+            Assert.Equal("ADMIN", Stored("SP1").MODIFYBY);
+            Assert.Equal(LoginInstance.activeProfile.OpenDT, Stored("SP1").MODIFYDT);
+            Assert.Equal("SETUP2", Stored("SP2").MODIFYBY);
+            Assert.Equal(StateForm.StateNone, screen.State);
+            Assert.Equal("ADMIN", screen.CurrentHeader.MODIFYBY);
+        }
+
+        [Fact]
+        public void PickingOrTypingASalesPointLoadsItsSetup()
+        {
+            Assert.Equal(2, screen.LookupStockPointProcessCount("(CompanyCD = 'C01' and PlantCD = 'P01' and BACD = 'BA1')"));
+            var page = (List<Mig_SY103010_S_Result>)screen.LookupStockPointProcessFilter(1, 2, "PlantCD = 'P01'", "SALESPOINTCD");
+
+            screen.CurrentStockPoint = page.Single();
+            Assert.Equal("SP2", screen.CurrentHeader.SALESPOINTCD);
+            Assert.Equal("SETUP2", screen.CurrentHeader.MODIFYBY);
+
+            screen.CurrentHeader.SALESPOINTCD = "SP1";
+            Assert.Equal("SP1", screen.CurrentStockPoint.SALESPOINTCD);
+            Assert.Equal("SETUP", screen.CurrentHeader.MODIFYBY);
+        }
+
+        [Fact]
+        public void AnUnknownCodeIsNotFoundAndTheIncompleteSetupIsNotSaved()
+        {
+            screen.CurrentHeader.BACD = "ZZ";
+            Assert.Equal("Data Not Found", screen.ValidationMessage);
+
+            screen.EditCommand.Execute(null);
+            Assert.Empty(Answering(() => screen.SaveCommand.Execute(null)));
+            Assert.Contains("BACD", screen.ValidationMessage);
+            Assert.Equal("SETUP", Stored("SP1").MODIFYBY);
+        }
+    }
+}
