@@ -118,7 +118,7 @@ namespace NorreVex.ViewModel
             }
             set
             {
-                this._CurrentStockPoint = value;
+                this._CurrentStockPoint = value ?? new Mig_SY103010_S_Result();
                 // Every sales point assignment reloads the setup record. A sales point with no
                 // code leaves CurrentHeader as it was.
                 this.PopulateHeaderDetail();

@@ -57,8 +57,10 @@ namespace NorreVex.Tests
         [Fact]
         public void AnUnknownCodeIsNotFoundAndTheIncompleteSetupIsNotSaved()
         {
-            screen.CurrentHeader.BACD = "ZZ";
+            screen.CurrentHeader.SALESPOINTCD = "ZZ";
             Assert.Equal("Data Not Found", screen.ValidationMessage);
+            Assert.Null(screen.CurrentStockPoint.SALESPOINTCD);
+            screen.CurrentHeader.BACD = "ZZ";
 
             screen.EditCommand.Execute(null);
             Assert.Empty(Answering(() => screen.SaveCommand.Execute(null)));
