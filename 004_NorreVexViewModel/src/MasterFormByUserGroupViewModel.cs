@@ -207,6 +207,8 @@ namespace NorreVex.ViewModel
             IsGridDeleteEnable = Visibility.Visible;
 
             CurrentForm = null;
+            NewAddedItem = null;
+            DeletedItem = null;
             if (GridItemCollections != null)
             {
                 GridItemCollections.Clear();

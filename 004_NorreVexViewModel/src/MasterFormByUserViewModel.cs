@@ -215,8 +215,7 @@ namespace NorreVex.ViewModel
 
         /// <summary>
         /// Back to the idle state. The header is reset to the login's plant, business area and
-        /// sales point and then nulled again by the assignments below, so a user must pick them
-        /// before a screen can be loaded.
+        /// sales point, so a screen can be loaded for them.
         /// </summary>
         public override void AdjustDefaultControl()
         {
@@ -234,15 +233,15 @@ namespace NorreVex.ViewModel
             IsGridEnable = false;
             IsGridDeleteEnable = Visibility.Visible;
 
-            // The cascade from CurrentSalesPoint inside AdjustHierarchy sets CurrentForm to null,
-            // so this new record does not survive the call.
-            CurrentForm = new SY109010();
-            AdjustHierarchy();
-
             CurrentPlant = null;
             CurrentBusinessArea = null;
             CurrentSalesPoint = null;
             CurrentMasterUser = null;
+
+            // The cascade from CurrentSalesPoint inside AdjustHierarchy sets CurrentForm to null,
+            // so this new record does not survive the call.
+            CurrentForm = new SY109010();
+            AdjustHierarchy();
 
             if (GridItemCollections != null)
             {

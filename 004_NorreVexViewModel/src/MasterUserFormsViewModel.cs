@@ -204,6 +204,8 @@ namespace NorreVex.ViewModel
             CurrentBusinessArea = null;
             CurrentSalesPoint = null;
             CurrentMasterUser = null;
+            NewAddedItem = null;
+            DeletedItem = null;
 
             AdjustHierarchy();
 

@@ -147,6 +147,8 @@ namespace NorreVex.ViewModel
             IsGridEnable = false;
             IsGridDeleteEnable = Visibility.Visible;
             CurrentGroupUser = null;
+            NewAddedItem = null;
+            DeletedItem = null;
 
             // The rows are cleared before the reference is dropped so any view still bound to the
             // old collection also empties.
@@ -288,7 +290,7 @@ namespace NorreVex.ViewModel
         }
         
         /// <summary>
-        /// Copy state runs the delete path; New inserts and Change updates.
+        /// Delete state runs the delete path; New inserts and Change updates.
         /// </summary>
         public override void ProcessOnSubmit()
         {
@@ -297,7 +299,7 @@ namespace NorreVex.ViewModel
                 case StateForm.New:
                     ProcessAdd();
                     break;
-                case StateForm.Copy:
+                case StateForm.Delete:
                     ProcessDelete();
                     break;
                 case StateForm.Change:
@@ -305,7 +307,7 @@ namespace NorreVex.ViewModel
                     break;
                 case StateForm.Browse:
                     break;
-                case StateForm.Delete:
+                case StateForm.Copy:
                     break;
                 default:
                     break;
@@ -470,8 +472,7 @@ namespace NorreVex.ViewModel
         
 
         /// <summary>
-        /// Records which form codes are marked for deletion; the list lives across operations and
-        /// is never cleared by the default reset.
+        /// Records which form codes are marked for deletion; the default reset clears the list.
         /// </summary>
         public void ManipulateGridItem(object item, int type)
         {

@@ -205,6 +205,8 @@ namespace NorreVex.ViewModel
             CurrentSalesPoint = null;
             CurrentGroup = null;
             CurrentUserGroup = null;
+            NewAddedItem = null;
+            DeletedItem = null;
 
             AdjustHierarchy();
 
@@ -390,7 +392,7 @@ namespace NorreVex.ViewModel
 
         public object ProcessGridDetailFilter(int RowStart, int RowFinish, string Where, string OrderBy)
         {
-            GridItemCollections = new ObservableCollection<Mig_SY109023_S_Result>(Common.service.Mig_SY109023_S(RowStart, RowFinish, Where, null).ToList());
+            GridItemCollections = new ObservableCollection<Mig_SY109023_S_Result>(Common.service.Mig_SY109023_S(RowStart, RowFinish, Where, OrderBy).ToList());
             return GridItemCollections;
         }
 

@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+using System.Linq;
+using DAL.DomainObject;
+using NorreVex.ViewModel;
+using Xunit;
+
+namespace NorreVex.Tests
+{
+    public class MasterUserGroupTests : SecurityTest
+    {
+        readonly MasterUserGroupViewModel screen = new MasterUserGroupViewModel();
+
+        public MasterUserGroupTests()
+        {
+            AddUsers("U01", "U02");
+            screen.AdjustDefaultControl();
+        }
+
+        void Look(string group)
+        {
+            screen.CurrentLookGroup = Pick<Mig_SY109021_S_Result>(screen.LookupUserGroupProcessFilter(0, 10, "USGRUPCD = '" + group + "'", null));
+        }
+
+        void AddRow(string user)
+        {
+            screen.AddNewGridRow();
+            var row = screen.GridItemCollections.Last();
+            screen.CurrentUserGroup = Pick<Mig_SY109031bySY109023_S_Result>(screen.LookupUserByGrupProcessFilter(0, 10, "USERCD = '" + user + "'", null));
+            screen.PopulateGridItem(row);
+        }
+
+        void AddMembers(string group, params string[] users)
+        {
+            screen.NewCommand.Execute(null);
+            Look(group);
+            foreach (string user in users)
+                AddRow(user);
+            Assert.Equal(new[] { "Your data has been saved" }, Answering(() => screen.SaveCommand.Execute(null)));
+        }
+
+        static string Where(string group)
+        {
+            return "a.CompanyCD = 'C01' and a.PlantCD = 'P01' and a.BACD = 'BA1' and a.Salespointcd = 'SP1' and a.UsGrupCD = '" + group + "'";
+        }
+
+        static List<Mig_SY109023_S_Result> Stored(string group)
+        {
+            return Common.service.Mig_SY109023_S(null, null, Where(group), "USERCD");
+        }
+
+        [Fact]
+        public void AddStoresTheMembersAgainAndAgainAndTheGridPagesThem()
+        {
+            AddMembers("SLS", "U01", "U02");
+            AddMembers("SLS", "ADMIN");
+
+            Assert.Equal(new[] { "ADMIN", "U01", "U02" }, Stored("SLS").Select(r => r.USERCD));
+            Assert.Equal("User U02", Stored("SLS")[2].USERNM);
+
+            Assert.Equal(3, screen.ProcessGridDetailCount(Where("SLS")));
+            screen.ProcessGridDetailFilter(1, 3, Where("SLS"), "USERCD DESC");
+            Assert.Equal(new[] { "U01", "ADMIN" }, screen.GridItemCollections.Select(r => r.USERCD));
+        }
+
+        [Fact]
+        public void EditKeepsTheMembersAndDeleteRemovesOnlyTheMarkedRows()
+        {
+            AddMembers("SLS", "U01", "U02");
+            AddMembers("FIN", "U01", "U02");
+
+            Look("SLS");
+            screen.EditCommand.Execute(null);
+            Assert.Equal(new[] { "Your data has been saved" }, Answering(() => screen.SaveCommand.Execute(null)));
+            Assert.Equal(new[] { "U01", "U02" }, Stored("SLS").Select(r => r.USERCD));
+
+            Look("SLS");
+            screen.ManipulateGridItem(screen.GridItemCollections.Single(r => r.USERCD == "U01"), 0);
+            Assert.Equal(new[] { "Your data has been deleted" }, Answering(() => screen.DeleteCommand.Execute(null)));
+            Assert.Equal(new[] { "U02" }, Stored("SLS").Select(r => r.USERCD));
+
+            Look("FIN");
+            screen.ManipulateGridItem(screen.GridItemCollections.Single(r => r.USERCD == "U02"), 0);
+            Assert.Equal(new[] { "Your data has been deleted" }, Answering(() => screen.DeleteCommand.Execute(null)));
+            Assert.Equal(new[] { "U01" }, Stored("FIN").Select(r => r.USERCD));
+        }
+
+        [Fact]
+        public void SaveWithoutAGroupStoresNothing()
+        {
+            screen.NewCommand.Execute(null);
+            AddRow("U01");
+
+            Assert.Empty(Answering(() => screen.SaveCommand.Execute(null)));
+            Assert.Equal(0, Common.service.Mig_SY109023_C(null));
+        }
+    }
+}
