@@ -22,7 +22,8 @@ namespace WPF.Common
 
     public enum TCODEType
     {
-        NONE, CD, DETAIL, MASTER, MasterProccess, OE, OEM, Primary, SALES, T, TCODE, TRN, Transaction
+        NONE, CD, DETAIL, MASTER, MasterProccess, OE, OEM, Primary, SALES, T, TCODE, TRN, Transaction,
+        OEM086
     }
 
     public enum GroupReport
