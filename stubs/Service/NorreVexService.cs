@@ -190,7 +190,13 @@ namespace NorreVex.Stubs
                 throw new ArgumentException("Unknown report procedure " + procedure);
             var data = new DataSet(procedure);
             foreach (string statement in match.Groups[1].Value.Split(';').Where(s => !String.IsNullOrWhiteSpace(s)))
-                data.Tables.Add(Table(statement, parameters));
+            {
+                // Named by position: the name the provider takes from the source table would clash
+                // when two statements read one table.
+                var table = Table(statement, parameters);
+                table.TableName = "Table" + data.Tables.Count;
+                data.Tables.Add(table);
+            }
             return data;
         }
         #endregion
