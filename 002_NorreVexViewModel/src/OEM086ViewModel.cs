@@ -953,8 +953,8 @@ namespace NorreVex.ViewModel
                         if (result.ContainsKey("STATUS"))
                         {
                             OnProgressManagerHidden();
-                            ValidationMessage = result["STATUS"].ToString();
                             AdjustDefaultControl();
+                            ValidationMessage = result["STATUS"].ToString();
                         }
                     }
                 }
@@ -978,8 +978,8 @@ namespace NorreVex.ViewModel
                 if (result.ContainsKey("STATUS"))
                 {
                     OnProgressManagerHidden();
-                    ValidationMessage = result["STATUS"].ToString();
                     AdjustDefaultControl();
+                    ValidationMessage = result["STATUS"].ToString();
                 }
             }
         }
@@ -1258,7 +1258,7 @@ namespace NorreVex.ViewModel
 
         /// <summary>
         /// Only in New or Edit state: deleting a row keeps it for the server delete list, and
-        /// cancelling removes it from that list again. An emptied grid always gets one blank row
+        /// cancelling takes it back into the grid. An emptied grid always gets one blank row
         /// back.
         /// </summary>
         public void ManipulateGridItem(object item, StateDetail state)
@@ -1283,7 +1283,7 @@ namespace NorreVex.ViewModel
                 }
                 else if (state == StateDetail.Canceled)
                 {
-                    DeletedItem.Remove(context);
+                    if (DeletedItem.Remove(context)) GridItemCollections.Add(context);
                 }
             }
         }
