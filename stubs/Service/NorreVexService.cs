@@ -189,8 +189,15 @@ namespace NorreVex.Stubs
             if (!match.Success)
                 throw new ArgumentException("Unknown report procedure " + procedure);
             var data = new DataSet(procedure);
-            foreach (string statement in match.Groups[1].Value.Split(';').Where(s => !String.IsNullOrWhiteSpace(s)))
-                data.Tables.Add(Table(statement, parameters));
+            string body = Regex.Replace(match.Groups[1].Value, @"^\s*--.*$", "", RegexOptions.Multiline);
+            foreach (string statement in body.Split(';').Where(s => !String.IsNullOrWhiteSpace(s)))
+            {
+                // Named by position: the name the provider takes from the source table would clash
+                // when two statements read one table.
+                var table = Table(statement, parameters);
+                table.TableName = "Table" + data.Tables.Count;
+                data.Tables.Add(table);
+            }
             return data;
         }
         #endregion
