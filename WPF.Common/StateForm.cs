@@ -22,12 +22,12 @@ namespace WPF.Common
 
     public enum TCODEType
     {
-        NONE, CD, DETAIL, MASTER, MasterProccess, OE, OEM, Primary, SALES, T, TCODE, TRN, Transaction
+        NONE, CD, DETAIL, MASTER, MasterProccess, OE, OEM, Primary, SALES, T, TCODE, TCODE03, TRN, Transaction
     }
 
     public enum GroupReport
     {
-        NorreVex, CO, CashManagement, GLR, GROUP, Group, IMPORTEXPORT, MASTER, MarketingPlan, Mars,
+        NorreVex, CO, CashManagement, GLR03, GROUP, Group, IMPORTEXPORT, MASTER, MarketingPlan, Mars,
         OPERATIONAL_EXPENSES_REPORTS, ORG, OperationalExpense, OtherReport, Pdd, Profiling, RO, RP_DELIVERY_EXPENSES
     }
 }
