@@ -866,8 +866,8 @@ namespace NorreVex.ViewModel
                 // The staff type is passed as the raw code: "ALL", "1" to "6", or "7".
                 this.ReportParameters.Add("Personty", MainObject.TYPE);
                 // The fallback document range is 0 to 999999.
-                this.ReportParameters.Add("Docno", string.IsNullOrEmpty(MainObject.DOCNOFROM.GetValueOrDefault().ToString()) ? (decimal?)0 : MainObject.DOCNOFROM);
-                this.ReportParameters.Add("Docno1", string.IsNullOrEmpty(MainObject.DOCNOTO.GetValueOrDefault().ToString()) ? (decimal?)999999 : MainObject.DOCNOTO);
+                this.ReportParameters.Add("Docno", !MainObject.DOCNOFROM.HasValue ? (decimal?)0 : MainObject.DOCNOFROM);
+                this.ReportParameters.Add("Docno1", !MainObject.DOCNOTO.HasValue ? (decimal?)999999 : MainObject.DOCNOTO);
                 this.ReportParameters.Add("Person", string.IsNullOrEmpty(MainObject.PERSONFROM) ? "" : MainObject.PERSONFROM);
                 this.ReportParameters.Add("Person1", string.IsNullOrEmpty(MainObject.PERSONTO) ? "" : MainObject.PERSONTO);
 
@@ -1028,36 +1028,36 @@ namespace NorreVex.ViewModel
                                 break;
                             case "1":
                                 sWhere = string.Format("CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and MGRCD = '{3}'",
-                                         SqlText(_mainObject.COMPANYCD), SqlText(_mainObject.PLANTCD), SqlText(_mainObject.BACD), SqlText(_mainObject.PERSONFROM));
+                                         SqlText(_mainObject.COMPANYCD), SqlText(_mainObject.PLANTCD), SqlText(_mainObject.BACD), SqlText(_mainObject.PERSONTO));
                                 returnValue = Common.service.Mig_OE002030_S(0, 1, sWhere, null).FirstOrDefault();
                                 break;
                             case "2":
                                 sWhere = string.Format("CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SPVCD = '{3}'",
-                                         SqlText(_mainObject.COMPANYCD), SqlText(_mainObject.PLANTCD), SqlText(_mainObject.BACD), SqlText(_mainObject.PERSONFROM));
+                                         SqlText(_mainObject.COMPANYCD), SqlText(_mainObject.PLANTCD), SqlText(_mainObject.BACD), SqlText(_mainObject.PERSONTO));
                                 returnValue = Common.service.Mig_OE002020_S(0, 1, sWhere, null).FirstOrDefault();
                                 break;
                             case "3":
                                 sWhere = string.Format("CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' AND SALESPOINTCD = '{3}' and SLSCD = '{4}'",
                                          SqlText(_mainObject.COMPANYCD), SqlText(_mainObject.PLANTCD), SqlText(_mainObject.BACD), SqlText(_mainObject.SALESPOINTCD),
-                                         SqlText(_mainObject.PERSONFROM));
+                                         SqlText(_mainObject.PERSONTO));
                                 returnValue = Common.service.Mig_OE002010_S(0, 1, sWhere, null).FirstOrDefault();
                                 break;
                             case "4":
                                 sWhere = string.Format("CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' AND SALESPOINTCD = '{3}' and DLVMANCD = '{4}'",
                                          SqlText(_mainObject.COMPANYCD), SqlText(_mainObject.PLANTCD), SqlText(_mainObject.BACD), SqlText(_mainObject.SALESPOINTCD),
-                                         SqlText(_mainObject.PERSONFROM));
+                                         SqlText(_mainObject.PERSONTO));
                                 returnValue = Common.service.Mig_IN002040_S(0, 1, sWhere, null).FirstOrDefault();
                                 break;
                             case "5":
                                 sWhere = string.Format("CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' AND SALESPOINTCD = '{3}' and DRIVERCD = '{4}'",
                                          SqlText(_mainObject.COMPANYCD), SqlText(_mainObject.PLANTCD), SqlText(_mainObject.BACD), SqlText(_mainObject.SALESPOINTCD),
-                                         SqlText(_mainObject.PERSONFROM));
+                                         SqlText(_mainObject.PERSONTO));
                                 returnValue = Common.service.Mig_IN002030_S(0, 1, sWhere, null).FirstOrDefault();
                                 break;
                             case "6":
                                 sWhere = string.Format("CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' AND SALESPOINTCD = '{3}' and HELPERCD = '{4}'",
                                          SqlText(_mainObject.COMPANYCD), SqlText(_mainObject.PLANTCD), SqlText(_mainObject.BACD), SqlText(_mainObject.SALESPOINTCD),
-                                         SqlText(_mainObject.PERSONFROM));
+                                         SqlText(_mainObject.PERSONTO));
                                 returnValue = Common.service.Mig_IN002050_S(0, 1, sWhere, null).FirstOrDefault();
                                 break;
                             case "7":
@@ -1142,27 +1142,27 @@ namespace NorreVex.ViewModel
                         {
                             case "1":
                                 CurrentManagerTo = returnValue;
-                                _mainObject.PERSONTO = CurrentManagerFrom.MGRCD;
+                                _mainObject.PERSONTO = CurrentManagerTo.MGRCD;
                                 break;
                             case "2":
                                 CurrentSupervisorTo = returnValue;
-                                _mainObject.PERSONTO = CurrentSupervisorFrom.SPVCD;
+                                _mainObject.PERSONTO = CurrentSupervisorTo.SPVCD;
                                 break;
                             case "3":
                                 CurrentSalesmanTo = returnValue;
-                                _mainObject.PERSONTO = CurrentSalesmanFrom.SLSCD;
+                                _mainObject.PERSONTO = CurrentSalesmanTo.SLSCD;
                                 break;
                             case "4":
                                 CurrentDeliveryTo = returnValue;
-                                _mainObject.PERSONTO = CurrentDeliveryFrom.DLVMANCD;
+                                _mainObject.PERSONTO = CurrentDeliveryTo.DLVMANCD;
                                 break;
                             case "5":
                                 CurrentDriverTo = returnValue;
-                                _mainObject.PERSONTO = CurrentDriverFrom.DRIVERCD;
+                                _mainObject.PERSONTO = CurrentDriverTo.DRIVERCD;
                                 break;
                             case "6":
                                 CurrentHelperTo = returnValue;
-                                _mainObject.PERSONTO = CurrentHelperFrom.HELPERCD;
+                                _mainObject.PERSONTO = CurrentHelperTo.HELPERCD;
                                 break;
                         }
                         break;
@@ -1241,8 +1241,8 @@ namespace NorreVex.ViewModel
                     }
                     else
                     {
-                        CurrentManagerFrom = selectedCustomer;
-                        MainObject.PERSONTO = CurrentManagerFrom.MGRCD;
+                        CurrentManagerTo = selectedCustomer;
+                        MainObject.PERSONTO = CurrentManagerTo.MGRCD;
                     }
                     break;
                 case "2":
@@ -1254,8 +1254,8 @@ namespace NorreVex.ViewModel
                     }
                     else
                     {
-                        CurrentSupervisorFrom = selectedCustomer;
-                        MainObject.PERSONTO = CurrentSupervisorFrom.SPVCD;
+                        CurrentSupervisorTo = selectedCustomer;
+                        MainObject.PERSONTO = CurrentSupervisorTo.SPVCD;
                     }
                     break;
                 case "3":
@@ -1267,8 +1267,8 @@ namespace NorreVex.ViewModel
                     }
                     else
                     {
-                        CurrentSalesmanFrom = selectedCustomer;
-                        MainObject.PERSONTO = CurrentSalesmanFrom.SLSCD;
+                        CurrentSalesmanTo = selectedCustomer;
+                        MainObject.PERSONTO = CurrentSalesmanTo.SLSCD;
                     }
                     break;
                 case "4":
@@ -1280,8 +1280,8 @@ namespace NorreVex.ViewModel
                     }
                     else
                     {
-                        CurrentDeliveryFrom = selectedCustomer;
-                        MainObject.PERSONTO = CurrentDeliveryFrom.DLVMANCD;
+                        CurrentDeliveryTo = selectedCustomer;
+                        MainObject.PERSONTO = CurrentDeliveryTo.DLVMANCD;
                     }
                     break;
                 case "5":
@@ -1293,8 +1293,8 @@ namespace NorreVex.ViewModel
                     }
                     else
                     {
-                        CurrentDriverFrom = selectedCustomer;
-                        MainObject.PERSONTO = CurrentDriverFrom.DRIVERCD;
+                        CurrentDriverTo = selectedCustomer;
+                        MainObject.PERSONTO = CurrentDriverTo.DRIVERCD;
                     }
                     break;
                 case "6":
@@ -1306,8 +1306,8 @@ namespace NorreVex.ViewModel
                     }
                     else
                     {
-                        CurrentHelperFrom = selectedCustomer;
-                        MainObject.PERSONTO = CurrentHelperFrom.HELPERCD;
+                        CurrentHelperTo = selectedCustomer;
+                        MainObject.PERSONTO = CurrentHelperTo.HELPERCD;
                     }
                     break;
             }
