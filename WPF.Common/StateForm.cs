@@ -22,13 +22,13 @@ namespace WPF.Common
 
     public enum TCODEType
     {
-        NONE, CD, DETAIL, MASTER, MasterProccess, OE, OEM, OEM03, OEM06, OEM086, Primary, SALES, T, TCODE, TCODE03,
+        NONE, CD, DETAIL, MASTER, MasterProccess, OE, OEM03, OEM06, OEM086, Primary, SALES, T, TCODE, TCODE03,
         TRN, Transaction
     }
 
     public enum GroupReport
     {
-        NorreVex, CO, CashManagement, GLR, GLR03, GROUP, GROUP3, Group, Group2, IMPORTEXPORT, MASTER, MarketingPlan, Mars,
+        NorreVex, CO, CashManagement, GLR03, GROUP3, Group2, IMPORTEXPORT, MASTER, MarketingPlan, Mars,
         OPERATIONAL_EXPENSES_REPORTS, ORG, OperationalExpense, OtherReport, Pdd, Profiling, RO, RP_DELIVERY_EXPENSES
     }
 }

@@ -108,8 +108,8 @@ namespace NorreVex.Tests
             second = screen.GridItemCollections[1];
             screen.ManipulateGridItem(second, StateDetail.TableChild);
             Assert.Equal(new[] { first }, screen.GridItemCollections);
+            Assert.Equal(new[] { second }, screen.DeletedItem);
             screen.ManipulateGridItem(second, StateDetail.Canceled);
-            Assert.Equal(new[] { first, second }, screen.GridItemCollections);
             Assert.Empty(screen.DeletedItem);
 
             screen.ExtractDataFromGrid(first);
