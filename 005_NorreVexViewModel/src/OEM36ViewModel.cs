@@ -53,9 +53,9 @@ namespace NorreVex.ViewModel
             {
                 currentLookHeader = value;
                 this.CurrentHeader.RemoveEventHandlerPropertyChanged();
-                // Question fields are copied only when a group object exists. A null group clears
-                // them instead.
-                if (currentGroup != null)
+                // Question fields are copied only when a question was found. A null result (a new
+                // question) clears them instead, but keeps the typed question ID.
+                if (currentLookHeader != null)
                 {
                     this.CurrentHeader.QUES_ID = currentLookHeader.QUES_ID;
                     this.CurrentHeader.QUES_DESC = currentLookHeader.QUES_DESC;
@@ -78,7 +78,6 @@ namespace NorreVex.ViewModel
                     // members do not throw.
                     currentLookHeader = new Mig_SY109060_S_Result();
                     this.CurrentHeader.QUES_DESC = null;
-                    this.CurrentHeader.QUES_ID = null;
                     this.CurrentHeader.OPT_A = null;
                     this.CurrentHeader.OPT_B = null;
                     this.CurrentHeader.OPT_C = null;
@@ -162,7 +161,7 @@ namespace NorreVex.ViewModel
             // header replaces the current one whenever this check reports a difference.
             set
             {
-                if (!Utility.CheckIsEqual(currentHeader, value))
+                if (!Utility.CheckIsEqual(currentSalesPoint, value))
                 {
                     AdjustDefaultInputState(true);
                 }
@@ -549,19 +548,20 @@ namespace NorreVex.ViewModel
         }
 
         /// <summary>
-        /// Only the New state is affected. The codes are written to the outgoing header before it
-        /// is replaced, and the new header starts with the open date as both start and end date.
+        /// Only the New state is affected. The header is replaced by a fresh one that carries the
+        /// codes, and it starts with the open date as both start and end date.
         /// </summary>
         private void AdjustDefaultInputState(Boolean isHierarchy)
         {
             if (State == StateForm.New)
             {
                 this.CurrentHeader.RemoveEventHandlerPropertyChanged();
+                CurrentHeader = new SY109060();
+                CurrentHeader.TYPE_ID = "E";
                 this.CurrentHeader.COMPANYCD = CurrentPlant == null ? null : CurrentPlant.COMPANYCD;
                 this.CurrentHeader.PLANTCD = CurrentPlant == null ? null : CurrentPlant.PLANTCD;
                 this.CurrentHeader.BACD = CurrentBA == null ? null : CurrentBA.BACD;
                 this.CurrentHeader.SALESPOINTCD = CurrentSalesPoint == null ? null : CurrentSalesPoint.SALESPOINTCD;
-                CurrentHeader = new SY109060();
                 CurrentHeader.STARTDT = LoginInstance.activeProfile.OpenDT;
                 CurrentHeader.ENDDT = LoginInstance.activeProfile.OpenDT;
                 this.CurrentHeader.AddEventHandlerPropertyChanged(CurrentHeader_PropertyChanged);

@@ -456,7 +456,7 @@ namespace NorreVex.ViewModel
                 Convert.ToDateTime(Convert.ToDateTime(MainObject.DATEFROM).ToString("yyyy-MM-dd")),
                 Convert.ToDateTime(Convert.ToDateTime(MainObject.DATETO).ToString("yyyy-MM-dd")),
                 string.IsNullOrEmpty(MainObject.SURVEYFROM) ? "0" : MainObject.SURVEYFROM,
-                string.IsNullOrEmpty(MainObject.SURVEYTO) ? "0" : MainObject.SURVEYTO);
+                string.IsNullOrEmpty(MainObject.SURVEYTO) ? "99999" : MainObject.SURVEYTO);
 
             FormulaFields.Add("User", LoginInstance.UserCD);
             FormulaFields.Add("CustSurv", MainObject.TOTCUS);

@@ -131,7 +131,7 @@ namespace NorreVex.ViewModel
             get { return currentSalesPoint; }
             set
             {
-                if (!Utility.CheckIsEqual(currentHeader, value))
+                if (!Utility.CheckIsEqual(currentSalesPoint, value))
                     AdjustDefaultInputState(true);
 
                 currentSalesPoint = value;
