@@ -972,7 +972,7 @@ namespace NorreVex.ViewModel
         /// </summary>
         void PopulateHeaderDetail()
         {
-
+            ListQuestion.Clear();
             SurveyHeader item = new SurveyHeader();
             // CUSTCD is nullable; GetValueOrDefault sends 0 when no customer is chosen.
             item = Common.service.GetSurveyAll
