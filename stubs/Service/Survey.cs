@@ -34,7 +34,7 @@ namespace NorreVex.Stubs
         /// </summary>
         public DataTable GetAllSpesificTable(bool isSettingChanged, string table, string columns, string Where)
         {
-            return Table("SELECT " + columns + " FROM " + table + (String.IsNullOrWhiteSpace(Where) ? "" : " WHERE " + Where), null);
+            return Table("SELECT " + columns + " FROM " + table + " WHERE " + Where, null);
         }
         #endregion
 
