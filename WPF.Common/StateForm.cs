@@ -22,12 +22,12 @@ namespace WPF.Common
 
     public enum TCODEType
     {
-        NONE, CD, DETAIL, MASTER, MasterProccess, OE, OEM, Primary, SALES, T, TCODE, TRN, Transaction
+        NONE, CD, DETAIL, MASTER, MasterProccess, OE, OEM, OEM03, OEM06, Primary, SALES, T, TCODE, TRN, Transaction
     }
 
     public enum GroupReport
     {
-        NorreVex, CO, CashManagement, GLR, GROUP, Group, IMPORTEXPORT, MASTER, MarketingPlan, Mars,
+        NorreVex, CO, CashManagement, GLR, GROUP, Group, Group2, GROUP3, IMPORTEXPORT, MASTER, MarketingPlan, Mars,
         OPERATIONAL_EXPENSES_REPORTS, ORG, OperationalExpense, OtherReport, Pdd, Profiling, RO, RP_DELIVERY_EXPENSES
     }
 }

@@ -3,11 +3,11 @@ using System.Linq;
 using System.ComponentModel;
 using System.Collections.Generic;
 
-using DAL = DAL.DomainObject;
-using WPF = WPF.Common;
-
 namespace NorreVex.ViewModel
 {
+    using DAL = DAL.DomainObject;
+    using WPF = WPF.Common;
+
     /// <summary>
     /// View model for the province maintenance screen; button and input enablement follows
     /// base.State, and each record assigned to Province gets Province_PropertyChanged attached so

@@ -301,14 +301,14 @@ namespace NorreVex.ViewModel {
         }
 
         /// <summary>
-        /// A submit in QUERY state runs the delete.
+        /// A submit in DELETE state runs the delete.
         /// </summary>
         public override void ProcessOnSubmit() {
             switch (base.State) {
                 case WPF.Common.StateForm.NEW:
                     ProcessAdd();
                     break;
-                case WPF.Common.StateForm.QUERY:
+                case WPF.Common.StateForm.DELETE:
                     ProcessDelete();
                     break;
                 case WPF.Common.StateForm.EDIT:
@@ -316,7 +316,7 @@ namespace NorreVex.ViewModel {
                     break;
                 case WPF.Common.StateForm.INQUIRY:
                     break;
-                case WPF.Common.StateForm.DELETE:
+                case WPF.Common.StateForm.QUERY:
                     break;
             }
         }
