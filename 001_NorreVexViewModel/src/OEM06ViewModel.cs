@@ -232,6 +232,7 @@ namespace NorreVex.ViewModel
             this.IsProvinceEnabled = true;
 
             this.CurrentKotaMadya = new OE001060();
+            this.CurrentKotaMadya.JARAK = Decimal.Zero;
             this.CurrentKotaMadya.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(this.CurrentKotaMadya_PropertyChanged);
             this.CurrentProvince = new MIG_OE001050_S_Result();
         }
@@ -417,7 +418,6 @@ namespace NorreVex.ViewModel
         {
             if (this.State == StateForm.StateNew)
             {
-                this.CurrentKotaMadya.JARAK = Decimal.Zero;
                 this.CurrentKotaMadya.CREATEBY = LoginInstance.UserCD;
                 this.CurrentKotaMadya.MODIFYBY = LoginInstance.UserCD;
                 this.CurrentKotaMadya.CREATEDT = LoginInstance.activeProfile.OpenDT;
