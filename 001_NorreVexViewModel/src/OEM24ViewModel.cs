@@ -249,6 +249,10 @@ namespace NorreVex.ViewModel {
             this.IsKecamatanEnabled = true;
 
             this.CurrentKelurahan = new OE001090();
+            // A new record starts with JARAK, POPULASI and KEPKEL at 0.
+            this.CurrentKelurahan.JARAK = 0;
+            this.CurrentKelurahan.POPULASI = 0;
+            this.CurrentKelurahan.KEPKEL = 0;
             this.CurrentKelurahan.PropertyChanged += new PropertyChangedEventHandler(CurrentKelurahan_PropertyChanged);
             this.CurrentKecamatan = new MIG_OE001070_S_Result();
             this.CurrentPostalcode = new Mig_OE001080_S_Result();
@@ -473,10 +477,6 @@ namespace NorreVex.ViewModel {
 
         private void MappingHeader() {
             if (base.State == StateForm.NEW) {
-                // A new record starts with JARAK, POPULASI and KEPKEL at 0.
-                this.CurrentKelurahan.JARAK = 0;
-                this.CurrentKelurahan.POPULASI = 0;
-                this.CurrentKelurahan.KEPKEL = 0;
                 // The creator and the last modifier are the same user on insert.
                 this.CurrentKelurahan.CREATEBY = LoginInstance.UserCD;
                 this.CurrentKelurahan.MODIFYBY = LoginInstance.UserCD;

@@ -192,7 +192,7 @@ namespace NorreVex.Stubs
         public string OEM08Add(OE001080 postalCode)
         {
             if (Exists("OE001080", postalCode, PostalCodeKeys))
-                return "Postal code code " + postalCode.POSTCD + " already exists";
+                return "Postal code " + postalCode.POSTCD + " already exists";
             Insert("OE001080", postalCode);
             return "";
         }
