@@ -387,7 +387,7 @@ namespace NorreVex.ViewModel
             // The dictionaries are rebuilt on each print, so repeated prints never hit a
             // duplicate-key error from Add.
             ReportParameters = new Dictionary<string, object>();
-            ReportParameters.Add("COMPANYCD", CurrentArea.COMPANYCD);
+            ReportParameters.Add("COMPANYCD", LoginInstance.CompanyCD);
         }
 
         protected override void PopulateFormulaFields()

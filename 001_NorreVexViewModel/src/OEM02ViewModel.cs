@@ -552,7 +552,7 @@ namespace NorreVex.ViewModel
         protected override void PopulateReportParameters()
         {
             ReportParameters = new Dictionary<string, object>();
-            ReportParameters.Add("COMPANYCD", CurrentRayon.COMPANYCD);
+            ReportParameters.Add("COMPANYCD", LoginInstance.CompanyCD);
         }
 
         protected override void PopulateFormulaFields()

@@ -68,6 +68,8 @@ namespace NorreVex.ViewModel
                 currentLookForm = value;
                 if (currentLookForm != null)
                 {
+                    NewAddedItem = null;
+                    DeletedItem = null;
                     PopulateHeaderDetail(currentLookForm.FORMCD);
 
                     this.IsEditEnabled = true;

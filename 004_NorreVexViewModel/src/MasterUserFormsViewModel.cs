@@ -91,6 +91,8 @@ namespace NorreVex.ViewModel
                 currentLookMasterUser = value;
                 if (CurrentLookMasterUser != null)
                 {
+                    NewAddedItem = null;
+                    DeletedItem = null;
                     PopulateHeaderDetail(currentLookMasterUser.USERCD, currentLookMasterUser.COMPANYCD, currentLookMasterUser.PLANTCD,
                         currentLookMasterUser.BACD, currentLookMasterUser.SALESPOINTCD);
 

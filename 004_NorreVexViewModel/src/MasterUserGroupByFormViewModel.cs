@@ -68,6 +68,8 @@ namespace NorreVex.ViewModel
                 // edit and delete; clearing the selection keeps the loaded data.
                 if (currentLookGroupUser != null)
                 {
+                    NewAddedItem = null;
+                    DeletedItem = null;
                     PopulateHeaderDetail(currentLookGroupUser.USGRUPCD);
                     IsEditEnabled = true;
                     IsDeleteEnabled = true;

@@ -96,6 +96,8 @@ namespace NorreVex.ViewModel
                 currentLookGroup = value;
                 if(currentLookGroup != null)
                 {
+                    NewAddedItem = null;
+                    DeletedItem = null;
                     PopulateHeaderDetail(currentLookGroup.USGRUPCD);
                     IsEditEnabled = true;
                     IsDeleteEnabled = true;

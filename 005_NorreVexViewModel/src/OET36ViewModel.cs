@@ -1174,8 +1174,8 @@ namespace NorreVex.ViewModel
         public void Next()
         {
             if (ListQuestion != null)
-              if (ListQuestion.OrderBy(s => s.QUES_ID).Where(s => int.Parse(s.QUES_ID) > int.Parse(CurrentDetail.QUES_ID)).Count() >= 1)
-                  CurrentDetail = ListQuestion.OrderBy(s => s.QUES_ID).Where(s => int.Parse(s.QUES_ID) > int.Parse(CurrentDetail.QUES_ID)).FirstOrDefault();
+              if (ListQuestion.OrderBy(s => int.Parse(s.QUES_ID)).Where(s => int.Parse(s.QUES_ID) > int.Parse(CurrentDetail.QUES_ID)).Count() >= 1)
+                  CurrentDetail = ListQuestion.OrderBy(s => int.Parse(s.QUES_ID)).Where(s => int.Parse(s.QUES_ID) > int.Parse(CurrentDetail.QUES_ID)).FirstOrDefault();
               else ValidationMessage = "No Next Item";
         }
         /// <summary>
@@ -1184,8 +1184,8 @@ namespace NorreVex.ViewModel
         public void Prev()
         {
             if (ListQuestion != null)
-                if (ListQuestion.OrderBy(s => s.QUES_ID).Where(s => int.Parse(s.QUES_ID) < int.Parse(CurrentDetail.QUES_ID)).Count() >= 1)
-                    CurrentDetail = ListQuestion.OrderBy(s => s.QUES_ID).Where(s => int.Parse(s.QUES_ID) < int.Parse(CurrentDetail.QUES_ID)).LastOrDefault();
+                if (ListQuestion.OrderBy(s => int.Parse(s.QUES_ID)).Where(s => int.Parse(s.QUES_ID) < int.Parse(CurrentDetail.QUES_ID)).Count() >= 1)
+                    CurrentDetail = ListQuestion.OrderBy(s => int.Parse(s.QUES_ID)).Where(s => int.Parse(s.QUES_ID) < int.Parse(CurrentDetail.QUES_ID)).LastOrDefault();
                 else ValidationMessage = "No Previous Item";
         }
     }

@@ -121,7 +121,7 @@ namespace NorreVex.ViewModel
             get { return _CurrentStockPoint; }
             set
             {
-                _CurrentStockPoint = value;
+                _CurrentStockPoint = value ?? new Mig_SY103010_S_Result();
 
                 PopulateHeaderDetail();
                 NotifyPropertyChanged("CurrentStockPoint");
@@ -163,6 +163,7 @@ namespace NorreVex.ViewModel
             IsPrintEnabled = false;
 
             CurrentHeader = new Mig_ARS01_GetData_H_Result();
+            DeletedItem.Clear();
             AdjustHierarchy();
         }
         public override void AdjustControl()

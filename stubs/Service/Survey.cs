@@ -167,7 +167,7 @@ namespace NorreVex.Stubs
         /// </summary>
         public decimal? Mig_TotalCustomerRptOEM37(string COMPANYCD, string PLANTCD, string BACD, string SALESPOINTCD, DateTime DateFrom, DateTime DateTo, string GroupFrom, string GroupTo)
         {
-            return Convert.ToDecimal(Scalar("SELECT COUNT(DISTINCT CUSTCD) FROM SY109061 WHERE COMPANYCD = @p0 AND PLANTCD = @p1 AND BACD = @p2 AND SALESPOINTCD = @p3 AND date(QUES_DT) BETWEEN @p4 AND @p5 AND GROUP_ID BETWEEN @p6 AND @p7",
+            return Convert.ToDecimal(Scalar("SELECT COUNT(DISTINCT CUSTCD) FROM SY109061 WHERE COMPANYCD = @p0 AND PLANTCD = @p1 AND BACD = @p2 AND SALESPOINTCD = @p3 AND date(QUES_DT) BETWEEN @p4 AND @p5 AND CAST(GROUP_ID AS INTEGER) BETWEEN CAST(@p6 AS INTEGER) AND CAST(@p7 AS INTEGER)",
                 COMPANYCD, PLANTCD, BACD, SALESPOINTCD, DateFrom.ToString("yyyy-MM-dd"), DateTo.ToString("yyyy-MM-dd"), GroupFrom, GroupTo));
         }
         #endregion

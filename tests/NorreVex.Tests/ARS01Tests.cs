@@ -77,6 +77,12 @@ namespace NorreVex.Tests
             var stored = Stored();
             Assert.Equal(new[] { "1101", "2101" }, stored.Select(l => l.ACCOUNT));
             Assert.Equal("BANK", stored[0].ASSIGNTO);
+
+            screen.EditCommand.Execute(null);
+            screen.ManipulateGridItem(screen.GridItemCollections.First(), StateDetail.Delete);
+            screen.CancelCommand.Execute(null);
+            Save();
+            Assert.Equal(new[] { "1101", "2101" }, Stored().Select(l => l.ACCOUNT));
         }
 
         [Fact]
@@ -110,6 +116,13 @@ namespace NorreVex.Tests
             screen.EditCommand.Execute(null);
             Assert.Empty(Answering(() => screen.SaveCommand.Execute(null)));
             Assert.Contains("BACD", screen.ValidationMessage);
+
+            screen.CancelCommand.Execute(null);
+            screen.CurrentHeader.SALESPOINTCD = "ZZ";
+            Assert.Equal("Data Not Found", screen.ValidationMessage);
+            screen.EditCommand.Execute(null);
+            Assert.Empty(Answering(() => screen.SaveCommand.Execute(null)));
+            Assert.Contains("SALESPOINTCD", screen.ValidationMessage);
         }
     }
 }

@@ -67,13 +67,11 @@ namespace NorreVex.Tests
 
             Look("OEM01");
             screen.ManipulateGridItem(screen.GridItemCollections.Single(r => r.USGRUPCD == "ADM"), 0);
-            Assert.Equal(new[] { "Your data has been deleted" }, Answering(() => screen.DeleteCommand.Execute(null)));
-            Assert.Equal(new[] { "SLS" }, Stored("OEM01").Select(r => r.USGRUPCD));
-
             Look("OEM02");
             screen.ManipulateGridItem(screen.GridItemCollections.Single(r => r.USGRUPCD == "SLS"), 0);
             Assert.Equal(new[] { "Your data has been deleted" }, Answering(() => screen.DeleteCommand.Execute(null)));
             Assert.Equal(new[] { "ADM" }, Stored("OEM02").Select(r => r.USGRUPCD));
+            Assert.Equal(2, Stored("OEM01").Count);
         }
 
         [Fact]

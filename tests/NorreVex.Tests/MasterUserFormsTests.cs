@@ -70,13 +70,11 @@ namespace NorreVex.Tests
 
             Look("U01");
             screen.ManipulateGridItem(screen.GridItemCollections.Single(r => r.FORMCD == "OEM01"), 0);
-            Assert.Equal(new[] { "Your data has been deleted" }, Answering(() => screen.DeleteCommand.Execute(null)));
-            Assert.Equal(new[] { "OEM02" }, Stored("U01").Select(r => r.FORMCD));
-
             Look("U02");
             screen.ManipulateGridItem(screen.GridItemCollections.Single(r => r.FORMCD == "OEM02"), 0);
             Assert.Equal(new[] { "Your data has been deleted" }, Answering(() => screen.DeleteCommand.Execute(null)));
             Assert.Equal(new[] { "OEM01" }, Stored("U02").Select(r => r.FORMCD));
+            Assert.Equal(2, Stored("U01").Count);
         }
 
         [Fact]

@@ -70,13 +70,11 @@ namespace NorreVex.Tests
 
             Look("ADM");
             screen.ManipulateGridItem(screen.GridItemCollections.Single(r => r.FORMCD == "OEM01"), 0);
-            Assert.Equal(new[] { "Your data has been deleted" }, Answering(() => screen.DeleteCommand.Execute(null)));
-            Assert.Equal(new[] { "OEM02" }, Stored("ADM").Select(r => r.FORMCD));
-
             Look("SLS");
             screen.ManipulateGridItem(screen.GridItemCollections.Single(r => r.FORMCD == "OEM02"), 0);
             Assert.Equal(new[] { "Your data has been deleted" }, Answering(() => screen.DeleteCommand.Execute(null)));
             Assert.Equal(new[] { "OEM01" }, Stored("SLS").Select(r => r.FORMCD));
+            Assert.Equal(2, Stored("ADM").Count);
         }
 
         [Fact]

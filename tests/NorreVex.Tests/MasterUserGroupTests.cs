@@ -75,13 +75,11 @@ namespace NorreVex.Tests
 
             Look("SLS");
             screen.ManipulateGridItem(screen.GridItemCollections.Single(r => r.USERCD == "U01"), 0);
-            Assert.Equal(new[] { "Your data has been deleted" }, Answering(() => screen.DeleteCommand.Execute(null)));
-            Assert.Equal(new[] { "U02" }, Stored("SLS").Select(r => r.USERCD));
-
             Look("FIN");
             screen.ManipulateGridItem(screen.GridItemCollections.Single(r => r.USERCD == "U02"), 0);
             Assert.Equal(new[] { "Your data has been deleted" }, Answering(() => screen.DeleteCommand.Execute(null)));
             Assert.Equal(new[] { "U01" }, Stored("FIN").Select(r => r.USERCD));
+            Assert.Equal(2, Stored("SLS").Count);
         }
 
         [Fact]

@@ -92,7 +92,7 @@ namespace NorreVex.Tests
         {
             Add("A01", "North");
             Add("A02", "South");
-            screen.CurrentArea.AREACD = "A01";
+            screen.CurrentArea.AREACD = "ZZ";
 
             screen.PrintCommand.Execute(null);
 

@@ -107,6 +107,7 @@ namespace NorreVex.Tests
         {
             Add("R01", "Rayon One", "A01");
             Add("R02", "Rayon Two", "A02");
+            screen.CurrentRayon.RAYONCD = "ZZ";
 
             screen.PrintCommand.Execute(null);
 

@@ -14,16 +14,16 @@ namespace NorreVex.Tests
 
         public OEM37Tests()
         {
-            foreach (var group in new[] { "1", "2" })
+            foreach (var group in new[] { "2", "12" })
                 foreach (var id in new[] { "1", "2" })
                     Common.service.OEM36Add(new SY109060
                     {
                         COMPANYCD = "C01", PLANTCD = "P01", BACD = "BA1", SALESPOINTCD = "SP1", GROUP_ID = group, GROUP_DESC = "Group " + group,
                         QUES_ID = id, QUES_DESC = "Question " + group + "." + id, OPT_A = "Yes", OPT_B = "No"
                     });
-            Survey(1001, "1", "1");
-            Survey(1002, "1", "0");
-            Survey(1003, "2", "1");
+            Survey(1001, "2", "1");
+            Survey(1002, "2", "0");
+            Survey(1003, "12", "1");
             screen.AdjustDefaultControl();
         }
 
@@ -52,7 +52,7 @@ namespace NorreVex.Tests
             screen.PrintCommand.Execute(null);
 
             var printed = Printed("RptOEM37_Summary.rpt");
-            Assert.Equal(new[] { "Question 1.1", "Question 1.2", "Question 2.1", "Question 2.2" }, Column(printed, "tmpOEM37", "QUES_DESC"));
+            Assert.Equal(new[] { "Question 2.1", "Question 2.2", "Question 12.1", "Question 12.2" }, Column(printed, "tmpOEM37", "QUES_DESC"));
             Assert.Equal(new[] { "1", "1", "1", "1" }, Column(printed, "tmpOEM37", "TOT_A"));
             Assert.Equal(new[] { "2", "2", "1", "1" }, Column(printed, "tmpOEM37", "TOTAL"));
             Assert.False(printed.Tables.Contains("Logo"));
@@ -66,8 +66,9 @@ namespace NorreVex.Tests
         {
             screen.MainObject.REPORTTYPE = "2";
             Assert.True(screen.IsCustomerEnabled);
-            screen.MainObject.SURVEYFROM = "1";
-            Assert.Equal("1", screen.MainObject.SURVEYTO);
+            screen.MainObject.SURVEYFROM = "2";
+            Assert.Equal("2", screen.MainObject.SURVEYTO);
+            screen.MainObject.SURVEYTO = "12";
             screen.MainObject.CUSTOMERFROM = "1001";
             screen.MainObject.CUSTOMERTO = "1009";
             Assert.Equal("Data Not Found", screen.ValidationMessage);
@@ -76,11 +77,11 @@ namespace NorreVex.Tests
             screen.PrintCommand.Execute(null);
 
             var printed = Printed("RptOEM37.rpt");
-            Assert.Equal(new[] { "1001", "1002" }, Column(printed, "OE003010", "CUSTCD"));
-            Assert.Equal(new[] { "Question 1.1", "Question 1.2" }, Column(printed, "SY109060", "QUES_DESC"));
-            Assert.Equal(new[] { "1", "1", "0", "0" }, Column(printed, "SY109061", "OPT_A"));
+            Assert.Equal(new[] { "1001", "1002", "1003" }, Column(printed, "OE003010", "CUSTCD"));
+            Assert.Equal(new[] { "Question 2.1", "Question 2.2", "Question 12.1", "Question 12.2" }, Column(printed, "SY109060", "QUES_DESC"));
+            Assert.Equal(new[] { "1", "1", "0", "0", "1", "1" }, Column(printed, "SY109061", "OPT_A"));
             Assert.Equal("NorreVex Trading", printed.Tables["Logo"].Rows[0]["COMPANYNM"]);
-            Assert.Equal("2", Formulas(printed)["CustSurv"]);
+            Assert.Equal("3", Formulas(printed)["CustSurv"]);
         }
     }
 }

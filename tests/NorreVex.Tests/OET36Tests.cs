@@ -14,13 +14,18 @@ namespace NorreVex.Tests
         public OET36Tests()
         {
             foreach (var id in new[] { "1", "2", "3" })
-                Common.service.OEM36Add(new SY109060
-                {
-                    TYPE_ID = "E", COMPANYCD = "C01", PLANTCD = "P01", BACD = "BA1", SALESPOINTCD = "SP1", GROUP_ID = "1", GROUP_DESC = "Store visit",
-                    QUES_ID = id, QUES_DESC = "Question " + id, OPT_A = "Yes", OPT_B = "No", OPT_C = "Maybe",
-                    CREATEBY = "ADMIN", CREATEDT = LoginInstance.activeProfile.OpenDT, MODIFYBY = "ADMIN", MODIFYDT = LoginInstance.activeProfile.OpenDT
-                });
+                Question(id);
             screen.AdjustDefaultControl();
+        }
+
+        static void Question(string id)
+        {
+            Common.service.OEM36Add(new SY109060
+            {
+                TYPE_ID = "E", COMPANYCD = "C01", PLANTCD = "P01", BACD = "BA1", SALESPOINTCD = "SP1", GROUP_ID = "1", GROUP_DESC = "Store visit",
+                QUES_ID = id, QUES_DESC = "Question " + id, OPT_A = "Yes", OPT_B = "No", OPT_C = "Maybe",
+                CREATEBY = "ADMIN", CREATEDT = LoginInstance.activeProfile.OpenDT, MODIFYBY = "ADMIN", MODIFYDT = LoginInstance.activeProfile.OpenDT
+            });
         }
 
         void Pick(string salesman, decimal customer)
@@ -63,8 +68,9 @@ namespace NorreVex.Tests
         }
 
         [Fact]
-        public void NextAndPrevMoveThroughTheQuestionsAndSayWhenThereIsNoMore()
+        public void NextAndPrevMoveThroughTheQuestionsInNumericOrderAndSayWhenThereIsNoMore()
         {
+            Question("10");
             Pick("SL01", 1001);
             screen.Prev();
             Assert.Equal("No Previous Item", screen.ValidationMessage);
@@ -72,9 +78,11 @@ namespace NorreVex.Tests
             screen.Next();
             Assert.Equal("3", screen.CurrentDetail.QUES_ID);
             screen.Next();
+            Assert.Equal("10", screen.CurrentDetail.QUES_ID);
+            screen.Next();
             Assert.Equal("No Next Item", screen.ValidationMessage);
             screen.Prev();
-            Assert.Equal("2", screen.CurrentDetail.QUES_ID);
+            Assert.Equal("3", screen.CurrentDetail.QUES_ID);
         }
 
         [Fact]
