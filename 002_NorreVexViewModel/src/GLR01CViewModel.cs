@@ -362,7 +362,7 @@ namespace NorreVex.ViewModel
                 MainObject.PLANTCD = CurrentPlant == null ? null : CurrentPlant.PLANTCD;
                 MainObject.BACD = CurrentBA == null ? null : CurrentBA.BACD;
                 MainObject.SALESPOINTCD = CurrentStockPoint == null ? null : CurrentStockPoint.SALESPOINTCD;
-                CurrentDocNoFrom = new Mig_OE201014_DOCNO_S_Result();
+                CurrentDocNoFrom = null;
                 MainObject.AddEventHandlerPropertyChanged(MainObject_PropertyChanged);
             }
         }
@@ -424,14 +424,14 @@ namespace NorreVex.ViewModel
             PopulateFormulaFields();
 
             DataSet ds = Common.service.ExecuteSQLLinkReport(LoginInstance.isSettingChanged, "Mig_RptGLR01C", ReportParameters);
-            // These table names must match the tables the report file expects, in the order the
-            // procedure returns them.
-            ds.Tables[0].TableName = "AP001060";
-            ds.Tables[1].TableName = "OE201014";
 
-            if (ds != null)
+            if (ds != null && ds.Tables.Count > 1)
             
             {
+                // These table names must match the tables the report file expects, in the order the
+                // procedure returns them.
+                ds.Tables[0].TableName = "AP001060";
+                ds.Tables[1].TableName = "OE201014";
                 // The document is flagged as printed only when a document number was given.
                 // STPRINT is set to 2 on the row with the same company, hierarchy, number and
                 // date.

@@ -219,8 +219,7 @@ namespace NorreVex.ViewModel
                 if (this.currentDocNoFrom != null)
                 {
                     // A non-null object with a null DOCNO leaves DOCNFROM and the range end
-                    // unchanged, so the empty objects used for resetting do not clear DOCNFROM.
-                    // Only a null value clears it.
+                    // unchanged. Only a null value clears it, as AdjustDefaultInputState does.
                     if (this.currentDocNoFrom.DOCNO != null)
                     {
                         MainObject.DOCNFROM = this.currentDocNoFrom.DOCNO.ToString();
@@ -476,8 +475,8 @@ namespace NorreVex.ViewModel
                 MainObject.BACD = CurrentBA == null ? null : CurrentBA.BACD;
                 MainObject.SALESPOINTCD = CurrentStockPoint == null ? null : CurrentStockPoint.SALESPOINTCD;
 
-                CurrentDocNoFrom = new Mig_OE201014_DOCNO_S_Result();
-                CurrentDocNoTo = new Mig_OE201014_DOCNO_S_Result();
+                CurrentDocNoFrom = null;
+                CurrentDocNoTo = null;
 
                 MainObject.AddEventHandlerPropertyChanged(new System.ComponentModel.PropertyChangedEventHandler(MainObject_PropertyChanged));
             }
@@ -569,19 +568,19 @@ namespace NorreVex.ViewModel
             // The report procedure name and the formula fields depend on the parameters filled in
             // just above. That is why the two Populate calls must run before this call.
             DataSet dsResult = DAL.DomainObject.Common.service.ExecuteSQLLinkReport(LoginInstance.isSettingChanged, "Mig_RptGLR02C", this.ReportParameters);
-            // The table names are set before the null check just below, so a null DataSet throws
-            // here rather than being returned. The report reads the first three result tables
-            // under these names, so the procedure must return at least three tables in this order.
-            dsResult.Tables[0].TableName = "AP001060";
-            dsResult.Tables[1].TableName = "AP001060_1";
-            dsResult.Tables[2].TableName = "OE201014";
 
             // The documents in the printed range are flagged STPRINT = 1 when the data is fetched,
             // before the report is shown. The filter reuses the same DOCNOFROM, DOCNOTO and
             // DOCDTFROM parameters that were sent to the report, so the flagged rows follow the
-            // report's range and date.
-            if (dsResult != null)
+            // report's range and date. A missing DataSet, or one with fewer than three tables, is
+            // returned as it is and flags nothing.
+            if (dsResult != null && dsResult.Tables.Count > 2)
             {
+                // The report reads the first three result tables under these names, in this order.
+                dsResult.Tables[0].TableName = "AP001060";
+                dsResult.Tables[1].TableName = "AP001060_1";
+                dsResult.Tables[2].TableName = "OE201014";
+
                 string informationPlatNumber;
                 // DOCTYPE "0" flags documents of every TYPE. Any other value adds a TYPE condition
                 // and flags only that type.

@@ -166,8 +166,8 @@ namespace NorreVex.ViewModel
 
                 MainObject.RemoveEventHandlerPropertyChanged();
 
-                // A row whose DOCNO is null, such as the empty rows used for reset, leaves
-                // DOCNFROM untouched. Only a null row clears it.
+                // A row whose DOCNO is null leaves DOCNFROM untouched. Only a null row clears
+                // it, as AdjustDefaultInputState and a failed lookup do.
                 if (currentDocNoFrom != null)
                 {
                     if (currentDocNoFrom.DOCNO != null)
@@ -392,8 +392,8 @@ namespace NorreVex.ViewModel
                 MainObject.PLANTCD = CurrentPlant == null ? null : CurrentPlant.PLANTCD;
                 MainObject.BACD = CurrentBA == null ? null : CurrentBA.BACD;
                 MainObject.SALESPOINTCD = CurrentStockPoint == null ? null : CurrentStockPoint.SALESPOINTCD;
-                CurrentDocNoFrom = new Mig_OE201014_DOCNO_S_Result();
-                CurrentDocNoTo = new Mig_OE201014_DOCNO_S_Result();
+                CurrentDocNoFrom = null;
+                CurrentDocNoTo = null;
                 MainObject.AddEventHandlerPropertyChanged(MainObject_PropertyChanged);
             }
         }
@@ -549,12 +549,11 @@ namespace NorreVex.ViewModel
                         CurrentStockPoint = lookupResult;
                         break;
                     case "DOCNFROM":
-                        // Assigning the field directly skips the CurrentDocNoFrom setter. That
-                        // setter would write DOCNFROM back onto MainObject, and here DOCNFROM
-                        // already holds the typed value. The range end is then copied from the
-                        // start, as the setter would do.
-                        currentDocNoFrom = lookupResult;
-                        CurrentDocNoTo = currentDocNoFrom;
+                        // The setter writes the found number back onto DOCNFROM, or clears it when
+                        // no document was found, so an unknown number is never posted. The range
+                        // end is set to the same document, or cleared with it.
+                        CurrentDocNoFrom = lookupResult;
+                        CurrentDocNoTo = lookupResult;
                         break;
                     case "DOCNOTO":
                         CurrentDocNoTo = lookupResult;

@@ -854,9 +854,9 @@ namespace NorreVex.ViewModel
             }
 
             // Two rows with the same payment type and cheque/giro number count as duplicates.
-            // Skip(1) counts every extra copy, so two cash rows with empty numbers are rejected
-            // too, because the null values match.
-            countchq = GridItemCollections.GroupBy(s => new { s.PAYMENTTY
+            // Skip(1) counts every extra copy. Rows without a number, such as cash rows, are not
+            // compared.
+            countchq = GridItemCollections.Where(s => !string.IsNullOrEmpty(s.CHQGIRONO)).GroupBy(s => new { s.PAYMENTTY
             , s.CHQGIRONO}).SelectMany(s => s.Skip(1)).ToList().Count;
 
             if (countchq >= 1)
@@ -989,7 +989,8 @@ namespace NorreVex.ViewModel
         #region GridHelper
 
         /// <summary>
-        /// SEQNO is count + 1, so rows are numbered 1, 2, 3 in the order they are added.
+        /// SEQNO is the highest number in the grid + 1, so rows are numbered 1, 2, 3 in the order
+        /// they are added, and a row added after a deletion takes no number still in the grid.
         /// PopulateList fills the payment choices of this new Detail row.
         /// </summary>
         private void AddItemRow()
@@ -997,7 +998,7 @@ namespace NorreVex.ViewModel
             Detail = new MIG_OEM086_GETDATA_Result();
             Detail.PropertyChanged += Detail_PropertyChanged;
             Detail.RemoveEventHandlerPropertyChanged();
-            Detail.SEQNO = GridItemCollections.Count + 1;
+            Detail.SEQNO = GridItemCollections.Max(s => s.SEQNO).GetValueOrDefault() + 1;
             Detail.AddEventHandlerPropertyChanged(Detail_PropertyChanged);
             GridItemCollections.Add(Detail);
             //PopulatePayment
@@ -1059,7 +1060,7 @@ namespace NorreVex.ViewModel
             // skipped.
             if (String.IsNullOrEmpty((CurrentHeader.TYPE)))
             {
-                result = null; message = "Complete Header Data";
+                result = null; message = "Complete Header Data"; ValidationMessage = message;
             }
             else
             {
@@ -1101,7 +1102,7 @@ namespace NorreVex.ViewModel
                     case "PAYMENTTY":
                         if (item.PAYMENTTY == "0" || item.PAYMENTTY == "1")
                         {
-                            PopulateGridItemCashColl();
+                            PopulateGridItemCashColl(item);
                             item.IsAmountActive = true;
                             item.IsDocActive = false;
                         }
@@ -1118,7 +1119,7 @@ namespace NorreVex.ViewModel
                         // only type "1" keeps the values filled in from the cash collection data.
                         if (item.PAYMENTTY == "1")
                         {
-                            PopulateGridItemCashColl();
+                            PopulateGridItemCashColl(item);
                         }
                         else
                         {
@@ -1208,10 +1209,9 @@ namespace NorreVex.ViewModel
         }
         /// <summary>
         /// Fetches cash collection data for the current hierarchy and copies amount, cheque bank
-        /// and number into Detail, not into the row that was edited. With several rows returned,
-        /// the last one wins.
+        /// and number into the given row. With several rows returned, the last one wins.
         /// </summary>
-        public void PopulateGridItemCashColl()
+        public void PopulateGridItemCashColl(MIG_OEM086_GETDATA_Result detail)
         {
             ObservableCollection<MIG_OEM086_Display_CashColl_Result> cashcollnull = new ObservableCollection<MIG_OEM086_Display_CashColl_Result>();
             cashcollnull = Common.service.MIG_OEM086_Display_CashColl
@@ -1225,9 +1225,9 @@ namespace NorreVex.ViewModel
                 foreach (MIG_OEM086_Display_CashColl_Result item in cashcollnull)
                 {
                     context = Utility.GetConversionResult<MIG_OEM086_GETDATA_Result>(item);
-                    Detail.AMT = item.Amt;
-                    Detail.BANKCD_CHQ = item.bankcd_chq;
-                    Detail.CHQGIRONO = item.chqgirono;
+                    detail.AMT = item.Amt;
+                    detail.BANKCD_CHQ = item.bankcd_chq;
+                    detail.CHQGIRONO = item.chqgirono;
                 }
             }
         }
@@ -1350,9 +1350,9 @@ namespace NorreVex.ViewModel
         }
 
         /// <summary>
-        /// Fills in the fixed and audit fields before validation. New documents get DOCNO 0, and
-        /// edits keep their number and also get modify stamps. BANKCD is always set to "1" here,
-        /// replacing any bank chosen in CurrentBank.
+        /// Fills in the fixed and audit fields before validation. New documents get DOCNO 0 and
+        /// create stamps, and edits keep their number and create stamps and also get modify
+        /// stamps. BANKCD is always set to "1" here, replacing any bank chosen in CurrentBank.
         /// </summary>
         private void MappingHeader()
         {
@@ -1360,9 +1360,9 @@ namespace NorreVex.ViewModel
             if (State != StateForm.Edit)
             {
                 CurrentHeader.DOCNO = new decimal(0);
+                CurrentHeader.CREATEDT = DateTime.Now;
+                CurrentHeader.CREATEBY = LoginInstance.UserCD;
             }
-            CurrentHeader.CREATEDT = DateTime.Now;
-            CurrentHeader.CREATEBY = LoginInstance.UserCD;
             CurrentHeader.COMPANYCD = CurrentPlant.COMPANYCD;
             CurrentHeader.ACCOUNTNO = "0";
             CurrentHeader.BANKCD = "1";
@@ -1377,7 +1377,7 @@ namespace NorreVex.ViewModel
         /// <summary>
         /// Turns a grid row into a save record. With isNew set, the header fields, hierarchy codes
         /// and fixed status flags are copied onto the row. The audit dates use the profile open
-        /// date, not the clock.
+        /// date, not the clock; a row loaded from a saved document keeps its create stamps.
         /// </summary>
         private OE201014 MappingDetail(MIG_OEM086_GETDATA_Result item, int? NoUrut, bool isNew)
         {
@@ -1411,8 +1411,11 @@ namespace NorreVex.ViewModel
                 detail.SALESPOINTCD = CurrentHeader.SALESPOINTCD;
                 detail.MODIFYBY = LoginInstance.UserCD;
                 detail.MODIFYDT = LoginInstance.activeProfile.OpenDT;
-                detail.CREATEBY = LoginInstance.UserCD;
-                detail.CREATEDT = LoginInstance.activeProfile.OpenDT;
+                if (item.ISLOCAL)
+                {
+                    detail.CREATEBY = LoginInstance.UserCD;
+                    detail.CREATEDT = LoginInstance.activeProfile.OpenDT;
+                }
                 // HELPERAMT keeps the amount the row had when it was loaded (set in
                 // PopulateHeaderDetail) for edits, and is 0 for new documents.
                 if (State == StateForm.Edit)

@@ -60,5 +60,19 @@ namespace NorreVex.Tests
             screen.PrintCommand.Execute(null);
             Assert.False(File.Exists(Path.Combine(ReportFolder, "rptGLR01C.rpt.xml")));
         }
+
+        [Fact]
+        public void ChangingTheSalesPointClearsTheDocumentNumber()
+        {
+            screen.MainObject.DOCNFROM = "1";
+            screen.MainObject.SALESPOINTCD = "SP2";
+            screen.MainObject.SALESPOINTCD = "SP1";
+            Assert.Null(screen.MainObject.DOCNFROM);
+
+            screen.PrintCommand.Execute(null);
+
+            Assert.Equal(new[] { "1", "2" }, Printed("rptGLR01C.rpt").Tables["OE201014"].Rows.Cast<DataRow>().Select(r => r["DOCNO"].ToString()));
+            Assert.Equal("0", Lines("1")[0].STPRINT);
+        }
     }
 }

@@ -52,5 +52,21 @@ namespace NorreVex.Tests
             Assert.Equal(new[] { "1", "2", "3" }, Column(Printed("RptGLR02C.rpt"), "OE201014", "DOCNO"));
             Assert.All(new[] { "1", "2", "3" }, d => Assert.Equal("1", Lines(d)[0].STPRINT));
         }
+
+        [Fact]
+        public void ChangingTheSalesPointClearsTheRange()
+        {
+            screen.MainObject.DOCNFROM = "3";
+            screen.MainObject.DOCTYPE = "2";
+            screen.MainObject.SALESPOINTCD = "SP2";
+            screen.MainObject.SALESPOINTCD = "SP1";
+            Assert.Null(screen.MainObject.DOCNFROM);
+            Assert.Null(screen.MainObject.DOCNOTO);
+
+            screen.PrintCommand.Execute(null);
+
+            Assert.Equal(new[] { "1", "3" }, Column(Printed("RptGLR02C.rpt"), "OE201014", "DOCNO"));
+            Assert.Equal(new[] { "1", "0", "1" }, new[] { "1", "2", "3" }.Select(d => Lines(d)[0].STPRINT));
+        }
     }
 }

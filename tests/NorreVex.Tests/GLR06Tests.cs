@@ -48,6 +48,24 @@ namespace NorreVex.Tests
 
             Assert.Empty(Answering(() => screen.PostingCommand.Execute(null)));
             Assert.Equal(new[] { "0", "0", "0" }, Flags());
+
+            Assert.Null(screen.MainObject.DOCNFROM);
+            screen.MainObject.DOCNOTO = "3";
+            Assert.Empty(Answering(() => screen.PostingCommand.Execute(null)));
+        }
+
+        [Fact]
+        public void ChangingTheSalesPointClearsTheRange()
+        {
+            screen.MainObject.DOCNFROM = "1";
+            screen.MainObject.DOCNOTO = "3";
+            screen.MainObject.SALESPOINTCD = "SP2";
+            screen.MainObject.SALESPOINTCD = "SP1";
+            Assert.Null(screen.MainObject.DOCNFROM);
+            Assert.Null(screen.MainObject.DOCNOTO);
+
+            Assert.Empty(Answering(() => screen.PostingCommand.Execute(null)));
+            Assert.Equal(new[] { "0", "0", "0" }, Flags());
         }
     }
 }

@@ -142,6 +142,28 @@ namespace NorreVex.Tests
         }
 
         [Fact]
+        public void CashCollectionFillsTheRowWhosePaymentTypeIsPicked()
+        {
+            Create("1", new object[] { "0", 500 });
+            Create("1", new object[] { "0", 200 });
+
+            Type(screen, "2", new object[] { "3", 200, "B02", "C-1" }, new object[] { "2", 300, "B01", "G-1" });
+            var first = screen.GridItemCollections[0];
+            first.PAYMENTTY = "1";
+            Assert.Equal(700, first.AMT);
+            Assert.Equal(300, screen.GridItemCollections[1].AMT);
+        }
+
+        [Fact]
+        public void ARowAddedAfterAMiddleRowIsDeletedTakesTheNextNumber()
+        {
+            Type(screen, "2", new object[] { "2", 300, "B01", "G-1" }, new object[] { "3", 200, "B02", "C-1" }, new object[] { "4", 100, "B01", "T-1" });
+            screen.ManipulateGridItem(screen.GridItemCollections[1], StateDetail.TableChild);
+            screen.AddNewGridRow();
+            Assert.Equal(new int?[] { 1, 3, 4 }, screen.GridItemCollections.Select(r => r.SEQNO));
+        }
+
+        [Fact]
         public void ADocumentOpenedFromTheLookupIsEditedAndDeleted()
         {
             Create("2", new object[] { "2", 300, "B01", "G-1" }, new object[] { "3", 200, "B02", "C-1" });
@@ -198,6 +220,13 @@ namespace NorreVex.Tests
             Assert.Empty(Answering(() => screen.SaveCommand.Execute(null)));
             Assert.Equal("There are duplicate data", screen.ValidationMessage);
             Assert.Equal(0, screen.LookupHeader2ProcessCount(null));
+        }
+
+        [Fact]
+        public void SaveTakesSeveralCashRows()
+        {
+            Assert.Equal(new[] { "Document Number : 1 Created" }, Create("1", new object[] { "0", 500 }, new object[] { "0", 200 }));
+            Assert.Equal(new decimal?[] { 500, 200 }, Lines("1").Select(l => l.AMT));
         }
     }
 }
