@@ -854,9 +854,8 @@ namespace NorreVex.ViewModel
             }
 
             // Two rows with the same payment type and cheque/giro number count as duplicates.
-            // Skip(1) counts every extra copy. Rows without a number, such as cash rows, are not
-            // compared.
-            countchq = GridItemCollections.Where(s => !string.IsNullOrEmpty(s.CHQGIRONO)).GroupBy(s => new { s.PAYMENTTY
+            // Skip(1) counts every extra copy. Cash rows carry no number and are not compared.
+            countchq = GridItemCollections.Where(s => s.PAYMENTTY != "0").GroupBy(s => new { s.PAYMENTTY
             , s.CHQGIRONO}).SelectMany(s => s.Skip(1)).ToList().Count;
 
             if (countchq >= 1)
