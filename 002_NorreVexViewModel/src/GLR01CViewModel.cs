@@ -428,8 +428,8 @@ namespace NorreVex.ViewModel
             if (ds != null && ds.Tables.Count > 1)
             
             {
-                // These table names must match the tables the report file expects, in the order the
-                // procedure returns them.
+                // These table names must match the tables the report file expects, in the order
+                // the procedure returns them.
                 ds.Tables[0].TableName = "AP001060";
                 ds.Tables[1].TableName = "OE201014";
                 // The document is flagged as printed only when a document number was given.
