@@ -754,7 +754,7 @@ namespace NorreVex.ViewModel
             if (State == StateForm.New)
             {
                 this.MainObject.RemoveEventHandlerPropertyChanged();
-                MainObject.COMPANYCD = CurrentPlant == null ? null : CurrentPlant.PLANTCD;
+                MainObject.COMPANYCD = CurrentPlant == null ? null : CurrentPlant.COMPANYCD;
                 MainObject.PLANTCD = CurrentPlant == null ? null : CurrentPlant.PLANTCD;
                 MainObject.BACD = CurrentBA == null ? null : CurrentBA.BACD;
                 MainObject.SALESPOINTCD = CurrentStockPoint == null ? null : CurrentStockPoint.SALESPOINTCD;
@@ -803,21 +803,21 @@ namespace NorreVex.ViewModel
                 FormulaFields.Add("User", LoginInstance.UserCD);
                 FormulaFields.Add("CompanyNM", temp.COMPANYNM);
                 FormulaFields.Add("Address1", temp.ADDRESS1);
-                FormulaFields.Add("Mark1", temp.MARK1.Trim());
-                FormulaFields.Add("Mark2", temp.MARK2.Trim());
-                FormulaFields.Add("Mark3", temp.MARK3.Trim());
-                FormulaFields.Add("Mark4", temp.MARK4.Trim());
-                FormulaFields.Add("Mark5", temp.MARK5.Trim());
-                FormulaFields.Add("Pic1", temp.PIC1.Trim());
-                FormulaFields.Add("Pic2", temp.PIC2.Trim());
-                FormulaFields.Add("Pic3", temp.PIC3.Trim());
-                FormulaFields.Add("Pic4", temp.PIC4.Trim());
-                FormulaFields.Add("Pic5", temp.PIC5.Trim());
-                FormulaFields.Add("Dest1", temp.DEST1.Trim());
-                FormulaFields.Add("Dest2", temp.DEST2.Trim());
-                FormulaFields.Add("Dest3", temp.DEST3.Trim());
-                FormulaFields.Add("Dest4", temp.DEST4.Trim());
-                FormulaFields.Add("Dest5", temp.DEST5.Trim());
+                FormulaFields.Add("Mark1", (temp.MARK1 ?? "").Trim());
+                FormulaFields.Add("Mark2", (temp.MARK2 ?? "").Trim());
+                FormulaFields.Add("Mark3", (temp.MARK3 ?? "").Trim());
+                FormulaFields.Add("Mark4", (temp.MARK4 ?? "").Trim());
+                FormulaFields.Add("Mark5", (temp.MARK5 ?? "").Trim());
+                FormulaFields.Add("Pic1", (temp.PIC1 ?? "").Trim());
+                FormulaFields.Add("Pic2", (temp.PIC2 ?? "").Trim());
+                FormulaFields.Add("Pic3", (temp.PIC3 ?? "").Trim());
+                FormulaFields.Add("Pic4", (temp.PIC4 ?? "").Trim());
+                FormulaFields.Add("Pic5", (temp.PIC5 ?? "").Trim());
+                FormulaFields.Add("Dest1", (temp.DEST1 ?? "").Trim());
+                FormulaFields.Add("Dest2", (temp.DEST2 ?? "").Trim());
+                FormulaFields.Add("Dest3", (temp.DEST3 ?? "").Trim());
+                FormulaFields.Add("Dest4", (temp.DEST4 ?? "").Trim());
+                FormulaFields.Add("Dest5", (temp.DEST5 ?? "").Trim());
                 FormulaFields.Add("Header1", temp.HEADER1);
                 FormulaFields.Add("Header2", temp.HEADER2);
             }

@@ -334,8 +334,8 @@ namespace NorreVex.ViewModel
                 MainObject.PLANTCD = CurrentPlant == null ? null : CurrentPlant.PLANTCD;
                 MainObject.BACD = CurrentBusinessArea == null ? null : CurrentBusinessArea.BACD;
                 MainObject.SALESPOINTCD = CurrentStockPoint == null ? null : CurrentStockPoint.SALESPOINTCD;
-                CurrentDOCNOFrom = new Mig_OE201011_S_Result();
-                CurrentDOCNOTo = new Mig_OE201011_S_Result();
+                CurrentDOCNOFrom = null;
+                CurrentDOCNOTo = null;
                 MainObject.AddEventHandlerPropertyChanged(MainObject_PropertyChanged);
             }
         }
@@ -450,21 +450,21 @@ namespace NorreVex.ViewModel
                 FormulaFields.Add("User", LoginInstance.UserCD);
                 FormulaFields.Add("CompanyNM", HeaderInfo.COMPANYNM);
                 FormulaFields.Add("Address1", HeaderInfo.ADDRESS1);
-                FormulaFields.Add("Mark1", HeaderInfo.MARK1.Trim());
-                FormulaFields.Add("Mark2", HeaderInfo.MARK2.Trim());
-                FormulaFields.Add("Mark3", HeaderInfo.MARK3.Trim());
-                FormulaFields.Add("Mark4", HeaderInfo.MARK4.Trim());
-                FormulaFields.Add("Mark5", HeaderInfo.MARK5.Trim());
-                FormulaFields.Add("Pic1", HeaderInfo.PIC1.Trim());
-                FormulaFields.Add("Pic2", HeaderInfo.PIC2.Trim());
-                FormulaFields.Add("Pic3", HeaderInfo.PIC3.Trim());
-                FormulaFields.Add("Pic4", HeaderInfo.PIC4.Trim());
-                FormulaFields.Add("Pic5", HeaderInfo.PIC5.Trim());
-                FormulaFields.Add("Dest1", HeaderInfo.DEST1.Trim());
-                FormulaFields.Add("Dest2", HeaderInfo.DEST2.Trim());
-                FormulaFields.Add("Dest3", HeaderInfo.DEST3.Trim());
-                FormulaFields.Add("Dest4", HeaderInfo.DEST4.Trim());
-                FormulaFields.Add("Dest5", HeaderInfo.DEST5.Trim());
+                FormulaFields.Add("Mark1", (HeaderInfo.MARK1 ?? "").Trim());
+                FormulaFields.Add("Mark2", (HeaderInfo.MARK2 ?? "").Trim());
+                FormulaFields.Add("Mark3", (HeaderInfo.MARK3 ?? "").Trim());
+                FormulaFields.Add("Mark4", (HeaderInfo.MARK4 ?? "").Trim());
+                FormulaFields.Add("Mark5", (HeaderInfo.MARK5 ?? "").Trim());
+                FormulaFields.Add("Pic1", (HeaderInfo.PIC1 ?? "").Trim());
+                FormulaFields.Add("Pic2", (HeaderInfo.PIC2 ?? "").Trim());
+                FormulaFields.Add("Pic3", (HeaderInfo.PIC3 ?? "").Trim());
+                FormulaFields.Add("Pic4", (HeaderInfo.PIC4 ?? "").Trim());
+                FormulaFields.Add("Pic5", (HeaderInfo.PIC5 ?? "").Trim());
+                FormulaFields.Add("Dest1", (HeaderInfo.DEST1 ?? "").Trim());
+                FormulaFields.Add("Dest2", (HeaderInfo.DEST2 ?? "").Trim());
+                FormulaFields.Add("Dest3", (HeaderInfo.DEST3 ?? "").Trim());
+                FormulaFields.Add("Dest4", (HeaderInfo.DEST4 ?? "").Trim());
+                FormulaFields.Add("Dest5", (HeaderInfo.DEST5 ?? "").Trim());
                 FormulaFields.Add("Header1", HeaderInfo.HEADER1);
                 FormulaFields.Add("Header2", HeaderInfo.HEADER2);
             }
@@ -523,14 +523,14 @@ namespace NorreVex.ViewModel
                 case "BACD":
                     if (obj.BACD != null)
                     {
-                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')", EscapeSqlValue(CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant.PLANTCD), EscapeSqlValue(obj.BACD));
+                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')", EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(obj.BACD));
                         Result = ((IList<Mig_SY102010_S_Result>)LookupBusinessAreaProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
                 case "SALESPOINTCD":
                     if (obj.SALESPOINTCD != null)
                     {
-                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')", EscapeSqlValue(CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBusinessArea.BACD), EscapeSqlValue(obj.SALESPOINTCD));
+                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')", EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBusinessArea == null ? null : CurrentBusinessArea.BACD), EscapeSqlValue(obj.SALESPOINTCD));
                         Result = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
@@ -539,14 +539,14 @@ namespace NorreVex.ViewModel
                     {
                         // DOCNO is a number, so it is formatted straight into the quotes without
                         // escaping.
-                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}' and DOCNO = '{4}')", EscapeSqlValue(CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBusinessArea.BACD), EscapeSqlValue(CurrentStockPoint.SALESPOINTCD), obj.DOCNOFROM);
+                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}' and DOCNO = '{4}')", EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBusinessArea == null ? null : CurrentBusinessArea.BACD), EscapeSqlValue(CurrentStockPoint == null ? null : CurrentStockPoint.SALESPOINTCD), obj.DOCNOFROM);
                         Result = ((IList<Mig_OE201011_S_Result>)LookupDOCNOProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
                 case "DOCNOTO":
                     if (obj.DOCNOTO != null)
                     {
-                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}' and DOCNO = '{4}')", EscapeSqlValue(CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBusinessArea.BACD), EscapeSqlValue(CurrentStockPoint.SALESPOINTCD), obj.DOCNOTO);
+                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}' and DOCNO = '{4}')", EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBusinessArea == null ? null : CurrentBusinessArea.BACD), EscapeSqlValue(CurrentStockPoint == null ? null : CurrentStockPoint.SALESPOINTCD), obj.DOCNOTO);
                         Result = ((IList<Mig_OE201011_S_Result>)LookupDOCNOProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;

@@ -311,23 +311,22 @@ namespace NorreVex.ViewModel
 
                 FormulaFields.Add("CompanyNM", firstMigFormulaReport.COMPANYNM);
                 FormulaFields.Add("Address1", firstMigFormulaReport.ADDRESS1);
-                // Trim throws if any MARK, PIC or DEST column comes back null, so these columns
-                // must hold non-null text.
-                FormulaFields.Add("Mark1", firstMigFormulaReport.MARK1.Trim());
-                FormulaFields.Add("Mark2", firstMigFormulaReport.MARK2.Trim());
-                FormulaFields.Add("Mark3", firstMigFormulaReport.MARK3.Trim());
-                FormulaFields.Add("Mark4", firstMigFormulaReport.MARK4.Trim());
-                FormulaFields.Add("Mark5", firstMigFormulaReport.MARK5.Trim());
-                FormulaFields.Add("Pic1", firstMigFormulaReport.PIC1.Trim());
-                FormulaFields.Add("Pic2", firstMigFormulaReport.PIC2.Trim());
-                FormulaFields.Add("Pic3", firstMigFormulaReport.PIC3.Trim());
-                FormulaFields.Add("Pic4", firstMigFormulaReport.PIC4.Trim());
-                FormulaFields.Add("Pic5", firstMigFormulaReport.PIC5.Trim());
-                FormulaFields.Add("Dest1", firstMigFormulaReport.DEST1.Trim());
-                FormulaFields.Add("Dest2", firstMigFormulaReport.DEST2.Trim());
-                FormulaFields.Add("Dest3", firstMigFormulaReport.DEST3.Trim());
-                FormulaFields.Add("Dest4", firstMigFormulaReport.DEST4.Trim());
-                FormulaFields.Add("Dest5", firstMigFormulaReport.DEST5.Trim());
+                // A MARK, PIC or DEST column that comes back null is trimmed as empty text.
+                FormulaFields.Add("Mark1", (firstMigFormulaReport.MARK1 ?? "").Trim());
+                FormulaFields.Add("Mark2", (firstMigFormulaReport.MARK2 ?? "").Trim());
+                FormulaFields.Add("Mark3", (firstMigFormulaReport.MARK3 ?? "").Trim());
+                FormulaFields.Add("Mark4", (firstMigFormulaReport.MARK4 ?? "").Trim());
+                FormulaFields.Add("Mark5", (firstMigFormulaReport.MARK5 ?? "").Trim());
+                FormulaFields.Add("Pic1", (firstMigFormulaReport.PIC1 ?? "").Trim());
+                FormulaFields.Add("Pic2", (firstMigFormulaReport.PIC2 ?? "").Trim());
+                FormulaFields.Add("Pic3", (firstMigFormulaReport.PIC3 ?? "").Trim());
+                FormulaFields.Add("Pic4", (firstMigFormulaReport.PIC4 ?? "").Trim());
+                FormulaFields.Add("Pic5", (firstMigFormulaReport.PIC5 ?? "").Trim());
+                FormulaFields.Add("Dest1", (firstMigFormulaReport.DEST1 ?? "").Trim());
+                FormulaFields.Add("Dest2", (firstMigFormulaReport.DEST2 ?? "").Trim());
+                FormulaFields.Add("Dest3", (firstMigFormulaReport.DEST3 ?? "").Trim());
+                FormulaFields.Add("Dest4", (firstMigFormulaReport.DEST4 ?? "").Trim());
+                FormulaFields.Add("Dest5", (firstMigFormulaReport.DEST5 ?? "").Trim());
                 FormulaFields.Add("Header1", firstMigFormulaReport.HEADER1);
                 FormulaFields.Add("Header2", firstMigFormulaReport.HEADER2);
             }
@@ -388,9 +387,9 @@ namespace NorreVex.ViewModel
                     if (row.BACD != null)
                     {
                         // The business-area lookup is filtered by the selected plant's company and
-                        // plant, so CurrentPlant must be non-null when BACD is typed.
+                        // plant; with no plant selected it finds nothing.
                         CurrentWhere = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')",
-                                                        EscapeSqlValue(CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant.PLANTCD), EscapeSqlValue(row.BACD));
+                                                        EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(row.BACD));
                         currentLookupData = ((IList<Mig_SY102010_S_Result>)LookupBusinessAreaProcessFilter(0, 1, CurrentWhere, null)).FirstOrDefault();
                     }
                     break;
@@ -398,10 +397,10 @@ namespace NorreVex.ViewModel
                 case "SALESPOINTCD":
                     if (row.SALESPOINTCD != null)
                     {
-                        // The sales-point lookup needs both CurrentPlant and CurrentBusinessArea
-                        // to be non-null, because their codes form part of the filter.
+                        // The codes of CurrentPlant and CurrentBusinessArea form part of the
+                        // filter; with either one unselected the lookup finds nothing.
                         CurrentWhere = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')",
-                                                        EscapeSqlValue(CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBusinessArea.BACD), EscapeSqlValue(row.SALESPOINTCD));
+                                                        EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBusinessArea == null ? null : CurrentBusinessArea.BACD), EscapeSqlValue(row.SALESPOINTCD));
                         currentLookupData = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, CurrentWhere, null)).FirstOrDefault();
                     }
                     break;

@@ -327,23 +327,23 @@ namespace NorreVex.ViewModel
                 FormulaFields.Add("User", LoginInstance.UserCD);
                 FormulaFields.Add("CompanyNM", head.COMPANYNM);
                 FormulaFields.Add("Address1", head.ADDRESS1);
-                // The MARK, PIC and DEST values are trimmed, so each must be non-null when a head
-                // row exists.
-                FormulaFields.Add("Mark1", head.MARK1.Trim());
-                FormulaFields.Add("Mark2", head.MARK2.Trim());
-                FormulaFields.Add("Mark3", head.MARK3.Trim());
-                FormulaFields.Add("Mark4", head.MARK4.Trim());
-                FormulaFields.Add("Mark5", head.MARK5.Trim());
-                FormulaFields.Add("Pic1", head.PIC1.Trim());
-                FormulaFields.Add("Pic2", head.PIC2.Trim());
-                FormulaFields.Add("Pic3", head.PIC3.Trim());
-                FormulaFields.Add("Pic4", head.PIC4.Trim());
-                FormulaFields.Add("Pic5", head.PIC5.Trim());
-                FormulaFields.Add("Dest1", head.DEST1.Trim());
-                FormulaFields.Add("Dest2", head.DEST2.Trim());
-                FormulaFields.Add("Dest3", head.DEST3.Trim());
-                FormulaFields.Add("Dest4", head.DEST4.Trim());
-                FormulaFields.Add("Dest5", head.DEST5.Trim());
+                // The MARK, PIC and DEST values are trimmed; a null one is passed as empty text
+                // when a head row exists.
+                FormulaFields.Add("Mark1", (head.MARK1 ?? "").Trim());
+                FormulaFields.Add("Mark2", (head.MARK2 ?? "").Trim());
+                FormulaFields.Add("Mark3", (head.MARK3 ?? "").Trim());
+                FormulaFields.Add("Mark4", (head.MARK4 ?? "").Trim());
+                FormulaFields.Add("Mark5", (head.MARK5 ?? "").Trim());
+                FormulaFields.Add("Pic1", (head.PIC1 ?? "").Trim());
+                FormulaFields.Add("Pic2", (head.PIC2 ?? "").Trim());
+                FormulaFields.Add("Pic3", (head.PIC3 ?? "").Trim());
+                FormulaFields.Add("Pic4", (head.PIC4 ?? "").Trim());
+                FormulaFields.Add("Pic5", (head.PIC5 ?? "").Trim());
+                FormulaFields.Add("Dest1", (head.DEST1 ?? "").Trim());
+                FormulaFields.Add("Dest2", (head.DEST2 ?? "").Trim());
+                FormulaFields.Add("Dest3", (head.DEST3 ?? "").Trim());
+                FormulaFields.Add("Dest4", (head.DEST4 ?? "").Trim());
+                FormulaFields.Add("Dest5", (head.DEST5 ?? "").Trim());
                 FormulaFields.Add("Header1", head.HEADER1);
                 FormulaFields.Add("Header2", head.HEADER2);
             }
@@ -401,9 +401,9 @@ namespace NorreVex.ViewModel
                 case "BACD":
                     if (obj.BACD != null)
                     {
-                        // This reads CurrentPlant without a null check. If an earlier plant lookup
-                        // failed and set CurrentPlant to null, this line throws.
-                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')", EscapeSqlValue(CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant.PLANTCD), EscapeSqlValue(obj.BACD));
+                        // If an earlier plant lookup failed and set CurrentPlant to null, the
+                        // filter has no plant and the code is not found.
+                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')", EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(obj.BACD));
                         Result = ((IList<Mig_SY102010_S_Result>)LookupBusinessAreaProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
@@ -412,8 +412,8 @@ namespace NorreVex.ViewModel
                     {
                         // The filter is built from the current plant and business area, so a sales
                         // point is only found under the selected hierarchy. A null
-                        // CurrentBusinessArea throws here.
-                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')", EscapeSqlValue(CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBusinessArea.BACD), EscapeSqlValue(obj.SALESPOINTCD));
+                        // CurrentBusinessArea finds nothing.
+                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')", EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBusinessArea == null ? null : CurrentBusinessArea.BACD), EscapeSqlValue(obj.SALESPOINTCD));
                         Result = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;

@@ -345,9 +345,8 @@ namespace NorreVex.ViewModel
             {
                 MainObject.RemoveEventHandlerPropertyChanged();
 
-                // COMPANYCD is filled from CurrentPlant.PLANTCD here, while the plant setter takes
-                // it from CurrentPlant.COMPANYCD.
-                MainObject.COMPANYCD = CurrentPlant == null ? null : CurrentPlant.PLANTCD;
+                // COMPANYCD is filled from CurrentPlant.COMPANYCD here, as the plant setter does.
+                MainObject.COMPANYCD = CurrentPlant == null ? null : CurrentPlant.COMPANYCD;
                 MainObject.PLANTCD = CurrentPlant == null ? null : CurrentPlant.PLANTCD;
                 MainObject.BACD = CurrentBA == null ? null : CurrentBA.BACD;
                 MainObject.SALESPOINTCD = CurrentStockPoint == null ? null : CurrentStockPoint.SALESPOINTCD;
@@ -401,23 +400,23 @@ namespace NorreVex.ViewModel
 
                 FormulaFields.Add("CompanyNM", f.COMPANYNM);
                 FormulaFields.Add("Address1", f.ADDRESS1);
-                // Trim is called straight on these fields, so the header only builds when the row
-                // has them all filled.
-                FormulaFields.Add("Mark1", f.MARK1.Trim());
-                FormulaFields.Add("Mark2", f.MARK2.Trim());
-                FormulaFields.Add("Mark3", f.MARK3.Trim());
-                FormulaFields.Add("Mark4", f.MARK4.Trim());
-                FormulaFields.Add("Mark5", f.MARK5.Trim());
-                FormulaFields.Add("Pic1", f.PIC1.Trim());
-                FormulaFields.Add("Pic2", f.PIC2.Trim());
-                FormulaFields.Add("Pic3", f.PIC3.Trim());
-                FormulaFields.Add("Pic4", f.PIC4.Trim());
-                FormulaFields.Add("Pic5", f.PIC5.Trim());
-                FormulaFields.Add("Dest1",f.DEST1.Trim());
-                FormulaFields.Add("Dest2", f.DEST2.Trim());
-                FormulaFields.Add("Dest3",f.DEST3.Trim());
-                FormulaFields.Add("Dest4",f.DEST4.Trim());
-                FormulaFields.Add("Dest5",f.DEST5.Trim());
+                // A null field in the row is trimmed as empty text, so the header also builds when
+                // the row leaves some of them unset.
+                FormulaFields.Add("Mark1", (f.MARK1 ?? "").Trim());
+                FormulaFields.Add("Mark2", (f.MARK2 ?? "").Trim());
+                FormulaFields.Add("Mark3", (f.MARK3 ?? "").Trim());
+                FormulaFields.Add("Mark4", (f.MARK4 ?? "").Trim());
+                FormulaFields.Add("Mark5", (f.MARK5 ?? "").Trim());
+                FormulaFields.Add("Pic1", (f.PIC1 ?? "").Trim());
+                FormulaFields.Add("Pic2", (f.PIC2 ?? "").Trim());
+                FormulaFields.Add("Pic3", (f.PIC3 ?? "").Trim());
+                FormulaFields.Add("Pic4", (f.PIC4 ?? "").Trim());
+                FormulaFields.Add("Pic5", (f.PIC5 ?? "").Trim());
+                FormulaFields.Add("Dest1",(f.DEST1 ?? "").Trim());
+                FormulaFields.Add("Dest2", (f.DEST2 ?? "").Trim());
+                FormulaFields.Add("Dest3",(f.DEST3 ?? "").Trim());
+                FormulaFields.Add("Dest4",(f.DEST4 ?? "").Trim());
+                FormulaFields.Add("Dest5",(f.DEST5 ?? "").Trim());
                 FormulaFields.Add("Header1", f.HEADER1);
                 FormulaFields.Add("Header2", f.HEADER2);
             }
@@ -536,8 +535,8 @@ namespace NorreVex.ViewModel
 
                     break;
                 case "VEHICLEFROM":
-                    // An empty vehicle code skips the lookup, but r stays null, so the "not found"
-                    // message below still appears.
+                    // An empty vehicle code skips the lookup and leaves query empty, so no "not
+                    // found" message appears below.
                     if (!string.IsNullOrEmpty(m.VEHICLEFROM))
                     {
                         query = "COMPANYCD = '{0}' " +
@@ -578,9 +577,11 @@ namespace NorreVex.ViewModel
 
             }
 
-            // Only vehicle codes report a miss. A plant, business area or sales point code that
-            // finds no row leaves the Current* selection as it was, with no message.
+            // Only a vehicle code that was looked up reports a miss. A plant, business area or
+            // sales point code that finds no row leaves the Current* selection as it was, with no
+            // message.
             if (r == null
+                && query != ""
                 &&
                 (
                     e.PropertyName == "VEHICLEFROM"

@@ -390,23 +390,23 @@ namespace NorreVex.ViewModel
             var sign = Common.service.MIG_FormulaReport(LoginInstance.activeProfile.CompanyCD, MainObject.PLANTCD, mainObject.BACD, mainObject.SALESPOINTCD, "OEM083").FirstOrDefault();
             if (sign != null)
             {
-                // The mark, pic and dest values are trimmed, so each one must be non-null; the two
+                // The mark, pic and dest values are trimmed, a null one as empty text; the two
                 // header values are passed through untrimmed.
-                FormulaFields.Add("Mark1", sign.MARK1.Trim());
-                FormulaFields.Add("Mark2", sign.MARK2.Trim());
-                FormulaFields.Add("Mark3", sign.MARK3.Trim());
-                FormulaFields.Add("Mark4", sign.MARK4.Trim());
-                FormulaFields.Add("Mark5", sign.MARK5.Trim());
-                FormulaFields.Add("Pic1",  sign.PIC1.Trim());
-                FormulaFields.Add("Pic2",  sign.PIC2.Trim());
-                FormulaFields.Add("Pic3",  sign.PIC3.Trim());
-                FormulaFields.Add("Pic4",  sign.PIC4.Trim());
-                FormulaFields.Add("Pic5",  sign.PIC5.Trim());
-                FormulaFields.Add("Dest1", sign.DEST1.Trim());
-                FormulaFields.Add("Dest2", sign.DEST2.Trim());
-                FormulaFields.Add("Dest3", sign.DEST3.Trim());
-                FormulaFields.Add("Dest4", sign.DEST4.Trim());
-                FormulaFields.Add("Dest5", sign.DEST5.Trim());
+                FormulaFields.Add("Mark1", (sign.MARK1 ?? "").Trim());
+                FormulaFields.Add("Mark2", (sign.MARK2 ?? "").Trim());
+                FormulaFields.Add("Mark3", (sign.MARK3 ?? "").Trim());
+                FormulaFields.Add("Mark4", (sign.MARK4 ?? "").Trim());
+                FormulaFields.Add("Mark5", (sign.MARK5 ?? "").Trim());
+                FormulaFields.Add("Pic1",  (sign.PIC1 ?? "").Trim());
+                FormulaFields.Add("Pic2",  (sign.PIC2 ?? "").Trim());
+                FormulaFields.Add("Pic3",  (sign.PIC3 ?? "").Trim());
+                FormulaFields.Add("Pic4",  (sign.PIC4 ?? "").Trim());
+                FormulaFields.Add("Pic5",  (sign.PIC5 ?? "").Trim());
+                FormulaFields.Add("Dest1", (sign.DEST1 ?? "").Trim());
+                FormulaFields.Add("Dest2", (sign.DEST2 ?? "").Trim());
+                FormulaFields.Add("Dest3", (sign.DEST3 ?? "").Trim());
+                FormulaFields.Add("Dest4", (sign.DEST4 ?? "").Trim());
+                FormulaFields.Add("Dest5", (sign.DEST5 ?? "").Trim());
                 FormulaFields.Add("Header1", sign.HEADER1);
                 FormulaFields.Add("Header2", sign.HEADER2);
             }
@@ -473,14 +473,14 @@ namespace NorreVex.ViewModel
                 case "BACD":
                     if (sen.BACD != null)
                     {
-                        where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')", EscapeSql(CurrentPlant.COMPANYCD), EscapeSql(CurrentPlant.PLANTCD), EscapeSql(sen.BACD));
+                        where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')", EscapeSql(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSql(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSql(sen.BACD));
                         hasil = ((IList<Mig_SY102010_S_Result>)LookupBusinessAreaProcessFilter(0, 1, where, null)).FirstOrDefault();
                     }
                     break;
                 case "SALESPOINTCD":
                     if (sen.SALESPOINTCD != null)
                     {
-                        where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')", EscapeSql(CurrentPlant.COMPANYCD), EscapeSql(CurrentPlant.PLANTCD), EscapeSql(CurrentBusinessArea.BACD), EscapeSql(sen.SALESPOINTCD));
+                        where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')", EscapeSql(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSql(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSql(CurrentBusinessArea == null ? null : CurrentBusinessArea.BACD), EscapeSql(sen.SALESPOINTCD));
                         hasil = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, where, null)).FirstOrDefault();
                     }
                     break;

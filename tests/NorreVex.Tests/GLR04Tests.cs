@@ -51,5 +51,39 @@ namespace NorreVex.Tests
 
             Assert.False(IsPrinted("rptGLR04.rpt"));
         }
+
+        [Fact]
+        public void AnotherSalesPointClearsTheDocumentRange()
+        {
+            screen.MainObject.DOCNOFROM = 1002m;
+            screen.MainObject.DOCNOTO = 1003m;
+
+            screen.MainObject.SALESPOINTCD = "SP2";
+
+            Assert.Null(screen.MainObject.DOCNOFROM);
+            Assert.Null(screen.MainObject.DOCNOTO);
+            screen.PrintCommand.Execute(null);
+            Assert.Equal(new[] { "2001" }, Column(Printed("rptGLR04.rpt").Tables[0], "DOCNO"));
+        }
+
+        [Fact]
+        public void ACodeTypedUnderAnUnknownPlantOrSalesPointSaysNotFound()
+        {
+            screen.MainObject.PLANTCD = "P09";
+            screen.MainObject.BACD = "BA1";
+
+            Assert.Equal("Data Not Found", screen.ValidationMessage);
+            Assert.Null(screen.MainObject.BACD);
+
+            screen.MainObject.PLANTCD = "P01";
+            screen.MainObject.BACD = "BA1";
+            screen.MainObject.SALESPOINTCD = "SP9";
+            screen.MainObject.DOCNOFROM = 1001m;
+
+            Assert.Null(screen.MainObject.DOCNOFROM);
+            screen.MainObject.SALESPOINTCD = "SP1";
+            screen.MainObject.DOCNOFROM = 1001m;
+            Assert.Equal(1001m, screen.MainObject.DOCNOTO);
+        }
     }
 }

@@ -54,5 +54,23 @@ namespace NorreVex.Tests
             screen.PrintCommand.Execute(null);
             Assert.False(IsPrinted("rptOEED41_Vehicle_Brand.rpt"));
         }
+
+        [Fact]
+        public void AnAreaOrSalesPointTypedUnderAnUnknownParentSaysNotFound()
+        {
+            screen.MainObject.PLANTCD = "P09";
+            screen.MainObject.BACD = "BA1";
+
+            Assert.Equal("Data Not Found", screen.ValidationMessage);
+            Assert.Null(screen.MainObject.BACD);
+
+            screen.MainObject.PLANTCD = "P01";
+            screen.MainObject.BACD = "BA9";
+            screen.MainObject.SALESPOINTCD = "SP1";
+
+            Assert.Null(screen.MainObject.SALESPOINTCD);
+            screen.MainObject.BACD = "BA1";
+            Assert.Equal("BA1", screen.CurrentBusinessArea.BACD);
+        }
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using DAL.DomainObject;
+using NorreVex.Stubs;
 using NorreVex.ViewModel;
 using Xunit;
 
@@ -59,6 +61,21 @@ namespace NorreVex.Tests
             screen.PrintCommand.Execute(null);
 
             Assert.False(IsPrinted("rptOEED45Sum.rpt"));
+        }
+
+        [Fact]
+        public void AHeaderRowWithEmptySignatureLinesStillPrints()
+        {
+            typeof(NorreVexService).GetMethod("Execute", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Common.service,
+                new object[] { "UPDATE FORMULAREPORT SET MARK4 = NULL, PIC4 = NULL, DEST5 = NULL WHERE REPORTCD = 'OEED45'", new object[0] });
+
+            screen.PrintCommand.Execute(null);
+
+            var formulas = Formulas(Printed("rptOEED45Sum.rpt"));
+            Assert.Equal("Made by", formulas["Mark1"]);
+            Assert.Equal("", formulas["Mark4"]);
+            Assert.Equal("", formulas["Dest5"]);
+            Assert.Equal("VEHICLE REPORT", formulas["Header1"]);
         }
     }
 }
