@@ -426,7 +426,7 @@ namespace NorreVex.ViewModel
             {
                 if (IsValidOnSubmit())
                 {
-                    List<Mig_SY109022_S_Result> selectedGroup = GridItemCollections.Where(s => DeletedItem.Contains(s.USGRUPCD)).ToList();
+                    List<Mig_SY109022_S_Result> selectedGroup = GridItemCollections.Where(s => DeletedItem != null && DeletedItem.Contains(s.USGRUPCD)).ToList();
 
                     List<SY109022> deleteItems = new List<SY109022>();
                     foreach (Mig_SY109022_S_Result item in selectedGroup)

@@ -134,11 +134,11 @@ namespace NorreVex.ViewModel
             get { return currentLookForm; }
             // Selecting a screen from the lookup loads the header and the grid using the plant,
             // business area and sales point currently chosen. Those must be set before the
-            // selection, or the filter build throws.
+            // selection, or nothing is loaded.
             set
             {
                 currentLookForm = value;
-                if (currentLookForm != null)
+                if (currentLookForm != null && CurrentPlant != null && CurrentBusinessArea != null && CurrentSalesPoint != null)
                 {
                     PopulateHeaderDetail(currentLookForm.FORMCD);
                     IsEditEnabled = true;
@@ -563,9 +563,8 @@ namespace NorreVex.ViewModel
             {
                 if (IsValidOnSubmit() && GridItemCollections != null)
                 {
-                    // DeletedItem is used without a null check, so deleting before any row was
-                    // marked throws. The exception message ends up in ValidationMessage.
-                    List<Mig_SY109032_S_Result> deletedItems = GridItemCollections.Where(s => DeletedItem.Contains(s.USERCD)).ToList();
+                    // DeletedItem is null until a row was marked, and then no row is deleted.
+                    List<Mig_SY109032_S_Result> deletedItems = GridItemCollections.Where(s => DeletedItem != null && DeletedItem.Contains(s.USERCD)).ToList();
                     List<SY109032> dataList = new List<SY109032>();
 
                     foreach (Mig_SY109032_S_Result s in deletedItems)

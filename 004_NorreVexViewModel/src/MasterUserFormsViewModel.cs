@@ -501,7 +501,7 @@ namespace NorreVex.ViewModel
             {
                 if (IsValidOnSubmit() && GridItemCollections != null)
                 {
-                    List<Mig_SY109032_S_Result> itemCollections = GridItemCollections.Where(s => DeletedItem.Contains(s.FORMCD)).ToList();
+                    List<Mig_SY109032_S_Result> itemCollections = GridItemCollections.Where(s => DeletedItem != null && DeletedItem.Contains(s.FORMCD)).ToList();
                     List<SY109032> mySY109032Collections = new List<SY109032>();
 
                     foreach (Mig_SY109032_S_Result item in itemCollections)

@@ -406,8 +406,8 @@ namespace NorreVex.ViewModel
                 if (IsValidOnSubmit())
                 {
                     // Only rows whose form code is in DeletedItem are sent; DeletedItem is null
-                    // until ManipulateGridItem has run, so it must be filled before this step.
-                    List<Mig_SY109022_S_Result> deleteItems = GridItemCollections.Where(s => DeletedItem.Contains(s.FORMCD)).ToList<Mig_SY109022_S_Result>();
+                    // until ManipulateGridItem has run, and then no row is sent.
+                    List<Mig_SY109022_S_Result> deleteItems = GridItemCollections.Where(s => DeletedItem != null && DeletedItem.Contains(s.FORMCD)).ToList<Mig_SY109022_S_Result>();
                     List<SY109022> temp = new List<SY109022>();
                     SY109022 item;
                     foreach (Mig_SY109022_S_Result s in deleteItems)

@@ -94,7 +94,7 @@ namespace NorreVex.ViewModel
             set
             {
                 currentLookGroup = value;
-                if(currentLookGroup != null)
+                if(currentLookGroup != null && CurrentPlant != null && CurrentBusinessArea != null && CurrentSalesPoint != null)
                 {
                     NewAddedItem = null;
                     DeletedItem = null;
@@ -545,7 +545,7 @@ namespace NorreVex.ViewModel
                 {
                     if (GridItemCollections != null)
                     {
-                        var items = GridItemCollections.Where(s => DeletedItem.Contains(s.USERCD)).ToList();
+                        var items = GridItemCollections.Where(s => DeletedItem != null && DeletedItem.Contains(s.USERCD)).ToList();
                         List<SY109023> usergroup = new List<SY109023>();
 
 

@@ -108,7 +108,7 @@ namespace NorreVex.ViewModel
                 if (currentLookMasterUser != null)
                 {
                     CurrentMasterUser = Common.service.GetSY109031ByID(currentLookMasterUser.USERCD, currentLookMasterUser.COMPANYCD, currentLookMasterUser.PLANTCD, currentLookMasterUser.BACD, currentLookMasterUser.SALESPOINTCD);
-                    if(!string.IsNullOrEmpty(CurrentMasterUser.USERPASS)) RetypePassword = CurrentMasterUser.USERPASS;
+                    RetypePassword = CurrentMasterUser.USERPASS;
 
 
                     IsEditEnabled = true;

@@ -76,5 +76,23 @@ namespace NorreVex.Tests
             Assert.Equal(new[] { "U02" }, Stored("OEM01").Select(r => r.USERCD));
             Assert.Single(Stored("OEM02"));
         }
+
+        [Fact]
+        public void AScreenPickedBeforeTheBusinessAreaAndSalesPointLoadsOnceTheyArePicked()
+        {
+            AddUsersTo("OEM01", "U01");
+
+            screen.CurrentPlant = Pick<Mig_SY101010_S_Result>(screen.LookupPlantProcessFilter(0, 10, "PLANTCD = 'P02'", null));
+            Look("OEM01");
+            Assert.Null(screen.GridItemCollections);
+            Assert.False(screen.IsEditEnabled);
+
+            screen.CurrentPlant = Pick<Mig_SY101010_S_Result>(screen.LookupPlantProcessFilter(0, 10, "PLANTCD = 'P01'", null));
+            screen.CurrentBusinessArea = Pick<Mig_SY102010_S_Result>(screen.LookupBusinessAreaProcessFilter(0, 10, "PLANTCD = 'P01' and BACD = 'BA1'", null));
+            screen.CurrentSalesPoint = Pick<Mig_SY103010_S_Result>(screen.LookupSalesPointProcessFilter(0, 10, "PLANTCD = 'P01' and SALESPOINTCD = 'SP1'", null));
+            Look("OEM01");
+            Assert.Equal(new[] { "U01" }, screen.GridItemCollections.Select(r => r.USERCD));
+            Assert.True(screen.IsEditEnabled);
+        }
     }
 }

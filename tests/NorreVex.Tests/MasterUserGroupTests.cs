@@ -83,6 +83,24 @@ namespace NorreVex.Tests
         }
 
         [Fact]
+        public void AGroupPickedBeforeTheBusinessAreaAndSalesPointLoadsOnceTheyArePicked()
+        {
+            AddMembers("SLS", "U01");
+
+            screen.CurrentPlant = Pick<Mig_SY101010_S_Result>(screen.LookupPlantProcessFilter(0, 10, "PLANTCD = 'P02'", null));
+            Look("SLS");
+            Assert.Null(screen.GridItemCollections);
+            Assert.False(screen.IsEditEnabled);
+
+            screen.CurrentPlant = Pick<Mig_SY101010_S_Result>(screen.LookupPlantProcessFilter(0, 10, "PLANTCD = 'P01'", null));
+            screen.CurrentBusinessArea = Pick<Mig_SY102010_S_Result>(screen.LookupBusinessAreaProcessFilter(0, 10, "PLANTCD = 'P01' and BACD = 'BA1'", null));
+            screen.CurrentSalesPoint = Pick<Mig_SY103010_S_Result>(screen.LookupSalesPointProcessFilter(0, 10, "PLANTCD = 'P01' and SALESPOINTCD = 'SP1'", null));
+            Look("SLS");
+            Assert.Equal(new[] { "U01" }, screen.GridItemCollections.Select(r => r.USERCD));
+            Assert.True(screen.IsEditEnabled);
+        }
+
+        [Fact]
         public void SaveWithoutAGroupStoresNothing()
         {
             screen.NewCommand.Execute(null);
