@@ -539,11 +539,11 @@ namespace NorreVex.ViewModel
             {
                 CurrentHeader.RemoveEventHandlerPropertyChanged();
 
+                CurrentHeader = new SurveyHeader();
                 CurrentHeader.COMPANYCD = CurrentPlant == null ? null : CurrentPlant.COMPANYCD;
                 CurrentHeader.PLANTCD = CurrentPlant == null ? null : CurrentPlant.PLANTCD;
                 CurrentHeader.BACD = CurrentBA == null ? null : CurrentBA.BACD;
                 CurrentHeader.SALESPOINTCD = CurrentSalesPoint == null ? null : CurrentSalesPoint.SALESPOINTCD;
-                CurrentHeader = new SurveyHeader();
                 CurrentHeader.QUES_DT = LoginInstance.activeProfile.OpenDT;
                 ListQuestion.Clear();
 

@@ -57,6 +57,8 @@ namespace NorreVex.Tests
             screen.CurrentHeader.GROUP_ID = "1";
             screen.CurrentGroup.GROUP_DESC = "Store visit";
             TypeQuestion("1", "Is the shelf full?", "Yes", "No");
+            // the same sales point picked again from its lookup keeps what was typed
+            screen.CurrentSalesPoint = ((List<Mig_SY103010_S_Result>)screen.LookupStockPointProcessFilter(0, 1, "SALESPOINTCD = 'SP2'", null)).Single();
             Assert.Equal(new[] { "Your data has been saved" }, Answering(() => screen.SaveCommand.Execute(null)));
             Assert.Equal("00", screen.CurrentHeader.QUES_ID);
 

@@ -68,6 +68,34 @@ namespace NorreVex.Tests
         }
 
         [Fact]
+        public void NewKeepsItsEntryForTheSameSalesPointAndStartsAfreshUnderAnother()
+        {
+            Common.service.OEM36Add(new SY109060
+            {
+                TYPE_ID = "E", COMPANYCD = "C01", PLANTCD = "P01", BACD = "BA1", SALESPOINTCD = "SP2", GROUP_ID = "5", GROUP_DESC = "Route check",
+                QUES_ID = "1", QUES_DESC = "Question 1", OPT_A = "Yes", OPT_B = "No",
+                CREATEBY = "ADMIN", CREATEDT = LoginInstance.activeProfile.OpenDT, MODIFYBY = "ADMIN", MODIFYDT = LoginInstance.activeProfile.OpenDT
+            });
+            var salesPoint = ((List<Mig_SY103010_S_Result>)screen.LookupStockPointProcessFilter(0, 1, "SALESPOINTCD = 'SP1'", null)).Single();
+            screen.CurrentSalesPoint = salesPoint;
+            Pick("SL01", 1001);
+            screen.NewCommand.Execute(null);
+            screen.CurrentSalesPoint = salesPoint; // the same sales point picked again
+            Assert.Equal(3, screen.ListQuestion.Count);
+            Assert.Equal("SL01", screen.CurrentHeader.SLSCD);
+
+            screen.CurrentHeader.SALESPOINTCD = "SP2";
+            Assert.Empty(screen.ListQuestion);
+            screen.CurrentHeader.SLSCD = "SL04";
+            screen.CurrentHeader.CUSTCD = 2001;
+            screen.CurrentGroup = ((List<Mig_SY109060DistinctGroupID_S_Result>)screen.LookupGroupProcessFilter(0, 1, "SALESPOINTCD = 'SP2'", null)).Single();
+            screen.CurrentDetail.OPT_A = "1";
+            Assert.Equal(new[] { "Your data has been saved" }, Answering(() => screen.SaveCommand.Execute(null)));
+
+            Assert.Equal("1", Common.service.Mig_SY109061_S(null, null, "COMPANYCD = 'C01' AND PLANTCD = 'P01' AND BACD = 'BA1' AND SALESPOINTCD = 'SP2' AND CUSTCD = 2001", null).Single().OPT_A);
+        }
+
+        [Fact]
         public void NextAndPrevMoveThroughTheQuestionsInNumericOrderAndSayWhenThereIsNoMore()
         {
             Question("10");
