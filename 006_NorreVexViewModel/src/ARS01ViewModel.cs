@@ -590,6 +590,13 @@ namespace NorreVex.ViewModel
                         CurrentHeader.RemoveEventHandlerPropertyChanged();
                         CurrentHeader.AddEventHandlerPropertyChanged(CurrentHeader_PropertyChanged);
                     }
+                    else
+                    {
+                        CurrentHeader = new Mig_ARS01_GetData_H_Result() { COMPANYCD = CurrentPlant.COMPANYCD, PLANTCD = CurrentPlant.PLANTCD, BACD = CurrentBA.BACD, SALESPOINTCD = CurrentStockPoint.SALESPOINTCD };
+                        CurrentHeader.AddEventHandlerPropertyChanged(CurrentHeader_PropertyChanged);
+                        GridItemCollections = new ObservableCollection<Mig_ARS01_GetData_D_Result>();
+                        IsEditEnabled = false;
+                    }
                 }
             }
         }

@@ -469,8 +469,9 @@ namespace NorreVex.ViewModel
                 {
                     CurrentHeader = new MIG_INS01_GetData_Result();
                 }
-                else
+                else if (State != WPF.Common.StateForm.New)
                 {
+                    // A new record keeps what the user entered, so nothing is loaded over it.
                     // FirstOrDefault gives null when no record exists for this key; that null is
                     // replaced with a blank record only in Default state.
                     CurrentHeader = Common.service.MIG_INS01_GetData(CurrentPlant.COMPANYCD, CurrentPlant.PLANTCD, CurrentBA.BACD, CurrentStockPoint.SALESPOINTCD).FirstOrDefault();

@@ -720,8 +720,8 @@ namespace NorreVex.ViewModel
                     var Status = DAL.DomainObject.Common.service.Mig_INS02_GetData(CurrentPlant.COMPANYCD, CurrentPlant.PLANTCD, CurrentBA.BACD, CurrentStockPoint.SALESPOINTCD, CurrentTransactionType.TRANSTP);
 
                     // CurrentHeader is replaced by a fresh object here; when no row matches it
-                    // becomes null, and from then on any setter that detaches the handler from
-                    // CurrentHeader will throw until AdjustDefaultControl creates a new one.
+                    // becomes an empty one holding the chosen codes, so the setters that detach
+                    // the handler from CurrentHeader still have a header to work on.
                     this.CurrentHeader = Status.FirstOrDefault();
 
                     if (this.CurrentHeader != null)
@@ -742,6 +742,15 @@ namespace NorreVex.ViewModel
                     }
                     else
                     {
+                        this.CurrentHeader = new Mig_INS02_GetData_Result
+                        {
+                            COMPANYCD = CurrentPlant.COMPANYCD,
+                            PLANTCD = CurrentPlant.PLANTCD,
+                            BACD = CurrentBA.BACD,
+                            SALESPOINTCD = CurrentStockPoint.SALESPOINTCD
+                        };
+                        this.CurrentHeader.AddEventHandlerPropertyChanged(CurrentHeader_PropertyChanged);
+
                         this.IsEditEnabled = false;
                         this.IsDeleteEnabled = false;
                         this.IsCancelEnabled = false;

@@ -464,8 +464,9 @@ namespace NorreVex.ViewModel
         {
             if(this.CurrentStockPoint.SALESPOINTCD != null)
             {
-                // This replaces CurrentHeader with the loaded record, or with null when none
-                // exists. Handlers that were attached to the old instance do not carry over.
+                // This replaces CurrentHeader with the loaded record, or with an empty one holding the
+                // chosen codes when none exists. Handlers that were attached to the old instance do
+                // not carry over.
                 this.CurrentHeader = Common.service.Mig_SYMS013_GetData_H(
                                                                 this.CurrentPlant.COMPANYCD,
                                                                 this.CurrentPlant.PLANTCD,
@@ -484,6 +485,8 @@ namespace NorreVex.ViewModel
                 }
                 else
                 {
+                    this.CurrentHeader = new Mig_SYMS013_GetData_H_Result() { COMPANYCD = this.CurrentPlant.COMPANYCD, PLANTCD = this.CurrentPlant.PLANTCD, BACD = this.CurrentBA.BACD, SALESPOINTCD = CurrentStockPoint.SALESPOINTCD };
+                    this.CurrentHeader.AddEventHandlerPropertyChanged(CurrentHeader_PropertyChanged);
                     this.IsEditEnabled = false;
                 }
                 

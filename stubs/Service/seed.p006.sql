@@ -1,5 +1,6 @@
 -- Stand-in seed, part 006: the setup records of each sales point that the screens only edit, the
--- GL accounts, the sites and the transaction types.
+-- GL accounts, the sites and the transaction types, and one sales point whose setup is not entered yet.
+INSERT INTO SY103010 VALUES ('C01', 'P01', 'BA2', 'SP3', 'Sales Point Barat');
 INSERT INTO SY100020 VALUES ('C01', 'P01', 'BA1', 'SP1', 'SETUP', '2026-01-02 00:00:00'),
     ('C01', 'P01', 'BA1', 'SP2', 'SETUP2', '2026-01-03 00:00:00'), ('C01', 'P02', 'BA1', 'SP1', 'SETUP', '2026-01-02 00:00:00');
 INSERT INTO AR100010 VALUES ('C01', 'P01', 'BA1', 'SP1', 'SETUP', '2026-01-02 00:00:00'),

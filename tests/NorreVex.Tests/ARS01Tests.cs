@@ -124,5 +124,21 @@ namespace NorreVex.Tests
             Assert.Empty(Answering(() => screen.SaveCommand.Execute(null)));
             Assert.Contains("SALESPOINTCD", screen.ValidationMessage);
         }
+
+        [Fact]
+        public void ASalesPointWithoutSetupShowsNoLinesAndCannotBeEdited()
+        {
+            Save("1101");
+
+            screen.CurrentBA = ((List<Mig_SY102010_S_Result>)screen.LookupBAProcessFilter(0, 10, "PlantCD = 'P01' and BACD = 'BA2'", null)).Single();
+            screen.CurrentStockPoint = ((List<Mig_SY103010_S_Result>)screen.LookupStockPointProcessFilter(0, 10, "SalesPointCD = 'SP3'", null)).Single();
+            Assert.False(screen.IsEditEnabled);
+            Assert.Empty(screen.GridItemCollections);
+
+            screen.CurrentBA = ((List<Mig_SY102010_S_Result>)screen.LookupBAProcessFilter(0, 10, "PlantCD = 'P01' and BACD = 'BA1'", null)).Single();
+            screen.CurrentHeader.SALESPOINTCD = "SP1";
+            Assert.Equal("1101", screen.GridItemCollections.Single().ACCOUNT);
+            Assert.True(screen.IsEditEnabled);
+        }
     }
 }

@@ -91,5 +91,25 @@ namespace NorreVex.Tests
             Assert.Contains("SALESPOINTCD", screen.ValidationMessage);
             Assert.Equal("Y", Stored().Single().RECEIVECHECK);
         }
+
+        [Fact]
+        public void NewKeepsItsEntriesWhenItsSalesPointIsPicked()
+        {
+            Add();
+            screen.CurrentStockPoint = ((List<Mig_SY103010_S_Result>)screen.LookupStockPointProcessFilter(0, 10, "SalesPointCD = 'SP2'", null)).Single();
+
+            screen.NewCommand.Execute(null);
+            screen.CurrentHeader.EXP_WMS = "Y";
+            screen.CurrentHeader.SALESPOINTCD = "SP1";
+            Assert.Equal(new[] { null, "Y" }, new[] { screen.CurrentHeader.RECEIVECHECK, screen.CurrentHeader.EXP_WMS });
+            Assert.Empty(Answering(() => screen.SaveCommand.Execute(null)));
+            Assert.Equal("Data already exist!", screen.ValidationMessage);
+
+            screen.CurrentHeader.SALESPOINTCD = "SP2";
+            Assert.Equal(new[] { "Submit Success!!" }, Answering(() => screen.SaveCommand.Execute(null)));
+            var stored = Common.service.MIG_INS01_GetData("C01", "P01", "BA1", "SP2").Single();
+            Assert.Equal(new[] { "Y", "N", "Y", "N" }, new[] { stored.POQTY, stored.POVAL, stored.EXP_WMS, stored.CHKEXPIREDT_WMS });
+            Assert.Equal("Y", Stored().Single().RECEIVECHECK);
+        }
     }
 }

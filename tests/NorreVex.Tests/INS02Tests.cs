@@ -69,5 +69,19 @@ namespace NorreVex.Tests
             Assert.Contains("SALESPOINTCD", screen.ValidationMessage);
             Assert.Equal("SETUP2", Common.service.Mig_INS02_GetData("C01", "P01", "BA1", "SP2", "RCV").Single().MODIFYBY);
         }
+
+        [Fact]
+        public void ATypeWithoutSetupAtTheSalesPointLeavesAnEmptyHeaderAndTheHierarchyCanChange()
+        {
+            screen.CurrentHeader.SALESPOINTCD = "SP2";
+            PickType("SP1", "ISS");
+            Assert.False(screen.IsEditEnabled);
+            Assert.Equal("SP2", screen.CurrentHeader.SALESPOINTCD);
+
+            screen.CurrentStockPoint = ((List<Mig_SY103010_S_Result>)screen.LookupStockPointProcessFilter(0, 10, "PlantCD = 'P01' and SalesPointCD = 'SP1'", null)).Single();
+            PickType("SP1", "ISS");
+            Assert.True(screen.IsEditEnabled);
+            Assert.Equal("SETUP", screen.CurrentHeader.MODIFYBY);
+        }
     }
 }

@@ -67,5 +67,20 @@ namespace NorreVex.Tests
             Assert.Contains("BACD", screen.ValidationMessage);
             Assert.Equal("SETUP", Stored("SP1").MODIFYBY);
         }
+
+        [Fact]
+        public void ASalesPointWithoutSetupShowsAnEmptyOneThatTheHierarchyCanLeave()
+        {
+            screen.CurrentBA = ((List<Mig_SY102010_S_Result>)screen.LookupBAProcessFilter(0, 10, "PlantCD = 'P01' and BACD = 'BA2'", null)).Single();
+            screen.CurrentStockPoint = ((List<Mig_SY103010_S_Result>)screen.LookupStockPointProcessFilter(0, 10, "SalesPointCD = 'SP3'", null)).Single();
+            Assert.False(screen.IsEditEnabled);
+            Assert.Equal(new[] { "P01", "BA2", "SP3" }, new[] { screen.CurrentHeader.PLANTCD, screen.CurrentHeader.BACD, screen.CurrentHeader.SALESPOINTCD });
+            Assert.Null(screen.CurrentHeader.MODIFYBY);
+
+            screen.CurrentBA = ((List<Mig_SY102010_S_Result>)screen.LookupBAProcessFilter(0, 10, "PlantCD = 'P01' and BACD = 'BA1'", null)).Single();
+            screen.CurrentHeader.SALESPOINTCD = "SP2";
+            Assert.Equal("SETUP2", screen.CurrentHeader.MODIFYBY);
+            Assert.True(screen.IsEditEnabled);
+        }
     }
 }
