@@ -314,9 +314,11 @@ namespace NorreVex.ViewModel
                     else
                     {
                         base.ValidationMessage = "Province not found!";
-                        // Clearing the code after a miss leaves the entered name untouched, and
-                        // the setter does not run, so Edit and Delete stay as they were.
+                        // Clearing the code after a miss leaves the entered name untouched; the
+                        // setter does not run, so Edit and Delete are turned off here.
                         header.PROPCD = null;
+                        this.IsEditEnabled = false;
+                        this.IsDeleteEnabled = false;
                     }
                 }
             }

@@ -27,6 +27,11 @@ namespace NorreVex.ViewModel
                         this.IsEditEnabled = true;
                         this.IsDeleteEnabled = true;
                     }
+                    else
+                    {
+                        this.IsEditEnabled = false;
+                        this.IsDeleteEnabled = false;
+                    }
 
                     this.CurrentProvince = new MIG_OE001050_S_Result();
                     this.CurrentProvince.PROPCD = this.currentKotaMadya.PROPCD; 

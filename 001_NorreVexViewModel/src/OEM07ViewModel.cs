@@ -29,6 +29,11 @@ namespace NorreVex.ViewModel
                             IsEditEnabled = true;
                             IsDeleteEnabled = true;
                         }
+                        else
+                        {
+                            IsEditEnabled = false;
+                            IsDeleteEnabled = false;
+                        }
                     }
                 }
 

@@ -38,6 +38,11 @@ namespace NorreVex.ViewModel
                         // branch because the new record has no POSTCD yet.
                         this.CurrentKecamatan.KCMCD = currentPostalCode.KCMCD;
                     }
+                    else
+                    {
+                        this.IsEditEnabled = false;
+                        this.IsDeleteEnabled = false;
+                    }
                 }
 
                 NotifyPropertyChanged("CurrentPostalCode");

@@ -31,6 +31,9 @@ namespace NorreVex.ViewModel {
                         // AdjustDefaultControl sets both.
                         this.CurrentKecamatan.KCMCD = currentKelurahan.KCMCD;
                         this.CurrentPostalcode.POSTCD = currentKelurahan.UDF1;
+                    } else {
+                        base.IsEditEnabled = false;
+                        base.IsDeleteEnabled = false;
                     }
                 }
                 base.NotifyPropertyChanged("CurrentKelurahan");
