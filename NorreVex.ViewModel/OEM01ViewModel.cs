@@ -81,23 +81,19 @@ namespace NorreVex.ViewModel
         #region ProcessOnLookup
         public int LookupAreaProcessCount(string Where)
         {
-            var result = Common.service.Mig_OE001010_C(Where);
-            return result;
+            return Common.service.Mig_OE001010_C(Where);
         }
         public object LookupAreaProcessFilter(int RowStart, int RowFinish, string Where, string OrderBy)
         {
-            var result = Common.service.Mig_OE001010_S(RowStart, RowFinish, Where, OrderBy);
-            return (object)result;
+            return Common.service.Mig_OE001010_S(RowStart, RowFinish, Where, OrderBy);
         }
         public int LookupPlantProcessCount(string Where)
         {
-            var result = Common.service.Mig_SY101010_C(Where);
-            return result;
+            return Common.service.Mig_SY101010_C(Where);
         }
         public object LookupPlantProcessFilter( int RowStart, int RowFinish, string Where, string OrderBy)
         {
-            var result = Common.service.Mig_SY101010_S(RowStart, RowFinish, Where, OrderBy);
-            return (object)result;
+            return Common.service.Mig_SY101010_S(RowStart, RowFinish, Where, OrderBy);
         }
         #endregion
 

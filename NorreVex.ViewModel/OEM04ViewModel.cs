@@ -527,7 +527,7 @@ namespace NorreVex.ViewModel
             PopulateReportParameters();
             PopulateFormulaFields();
 
-            var ds = Common.service.ExecuteSQLLinkReport(LoginInstance.isSettingChanged, "Mig_RptOEM04", (Dictionary<string, object>)base.ReportParameters);
+            var ds = Common.service.ExecuteSQLLinkReport(LoginInstance.isSettingChanged, "Mig_RptOEM04", base.ReportParameters);
             ds.Tables[0].TableName = "OE001040";
             ds.Tables[1].TableName = "SY100010";
 
