@@ -340,10 +340,10 @@ namespace NorreVex.ViewModel
 
         public void SetArea(dynamic Area)
         {
-            Mig_OE001010_S_Result Area2 = (Mig_OE001010_S_Result)Area;
+            Mig_OE001010_S_Result lookupArea = (Mig_OE001010_S_Result)Area;
             // Picking a row from the area lookup reloads the whole record by code. When nothing is
             // found, the current area stays unchanged.
-            MIG_OEM01_GetData_H_Result data = Common.service.MIG_OEM01_GetData_H(LoginInstance.CompanyCD, CurrentPlant.PLANTCD, Area2.AREACD).FirstOrDefault();
+            MIG_OEM01_GetData_H_Result data = Common.service.MIG_OEM01_GetData_H(LoginInstance.CompanyCD, CurrentPlant.PLANTCD, lookupArea.AREACD).FirstOrDefault();
             if (data != null)
             {
                 CurrentArea = WPF.Common.Utility.GetConversionResult<OE001010>(data);

@@ -388,9 +388,9 @@ namespace NorreVex.ViewModel
         /// </summary>
         void ProcessDelete()
         {
-            string teststring = Common.service.OEM04Delete(currentMarket);
-            if (!string.IsNullOrEmpty(teststring))
-                ValidationMessage = teststring;
+            string message = Common.service.OEM04Delete(currentMarket);
+            if (!string.IsNullOrEmpty(message))
+                ValidationMessage = message;
             else
             {
                 OnProgressManagerHidden();

@@ -355,18 +355,18 @@ namespace NorreVex.ViewModel
 
         private void CurrentKotaMadya_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            var line = (OE001060)sender;
+            var kotaMadya = (OE001060)sender;
 
             if (this.State == StateForm.StateDefault)
             {
                 if (e.PropertyName == "KOTACD")
                 {
-                    if (!string.IsNullOrEmpty(line.KOTACD))
+                    if (!string.IsNullOrEmpty(kotaMadya.KOTACD))
                     {
-                        string whereClause = string.Format("KOTACD = '{0}' ", line.KOTACD.Replace("'", "''"));
-                        MIG_OE001060_S_Result currentKotamadya = Common.service.MIG_OE001060_S(null, null, whereClause, null).FirstOrDefault();
-                        if (currentKotamadya != null)
-                            this.SetKotaMadya(currentKotamadya);
+                        string whereClause = string.Format("KOTACD = '{0}' ", kotaMadya.KOTACD.Replace("'", "''"));
+                        MIG_OE001060_S_Result foundKotaMadya = Common.service.MIG_OE001060_S(null, null, whereClause, null).FirstOrDefault();
+                        if (foundKotaMadya != null)
+                            this.SetKotaMadya(foundKotaMadya);
                         else
                         {
                             this.ValidationMessage = "Kotamadya not found!";
@@ -381,18 +381,18 @@ namespace NorreVex.ViewModel
             {
                 if (e.PropertyName == "PROPCD")
                 {
-                    if (!string.IsNullOrEmpty(line.PROPCD))
+                    if (!string.IsNullOrEmpty(kotaMadya.PROPCD))
                     {
-                        string whereClause = string.Format("PROPCD = '{0}' ", line.PROPCD.Replace("'", "''"));
-                        MIG_OE001050_S_Result currentProvince = Common.service.MIG_OE001050_S(null, null, whereClause, null).FirstOrDefault();
-                        if (currentProvince != null)
+                        string whereClause = string.Format("PROPCD = '{0}' ", kotaMadya.PROPCD.Replace("'", "''"));
+                        MIG_OE001050_S_Result foundProvince = Common.service.MIG_OE001050_S(null, null, whereClause, null).FirstOrDefault();
+                        if (foundProvince != null)
                         {
-                            this.CurrentProvince = currentProvince;
+                            this.CurrentProvince = foundProvince;
                         }
                         else
                         {
                             this.ValidationMessage = "Province not found!";
-                            line.PROPCD = null;
+                            kotaMadya.PROPCD = null;
                         }
                     }
                 }

@@ -430,11 +430,11 @@ namespace NorreVex.ViewModel
                 CurrentKecamatan = Utility.GetConversionResult<OE001070>(item);
                 CurrentKecamatan.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(CurrentKecamatan_PropertyChanged);
 
-                MIG_OE001060_S_Result OE001060 = new MIG_OE001060_S_Result();
-                OE001060.KOTACD = item.KOTACD;
-                OE001060.KOTANM = item.KOTANM;
+                MIG_OE001060_S_Result kotaMadya = new MIG_OE001060_S_Result();
+                kotaMadya.KOTACD = item.KOTACD;
+                kotaMadya.KOTANM = item.KOTANM;
 
-                CurrentKotaMadya = OE001060;
+                CurrentKotaMadya = kotaMadya;
             }
         }
 

@@ -423,10 +423,10 @@ namespace NorreVex.ViewModel {
                     // The postal code is checked together with the record's current KCMCD. If
                     // KCMCD is empty, it is matched as an empty literal.
                     Where = string.Format("POSTCD = '{0}' AND KCMCD = '{1}'", EscapeSql(oe001090.UDF1), EscapeSql(this.CurrentKelurahan.KCMCD));
-                    Mig_OE001080_S_Result oe_00080 = Common.service.Mig_OE001080_S(null, null, Where, null).FirstOrDefault();
-                    if (oe_00080 != null)
+                    Mig_OE001080_S_Result postalCode = Common.service.Mig_OE001080_S(null, null, Where, null).FirstOrDefault();
+                    if (postalCode != null)
                     {
-                        this.CurrentPostalcode = oe_00080;
+                        this.CurrentPostalcode = postalCode;
                     }
                     else
                     {
@@ -442,9 +442,9 @@ namespace NorreVex.ViewModel {
         public void SetKelurahan(object kelurahan) {
             // The argument must be a Mig_OE001090_S_Result. Any other type throws
             // InvalidCastException.
-            Mig_OE001090_S_Result currentKelurahan = (Mig_OE001090_S_Result)kelurahan;
+            Mig_OE001090_S_Result lookupKelurahan = (Mig_OE001090_S_Result)kelurahan;
 
-            MIG_OEM24_GetData_H_Result oe_oem24_H = Common.service.MIG_OEM24_GetData_H(currentKelurahan.KELCD, currentKelurahan.KCMCD).FirstOrDefault();
+            MIG_OEM24_GetData_H_Result oe_oem24_H = Common.service.MIG_OEM24_GetData_H(lookupKelurahan.KELCD, lookupKelurahan.KCMCD).FirstOrDefault();
             if (oe_oem24_H != null)
             {
                 this.CurrentKelurahan = WPF.Common.Utility.GetConversionResult<OE001090>(oe_oem24_H);
@@ -452,18 +452,18 @@ namespace NorreVex.ViewModel {
 
                 // The lookups are built from the header row itself, so this needs no second query
                 // for the sub-district or postal code.
-                MIG_OE001070_S_Result k = new MIG_OE001070_S_Result();
-                k.KCMCD = oe_oem24_H.KCMCD;
-                k.KCMNM = oe_oem24_H.KCMNM;
+                MIG_OE001070_S_Result kecamatan = new MIG_OE001070_S_Result();
+                kecamatan.KCMCD = oe_oem24_H.KCMCD;
+                kecamatan.KCMNM = oe_oem24_H.KCMNM;
 
-                this.CurrentKecamatan = k;
+                this.CurrentKecamatan = kecamatan;
 
-                Mig_OE001080_S_Result p = new Mig_OE001080_S_Result();
-                p.POSTCD = oe_oem24_H.UDF1;
+                Mig_OE001080_S_Result postalCode = new Mig_OE001080_S_Result();
+                postalCode.POSTCD = oe_oem24_H.UDF1;
                 // The postal-code display name comes from POSTALNM on the header row.
-                p.KELNM = oe_oem24_H.POSTALNM;
+                postalCode.KELNM = oe_oem24_H.POSTALNM;
 
-                this.CurrentPostalcode = p;
+                this.CurrentPostalcode = postalCode;
             }
         }
 
