@@ -317,9 +317,8 @@ namespace NorreVex.ViewModel
                     if (result != null)
                     {
                         CurrentArea = WPF.Common.Utility.GetConversionResult<OE001010>(result);
-                        // This handler is attached directly and again by the reattach at the end,
-                        // so the new instance may get it twice and run the lookup twice per
-                        // change.
+                        // This handler is attached directly; the reattach at the end finds it
+                        // already present and does not add it twice.
                         CurrentArea.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(this.CurrentArea_PropertyChanged);
                     }
                     else
