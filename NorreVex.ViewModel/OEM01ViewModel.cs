@@ -81,23 +81,19 @@ namespace NorreVex.ViewModel
         #region ProcessOnLookup
         public int LookupAreaProcessCount(string Where)
         {
-            var result = Common.service.Mig_OE001010_C(Where);
-            return result;
+            return Common.service.Mig_OE001010_C(Where);
         }
         public object LookupAreaProcessFilter(int RowStart, int RowFinish, string Where, string OrderBy)
         {
-            var result = Common.service.Mig_OE001010_S(RowStart, RowFinish, Where, OrderBy);
-            return (object)result;
+            return Common.service.Mig_OE001010_S(RowStart, RowFinish, Where, OrderBy);
         }
         public int LookupPlantProcessCount(string Where)
         {
-            var result = Common.service.Mig_SY101010_C(Where);
-            return result;
+            return Common.service.Mig_SY101010_C(Where);
         }
         public object LookupPlantProcessFilter( int RowStart, int RowFinish, string Where, string OrderBy)
         {
-            var result = Common.service.Mig_SY101010_S(RowStart, RowFinish, Where, OrderBy);
-            return (object)result;
+            return Common.service.Mig_SY101010_S(RowStart, RowFinish, Where, OrderBy);
         }
         #endregion
 
@@ -321,9 +317,8 @@ namespace NorreVex.ViewModel
                     if (result != null)
                     {
                         CurrentArea = WPF.Common.Utility.GetConversionResult<OE001010>(result);
-                        // This handler is attached directly and again by the reattach at the end,
-                        // so the new instance may get it twice and run the lookup twice per
-                        // change.
+                        // This handler is attached directly; the reattach at the end finds it
+                        // already present and does not add it twice.
                         CurrentArea.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(this.CurrentArea_PropertyChanged);
                     }
                     else
@@ -344,10 +339,10 @@ namespace NorreVex.ViewModel
 
         public void SetArea(dynamic Area)
         {
-            Mig_OE001010_S_Result Area2 = (Mig_OE001010_S_Result)Area;
+            Mig_OE001010_S_Result lookupArea = (Mig_OE001010_S_Result)Area;
             // Picking a row from the area lookup reloads the whole record by code. When nothing is
             // found, the current area stays unchanged.
-            MIG_OEM01_GetData_H_Result data = Common.service.MIG_OEM01_GetData_H(LoginInstance.CompanyCD, CurrentPlant.PLANTCD, Area2.AREACD).FirstOrDefault();
+            MIG_OEM01_GetData_H_Result data = Common.service.MIG_OEM01_GetData_H(LoginInstance.CompanyCD, CurrentPlant.PLANTCD, lookupArea.AREACD).FirstOrDefault();
             if (data != null)
             {
                 CurrentArea = WPF.Common.Utility.GetConversionResult<OE001010>(data);

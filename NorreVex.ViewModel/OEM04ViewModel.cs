@@ -388,9 +388,9 @@ namespace NorreVex.ViewModel
         /// </summary>
         void ProcessDelete()
         {
-            string teststring = Common.service.OEM04Delete(currentMarket);
-            if (!string.IsNullOrEmpty(teststring))
-                ValidationMessage = teststring;
+            string message = Common.service.OEM04Delete(currentMarket);
+            if (!string.IsNullOrEmpty(message))
+                ValidationMessage = message;
             else
             {
                 OnProgressManagerHidden();
@@ -527,7 +527,7 @@ namespace NorreVex.ViewModel
             PopulateReportParameters();
             PopulateFormulaFields();
 
-            var ds = Common.service.ExecuteSQLLinkReport(LoginInstance.isSettingChanged, "Mig_RptOEM04", (Dictionary<string, object>)base.ReportParameters);
+            var ds = Common.service.ExecuteSQLLinkReport(LoginInstance.isSettingChanged, "Mig_RptOEM04", base.ReportParameters);
             ds.Tables[0].TableName = "OE001040";
             ds.Tables[1].TableName = "SY100010";
 
