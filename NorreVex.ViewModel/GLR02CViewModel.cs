@@ -411,12 +411,12 @@ namespace NorreVex.ViewModel
         /// </summary>
         private void AdjustHierarchy()
         {
-            DAL.DomainObject.Mig_SY101010_S_Result resultCompany = new DAL.DomainObject.Mig_SY101010_S_Result();
-            resultCompany.PLANTCD = LoginInstance.PlantCD;
-            resultCompany.PLANTNM = LoginInstance.PlantNM;
-            resultCompany.COMPANYCD = LoginInstance.CompanyCD;
-            MainObject.COMPANYCD = resultCompany.COMPANYCD;
-            CurrentPlant = resultCompany;
+            DAL.DomainObject.Mig_SY101010_S_Result resultPlant = new DAL.DomainObject.Mig_SY101010_S_Result();
+            resultPlant.PLANTCD = LoginInstance.PlantCD;
+            resultPlant.PLANTNM = LoginInstance.PlantNM;
+            resultPlant.COMPANYCD = LoginInstance.CompanyCD;
+            MainObject.COMPANYCD = resultPlant.COMPANYCD;
+            CurrentPlant = resultPlant;
 
             DAL.DomainObject.Mig_SY102010_S_Result resultBA = new DAL.DomainObject.Mig_SY102010_S_Result();
             resultBA.BACD = LoginInstance.BACD;
@@ -581,22 +581,22 @@ namespace NorreVex.ViewModel
                 dsResult.Tables[1].TableName = "AP001060_1";
                 dsResult.Tables[2].TableName = "OE201014";
 
-                string informationPlatNumber;
+                string where;
                 // DOCTYPE "0" flags documents of every TYPE. Any other value adds a TYPE condition
                 // and flags only that type.
                 if (MainObject.DOCTYPE == "0")
                 {
-                    informationPlatNumber = string.Format("(COMPANYCD = '{0}' and PLANTCD = '{1}' and BACD = '{2}' and SALESPOINTCD = '{3}'  and DOCNO BETWEEN '{4}' and '{5}' AND DOCDATE='{6}')",
+                    where = string.Format("(COMPANYCD = '{0}' and PLANTCD = '{1}' and BACD = '{2}' and SALESPOINTCD = '{3}'  and DOCNO BETWEEN '{4}' and '{5}' AND DOCDATE='{6}')",
                     EscapeSql(LoginInstance.CompanyCD), EscapeSql(MainObject.PLANTCD), EscapeSql(mainObject.BACD), EscapeSql(mainObject.SALESPOINTCD),
                     EscapeSql(ReportParameters["DOCNOFROM"] as string), EscapeSql(ReportParameters["DOCNOTO"] as string), EscapeSql(ReportParameters["DOCDTFROM"] as string));
-                    DAL.DomainObject.Common.service.Mig_UpdateFlagingDocument("OE201014", "STPRINT", "1", informationPlatNumber);
+                    DAL.DomainObject.Common.service.Mig_UpdateFlagingDocument("OE201014", "STPRINT", "1", where);
                 }
                 else
                 {
-                    informationPlatNumber = string.Format("(COMPANYCD = '{0}' and PLANTCD = '{1}' and BACD = '{2}' and SALESPOINTCD = '{3}' and TYPE = '{4}' and DOCNO BETWEEN '{5}' and '{6}' AND DOCDATE='{7}')",
+                    where = string.Format("(COMPANYCD = '{0}' and PLANTCD = '{1}' and BACD = '{2}' and SALESPOINTCD = '{3}' and TYPE = '{4}' and DOCNO BETWEEN '{5}' and '{6}' AND DOCDATE='{7}')",
                     EscapeSql(LoginInstance.CompanyCD), EscapeSql(MainObject.PLANTCD), EscapeSql(mainObject.BACD), EscapeSql(mainObject.SALESPOINTCD), EscapeSql(mainObject.DOCTYPE),
                     EscapeSql(ReportParameters["DOCNOFROM"] as string), EscapeSql(ReportParameters["DOCNOTO"] as string), EscapeSql(ReportParameters["DOCDTFROM"] as string));
-                    DAL.DomainObject.Common.service.Mig_UpdateFlagingDocument("OE201014", "STPRINT", "1", informationPlatNumber);
+                    DAL.DomainObject.Common.service.Mig_UpdateFlagingDocument("OE201014", "STPRINT", "1", where);
                 }
 
             }

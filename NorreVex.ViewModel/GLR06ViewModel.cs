@@ -454,7 +454,7 @@ namespace NorreVex.ViewModel
         {
             // The cast assumes this handler is only ever attached to a PostingModelGLR06, which is
             // how every AddEventHandlerPropertyChanged call in this class attaches it.
-            var slsOrderObj = (PostingModelGLR06)sender;
+            var inputObject = (PostingModelGLR06)sender;
             string where = "";
             where = "";
 
@@ -465,10 +465,10 @@ namespace NorreVex.ViewModel
             switch (e.PropertyName)
             {
                 case "PLANTCD":
-                    if (slsOrderObj.PLANTCD != null)
+                    if (inputObject.PLANTCD != null)
                     {
                         where = string.Format("CompanyCD = '{0}' and PLANTCD = '{1}'", EscapeSqlValue(LoginInstance.CompanyCD),
-                            EscapeSqlValue(slsOrderObj.PLANTCD));
+                            EscapeSqlValue(inputObject.PLANTCD));
                         lookupResult = ((IList<Mig_SY101010_S_Result>)LookupPlantProcessFilter(0, 1, where, null)).
                             FirstOrDefault();
                     }
@@ -477,23 +477,23 @@ namespace NorreVex.ViewModel
                 case "BACD":
                     // Business-area lookups are narrowed by the current plant and company, so a
                     // code is accepted only under the plant already chosen.
-                    if (slsOrderObj.BACD != null)
+                    if (inputObject.BACD != null)
                     {
-                        where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')", EscapeSqlValue(CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant.PLANTCD), EscapeSqlValue(slsOrderObj.BACD));
+                        where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')", EscapeSqlValue(CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant.PLANTCD), EscapeSqlValue(inputObject.BACD));
                         lookupResult = ((IList<Mig_SY102010_S_Result>)LookupBAProcessFilter(0, 1, where, null)).FirstOrDefault();
                     }
                     break;
                 case "SALESPOINTCD":
-                    if (slsOrderObj.SALESPOINTCD != null)
+                    if (inputObject.SALESPOINTCD != null)
                     {
-                        where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')", EscapeSqlValue(CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBA.BACD), EscapeSqlValue(slsOrderObj.SALESPOINTCD));
+                        where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')", EscapeSqlValue(CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBA.BACD), EscapeSqlValue(inputObject.SALESPOINTCD));
                         lookupResult = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, where, null)).FirstOrDefault();
                     }
                     break;
                 case "DOCNFROM":
                     // Document numbers are matched within the chosen plant, business area and
                     // sales point. A number valid under another sales point reports not found.
-                    if (slsOrderObj.DOCNFROM != null)
+                    if (inputObject.DOCNFROM != null)
                     {
                         where = string.Format("(COMPANYCD = '{0}' and PLANTCD = '{1}' and BACD = '{2}' and SALESPOINTCD = '{3}' AND DOCNO='{4}')", EscapeSqlValue(LoginInstance.CompanyCD), EscapeSqlValue(MainObject.PLANTCD),
                             EscapeSqlValue(MainObject.BACD), EscapeSqlValue(MainObject.SALESPOINTCD), EscapeSqlValue(MainObject.DOCNFROM));
@@ -502,7 +502,7 @@ namespace NorreVex.ViewModel
                     }
                     break;
                 case "DOCNOTO":
-                    if (slsOrderObj.DOCNOTO != null)
+                    if (inputObject.DOCNOTO != null)
                     {
                         where = string.Format("(COMPANYCD = '{0}' and PLANTCD = '{1}' and BACD = '{2}' and SALESPOINTCD = '{3}' AND DOCNO='{4}')", EscapeSqlValue(LoginInstance.CompanyCD), EscapeSqlValue(MainObject.PLANTCD),
                             EscapeSqlValue(MainObject.BACD), EscapeSqlValue(MainObject.SALESPOINTCD), EscapeSqlValue(MainObject.DOCNOTO));

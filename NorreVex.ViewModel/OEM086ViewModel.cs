@@ -1138,11 +1138,11 @@ namespace NorreVex.ViewModel
 
         /// <summary>
         /// Swaps the row at the same index for a fresh empty row with the row handler attached.
-        /// temp must be in the grid, or IndexOf returns -1 and the assignment throws.
+        /// item must be in the grid, or IndexOf returns -1 and the assignment throws.
         /// </summary>
-        public void SetDefaultCurrentItemValue(MIG_OEM086_GETDATA_Result temp)
+        public void SetDefaultCurrentItemValue(MIG_OEM086_GETDATA_Result item)
         {
-            int index = GridItemCollections.IndexOf(temp);
+            int index = GridItemCollections.IndexOf(item);
             MIG_OEM086_GETDATA_Result newItem = new MIG_OEM086_GETDATA_Result();
             newItem.AddEventHandlerPropertyChanged(Detail_PropertyChanged);
             GridItemCollections[index] = newItem;
@@ -1212,16 +1212,16 @@ namespace NorreVex.ViewModel
         /// </summary>
         public void PopulateGridItemCashColl(MIG_OEM086_GETDATA_Result detail)
         {
-            ObservableCollection<MIG_OEM086_Display_CashColl_Result> cashcollnull = new ObservableCollection<MIG_OEM086_Display_CashColl_Result>();
-            cashcollnull = Common.service.MIG_OEM086_Display_CashColl
+            ObservableCollection<MIG_OEM086_Display_CashColl_Result> cashColl = new ObservableCollection<MIG_OEM086_Display_CashColl_Result>();
+            cashColl = Common.service.MIG_OEM086_Display_CashColl
                 (CurrentPlant.COMPANYCD, CurrentPlant.PLANTCD, CurrentBA.BACD, CurrentStockPoint.SALESPOINTCD);
 
             ObservableCollection<MIG_OEM086_GETDATA_Result> source = new ObservableCollection<MIG_OEM086_GETDATA_Result>();
 
-            if (cashcollnull.Count != 0)
+            if (cashColl.Count != 0)
             {
                 MIG_OEM086_GETDATA_Result context;
-                foreach (MIG_OEM086_Display_CashColl_Result item in cashcollnull)
+                foreach (MIG_OEM086_Display_CashColl_Result item in cashColl)
                 {
                     context = Utility.GetConversionResult<MIG_OEM086_GETDATA_Result>(item);
                     detail.AMT = item.Amt;
@@ -1430,14 +1430,14 @@ namespace NorreVex.ViewModel
 
         /// <summary>
         /// Handles edits to the header: looks up the typed plant, business area or sales point and
-        /// writes the match back into the matching Current* property. PERSONCODE starts as the int
+        /// writes the match back into the matching Current* property. result starts as the int
         /// 0 so that "is int" means no lookup ran; null means the lookup found nothing.
         /// </summary>
         private void CurrentHeader_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             OE201014 item = (OE201014)sender;
             string Where = "";
-            object PERSONCODE = 0;
+            object result = 0;
             switch (e.PropertyName)
             {
                 case "PLANTCD":
@@ -1445,7 +1445,7 @@ namespace NorreVex.ViewModel
                     {
                         Where = string.Format("CompanyCD = '{0}' and PLANTCD = '{1}'", EscapeSql(LoginInstance.CompanyCD),
                             EscapeSql(item.PLANTCD));
-                        PERSONCODE = ((IList<Mig_SY101010_S_Result>)LookupPlantProcessFilter(0, 1, Where, null)).FirstOrDefault();
+                        result = ((IList<Mig_SY101010_S_Result>)LookupPlantProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
 
@@ -1454,7 +1454,7 @@ namespace NorreVex.ViewModel
                     {
                         Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')", EscapeSql(CurrentPlant.COMPANYCD),
                             EscapeSql(CurrentPlant.PLANTCD), EscapeSql(item.BACD));
-                        PERSONCODE = ((IList<Mig_SY102010_S_Result>)LookupBAProcessFilter(0, 1, Where, null)).FirstOrDefault();
+                        result = ((IList<Mig_SY102010_S_Result>)LookupBAProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
 
@@ -1463,7 +1463,7 @@ namespace NorreVex.ViewModel
                     {
                         Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')", EscapeSql(CurrentPlant.COMPANYCD),
                             EscapeSql(CurrentPlant.PLANTCD), EscapeSql(CurrentBA.BACD), EscapeSql(item.SALESPOINTCD));
-                        PERSONCODE = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, Where, null)).FirstOrDefault();
+                        result = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
 
@@ -1484,14 +1484,14 @@ namespace NorreVex.ViewModel
             }
 
             //Void null value + Not Found data
-            if (PERSONCODE == null)
+            if (result == null)
             {
                 ValidationMessage = "Data Not Found";
             }
 
             // A non-int value means a lookup ran. A found row or null is assigned, and the
             // Current* setter turns null into an empty object and clears the header code.
-            if (!(PERSONCODE is int))
+            if (!(result is int))
             {
                 // The Current* setters write header codes, so the handler is detached here to keep
                 // those writes from calling this method again.
@@ -1501,18 +1501,18 @@ namespace NorreVex.ViewModel
                 {
                     case "PLANTCD":
 
-                        CurrentPlant = (Mig_SY101010_S_Result)PERSONCODE;
+                        CurrentPlant = (Mig_SY101010_S_Result)result;
 
                         break;
 
                     case "BACD":
 
-                        CurrentBA = (Mig_SY102010_S_Result)PERSONCODE;
+                        CurrentBA = (Mig_SY102010_S_Result)result;
                         break;
 
                     case "SALESPOINTCD":
 
-                        CurrentStockPoint = (Mig_SY103010_S_Result)PERSONCODE;
+                        CurrentStockPoint = (Mig_SY103010_S_Result)result;
                         break;
                 }
 
