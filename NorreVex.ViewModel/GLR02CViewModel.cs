@@ -565,8 +565,8 @@ namespace NorreVex.ViewModel
             this.ValidationMessage = "";
             PopulateReportParameters();
             PopulateFormulaFields();
-            // The report procedure name and the formula fields depend on the parameters filled in
-            // just above. That is why the two Populate calls must run before this call.
+            // The report procedure reads the parameters filled in just above, so
+            // PopulateReportParameters must run before this call.
             DataSet dsResult = DAL.DomainObject.Common.service.ExecuteSQLLinkReport(LoginInstance.isSettingChanged, "Mig_RptGLR02C", this.ReportParameters);
 
             // The documents in the printed range are flagged STPRINT = 1 when the data is fetched,
@@ -708,7 +708,7 @@ namespace NorreVex.ViewModel
             {
                 // The handler is detached while Current* is assigned, because those setters write
                 // codes back into MainObject. Each setter also reattaches the handler itself, so
-                // the handler is live again before this method removes and re-adds it once more at
+                // the handler is live again before this method re-adds it once more at
                 // the end.
                 MainObject.RemoveEventHandlerPropertyChanged();
 
