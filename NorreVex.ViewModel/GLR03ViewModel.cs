@@ -703,24 +703,24 @@ namespace NorreVex.ViewModel
         /// </summary>
         private void AdjustHierarchy()
         {
-            Mig_SY101010_S_Result temp = new Mig_SY101010_S_Result();
-            temp.PLANTCD = LoginInstance.PlantCD;
-            temp.PLANTNM = LoginInstance.PlantNM;
-            temp.COMPANYCD = LoginInstance.CompanyCD;
+            Mig_SY101010_S_Result plant = new Mig_SY101010_S_Result();
+            plant.PLANTCD = LoginInstance.PlantCD;
+            plant.PLANTNM = LoginInstance.PlantNM;
+            plant.COMPANYCD = LoginInstance.CompanyCD;
             // The assignment order matters. Plant resets business area, and business area resets
             // sales point, so each level must be set after the one above it.
-            CurrentPlant = temp;
+            CurrentPlant = plant;
 
-            Mig_SY102010_S_Result temp2 = new Mig_SY102010_S_Result();
-            temp2.BACD = LoginInstance.BACD;
-            temp2.BANM = LoginInstance.BANM;
-            CurrentBA = temp2;
+            Mig_SY102010_S_Result businessArea = new Mig_SY102010_S_Result();
+            businessArea.BACD = LoginInstance.BACD;
+            businessArea.BANM = LoginInstance.BANM;
+            CurrentBA = businessArea;
 
-            Mig_SY103010_S_Result temp3 = new Mig_SY103010_S_Result();
-            temp3.PLANTCD = LoginInstance.PlantCD;
-            temp3.SALESPOINTCD = LoginInstance.SalesPointCD;
-            temp3.SALESPOINTNM = LoginInstance.SalesPointNM;
-            CurrentStockPoint = temp3;
+            Mig_SY103010_S_Result salesPoint = new Mig_SY103010_S_Result();
+            salesPoint.PLANTCD = LoginInstance.PlantCD;
+            salesPoint.SALESPOINTCD = LoginInstance.SalesPointCD;
+            salesPoint.SALESPOINTNM = LoginInstance.SalesPointNM;
+            CurrentStockPoint = salesPoint;
 
             if (!LoginInstance.isHO && !LoginInstance.isCabang)
             {
@@ -796,30 +796,30 @@ namespace NorreVex.ViewModel
             FormulaFields.Clear();
 
             // The company code here comes from the active profile, not from MainObject.COMPANYCD.
-            MIG_FormulaReport_Result temp = Common.service.MIG_FormulaReport(LoginInstance.activeProfile.CompanyCD, MainObject.PLANTCD, mainObject.BACD, mainObject.SALESPOINTCD, "GLR03").FirstOrDefault();
-            if (temp != null)
+            MIG_FormulaReport_Result formula = Common.service.MIG_FormulaReport(LoginInstance.activeProfile.CompanyCD, MainObject.PLANTCD, mainObject.BACD, mainObject.SALESPOINTCD, "GLR03").FirstOrDefault();
+            if (formula != null)
             {
                 FormulaFields.Clear();
                 FormulaFields.Add("User", LoginInstance.UserCD);
-                FormulaFields.Add("CompanyNM", temp.COMPANYNM);
-                FormulaFields.Add("Address1", temp.ADDRESS1);
-                FormulaFields.Add("Mark1", (temp.MARK1 ?? "").Trim());
-                FormulaFields.Add("Mark2", (temp.MARK2 ?? "").Trim());
-                FormulaFields.Add("Mark3", (temp.MARK3 ?? "").Trim());
-                FormulaFields.Add("Mark4", (temp.MARK4 ?? "").Trim());
-                FormulaFields.Add("Mark5", (temp.MARK5 ?? "").Trim());
-                FormulaFields.Add("Pic1", (temp.PIC1 ?? "").Trim());
-                FormulaFields.Add("Pic2", (temp.PIC2 ?? "").Trim());
-                FormulaFields.Add("Pic3", (temp.PIC3 ?? "").Trim());
-                FormulaFields.Add("Pic4", (temp.PIC4 ?? "").Trim());
-                FormulaFields.Add("Pic5", (temp.PIC5 ?? "").Trim());
-                FormulaFields.Add("Dest1", (temp.DEST1 ?? "").Trim());
-                FormulaFields.Add("Dest2", (temp.DEST2 ?? "").Trim());
-                FormulaFields.Add("Dest3", (temp.DEST3 ?? "").Trim());
-                FormulaFields.Add("Dest4", (temp.DEST4 ?? "").Trim());
-                FormulaFields.Add("Dest5", (temp.DEST5 ?? "").Trim());
-                FormulaFields.Add("Header1", temp.HEADER1);
-                FormulaFields.Add("Header2", temp.HEADER2);
+                FormulaFields.Add("CompanyNM", formula.COMPANYNM);
+                FormulaFields.Add("Address1", formula.ADDRESS1);
+                FormulaFields.Add("Mark1", (formula.MARK1 ?? "").Trim());
+                FormulaFields.Add("Mark2", (formula.MARK2 ?? "").Trim());
+                FormulaFields.Add("Mark3", (formula.MARK3 ?? "").Trim());
+                FormulaFields.Add("Mark4", (formula.MARK4 ?? "").Trim());
+                FormulaFields.Add("Mark5", (formula.MARK5 ?? "").Trim());
+                FormulaFields.Add("Pic1", (formula.PIC1 ?? "").Trim());
+                FormulaFields.Add("Pic2", (formula.PIC2 ?? "").Trim());
+                FormulaFields.Add("Pic3", (formula.PIC3 ?? "").Trim());
+                FormulaFields.Add("Pic4", (formula.PIC4 ?? "").Trim());
+                FormulaFields.Add("Pic5", (formula.PIC5 ?? "").Trim());
+                FormulaFields.Add("Dest1", (formula.DEST1 ?? "").Trim());
+                FormulaFields.Add("Dest2", (formula.DEST2 ?? "").Trim());
+                FormulaFields.Add("Dest3", (formula.DEST3 ?? "").Trim());
+                FormulaFields.Add("Dest4", (formula.DEST4 ?? "").Trim());
+                FormulaFields.Add("Dest5", (formula.DEST5 ?? "").Trim());
+                FormulaFields.Add("Header1", formula.HEADER1);
+                FormulaFields.Add("Header2", formula.HEADER2);
             }
             else
             {

@@ -367,40 +367,40 @@ namespace NorreVex.ViewModel
             // in master data, scoped to the parent selections. currentLookupData starts as the int
             // 0 so that "no lookup was run" (other property, or a null code) can be told apart
             // from "lookup ran and found nothing" (null).
-            var row = (PrintModelGLR07)sender;
+            var model = (PrintModelGLR07)sender;
             string CurrentWhere = string.Empty;
             dynamic currentLookupData = 0;
 
             switch (e.PropertyName)
             {
                 case "PLANTCD":
-                    if (row.PLANTCD != null)
+                    if (model.PLANTCD != null)
                     {
                         // Unlike the lower levels, the plant lookup is scoped to the login
                         // company, not to the company of the current plant.
-                        CurrentWhere = string.Format("CompanyCD = '{0}' and PLANTCD = '{1}'", EscapeSqlValue(LoginInstance.CompanyCD), EscapeSqlValue(row.PLANTCD));
+                        CurrentWhere = string.Format("CompanyCD = '{0}' and PLANTCD = '{1}'", EscapeSqlValue(LoginInstance.CompanyCD), EscapeSqlValue(model.PLANTCD));
                         currentLookupData = ((IList<Mig_SY101010_S_Result>)LookupPlantProcessFilter(0, 1, CurrentWhere, null)).FirstOrDefault();
                     }
                     break;
 
                 case "BACD":
-                    if (row.BACD != null)
+                    if (model.BACD != null)
                     {
                         // The business-area lookup is filtered by the selected plant's company and
                         // plant; with no plant selected it finds nothing.
                         CurrentWhere = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')",
-                                                        EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(row.BACD));
+                                                        EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(model.BACD));
                         currentLookupData = ((IList<Mig_SY102010_S_Result>)LookupBusinessAreaProcessFilter(0, 1, CurrentWhere, null)).FirstOrDefault();
                     }
                     break;
 
                 case "SALESPOINTCD":
-                    if (row.SALESPOINTCD != null)
+                    if (model.SALESPOINTCD != null)
                     {
                         // The codes of CurrentPlant and CurrentBusinessArea form part of the
                         // filter; with either one unselected the lookup finds nothing.
                         CurrentWhere = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')",
-                                                        EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBusinessArea == null ? null : CurrentBusinessArea.BACD), EscapeSqlValue(row.SALESPOINTCD));
+                                                        EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBusinessArea == null ? null : CurrentBusinessArea.BACD), EscapeSqlValue(model.SALESPOINTCD));
                         currentLookupData = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, CurrentWhere, null)).FirstOrDefault();
                     }
                     break;

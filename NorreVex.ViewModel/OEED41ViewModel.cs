@@ -366,17 +366,17 @@ namespace NorreVex.ViewModel
             PopulateFormulaFields();
             if (MainObject.TYPE == "1" || MainObject.TYPE == "2")
             {
-                var dspA = Common.service.ExecuteSQLLinkReport(LoginInstance.isSettingChanged, "Mig_RptOEED41_Expense1", ReportParameters);
+                var reportData = Common.service.ExecuteSQLLinkReport(LoginInstance.isSettingChanged, "Mig_RptOEED41_Expense1", ReportParameters);
                 // The first table is renamed to the name each layout expects. TYPE "3" and any
                 // value other than "1" or "2" use the Expense2 source.
-                dspA.Tables[0].TableName = "VIEW_RPT_DELIVERY_EXPENSE1";
-                return dspA;
+                reportData.Tables[0].TableName = "VIEW_RPT_DELIVERY_EXPENSE1";
+                return reportData;
             }
             else
             {
-                var dspA = Common.service.ExecuteSQLLinkReport(LoginInstance.isSettingChanged, "Mig_RptOEED41_Expense2", ReportParameters);
-                dspA.Tables[0].TableName = "VIEW_RPT_DELIVERY_EXPENSE2";
-                return dspA;
+                var reportData = Common.service.ExecuteSQLLinkReport(LoginInstance.isSettingChanged, "Mig_RptOEED41_Expense2", ReportParameters);
+                reportData.Tables[0].TableName = "VIEW_RPT_DELIVERY_EXPENSE2";
+                return reportData;
             }
         }
 
