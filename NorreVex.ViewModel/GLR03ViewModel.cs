@@ -840,8 +840,7 @@ namespace NorreVex.ViewModel
             ValidationMessage = "";
             this.PopulateReportParameters();
             this.PopulateFormulaFields();
-            DataTable ds = Common.service.ExecuteSQLReport(LoginInstance.isSettingChanged, "SPGLR03", this.ReportParameters);
-            return ds;
+            return Common.service.ExecuteSQLReport(LoginInstance.isSettingChanged, "SPGLR03", this.ReportParameters);
 
         }
 

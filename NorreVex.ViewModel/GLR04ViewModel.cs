@@ -486,8 +486,7 @@ namespace NorreVex.ViewModel
             // the call reads ReportParameters.
             PopulateReportParameters();
             PopulateFormulaFields();
-            DataTable resultbool = Common.service.ExecuteSQLReport(LoginInstance.isSettingChanged,"sp_GLR04", ReportParameters);
-            return resultbool;
+            return Common.service.ExecuteSQLReport(LoginInstance.isSettingChanged,"sp_GLR04", ReportParameters);
         }
 
         #endregion === PRINT ===

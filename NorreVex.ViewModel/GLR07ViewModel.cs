@@ -347,9 +347,7 @@ namespace NorreVex.ViewModel
             PopulateReportParameters();
             PopulateFormulaFields();
 
-            DataTable result = Common.service.ExecuteSQLReport(LoginInstance.isSettingChanged,"SPGLR07", ReportParameters);
-
-            return result;
+            return Common.service.ExecuteSQLReport(LoginInstance.isSettingChanged,"SPGLR07", ReportParameters);
         }
 
         /// <summary>

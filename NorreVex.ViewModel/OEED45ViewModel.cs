@@ -442,9 +442,7 @@ namespace NorreVex.ViewModel
             PopulateReportParameters();
             PopulateFormulaFields();
 
-            var dt = DAL.DomainObject.Common.service.ExecuteSQLReport(LoginInstance.isSettingChanged, "SP_OEED45Summary", ReportParameters);
-
-            return dt;
+            return DAL.DomainObject.Common.service.ExecuteSQLReport(LoginInstance.isSettingChanged, "SP_OEED45Summary", ReportParameters);
         }
 
         protected override void PopulateReportParameters()
