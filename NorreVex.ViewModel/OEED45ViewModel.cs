@@ -618,8 +618,7 @@ namespace NorreVex.ViewModel
 
         private void SetReportFile()
         {
-            // Any other REPORTTYPE keeps the previous file name, which is the summary file set in
-            // the constructor.
+            // Any other REPORTTYPE keeps the previous file name.
             switch(MainObject.REPORTTYPE)
             {
                 case "S":
