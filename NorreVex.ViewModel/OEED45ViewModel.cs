@@ -442,9 +442,7 @@ namespace NorreVex.ViewModel
             PopulateReportParameters();
             PopulateFormulaFields();
 
-            var dt = DAL.DomainObject.Common.service.ExecuteSQLReport(LoginInstance.isSettingChanged, "SP_OEED45Summary", ReportParameters);
-
-            return dt;
+            return DAL.DomainObject.Common.service.ExecuteSQLReport(LoginInstance.isSettingChanged, "SP_OEED45Summary", ReportParameters);
         }
 
         protected override void PopulateReportParameters()
@@ -620,8 +618,7 @@ namespace NorreVex.ViewModel
 
         private void SetReportFile()
         {
-            // Any other REPORTTYPE keeps the previous file name, which is the summary file set in
-            // the constructor.
+            // Any other REPORTTYPE keeps the previous file name.
             switch(MainObject.REPORTTYPE)
             {
                 case "S":
