@@ -467,9 +467,9 @@ namespace NorreVex.ViewModel
                     GridItemCollections.CollectionChanged += new System.Collections.Specialized.NotifyCollectionChangedEventHandler(GridItemCollections_CollectionChanged);
                 }
 
-                Mig_SY109022_S_Result header = new Mig_SY109022_S_Result();
+                Mig_SY109022_S_Result newRow = new Mig_SY109022_S_Result();
 
-                GridItemCollections.Add(header);
+                GridItemCollections.Add(newRow);
             }
         }
 

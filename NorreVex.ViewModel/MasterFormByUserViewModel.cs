@@ -608,8 +608,8 @@ namespace NorreVex.ViewModel
                     GridItemCollections.CollectionChanged += new NotifyCollectionChangedEventHandler(GridItemCollections_CollectionChanged);
                 }
 
-                Mig_SY109032_S_Result tmpProc = new Mig_SY109032_S_Result();
-                GridItemCollections.Add(tmpProc);
+                Mig_SY109032_S_Result newRow = new Mig_SY109032_S_Result();
+                GridItemCollections.Add(newRow);
             }
         }
 
@@ -624,9 +624,9 @@ namespace NorreVex.ViewModel
         /// </summary>
         public void PopulateGridItem(object item)
         {
-            Mig_SY109032_S_Result tmp = GridItemCollections.Where(s => s == (Mig_SY109032_S_Result)item).FirstOrDefault();
-            tmp.USERCD = CurrentMasterUser.USERCD;
-            tmp.USERNM = CurrentMasterUser.USERNM;
+            Mig_SY109032_S_Result gridItem = GridItemCollections.Where(s => s == (Mig_SY109032_S_Result)item).FirstOrDefault();
+            gridItem.USERCD = CurrentMasterUser.USERCD;
+            gridItem.USERNM = CurrentMasterUser.USERNM;
 
             if (NewAddedItem == null)
             {
@@ -640,7 +640,7 @@ namespace NorreVex.ViewModel
         /// </summary>
         public void ManipulateGridItem(object item, int type)
         {
-            var result = ((Mig_SY109032_S_Result)item);
+            var gridItem = ((Mig_SY109032_S_Result)item);
 
             if (DeletedItem == null)
             {
@@ -649,11 +649,11 @@ namespace NorreVex.ViewModel
 
             if (type == 0)
             {
-                DeletedItem.Add(result.USERCD);
+                DeletedItem.Add(gridItem.USERCD);
             }
             else
             {
-                DeletedItem.Remove(result.USERCD);
+                DeletedItem.Remove(gridItem.USERCD);
             }
         }
 

@@ -555,10 +555,10 @@ namespace NorreVex.ViewModel
 
         public void PopulateGridItem(object item)
         {
-            Mig_SY109032_S_Result myFormCollections = GridItemCollections.Where(s => s == (Mig_SY109032_S_Result)item).FirstOrDefault();
+            Mig_SY109032_S_Result gridItem = GridItemCollections.Where(s => s == (Mig_SY109032_S_Result)item).FirstOrDefault();
 
-            myFormCollections.FORMCD = CurrentForm.FORMCD;
-            myFormCollections.FORMNM = CurrentForm.FORMNM;
+            gridItem.FORMCD = CurrentForm.FORMCD;
+            gridItem.FORMNM = CurrentForm.FORMNM;
 
             if (NewAddedItem == null)
             {

@@ -327,7 +327,7 @@ namespace NorreVex.ViewModel
             {
                 if (IsValidOnSubmit())
                 {
-                    List<SY109022> temp = new List<SY109022>();
+                    List<SY109022> formRights = new List<SY109022>();
                     SY109022 item;
                     foreach (Mig_SY109022_S_Result s in GridItemCollections)
                     {
@@ -343,11 +343,11 @@ namespace NorreVex.ViewModel
                                 // Every row is stamped with the header group code, so rows always
                                 // belong to the group being saved.
                                 item.USGRUPCD = CurrentGroupUser.USGRUPCD;
-                                temp.Add(item);
+                                formRights.Add(item);
                             }
                         }
                     }
-                    Common.service.AddSY109022(temp);
+                    Common.service.AddSY109022(formRights);
 
                     OnProgressManagerHidden();
                     System.Windows.Forms.MessageBox.Show("Your data has been saved");
@@ -374,15 +374,15 @@ namespace NorreVex.ViewModel
             {
                 if (IsValidOnSubmit())
                 {
-                    List<SY109022> temp = new List<SY109022>();
+                    List<SY109022> formRights = new List<SY109022>();
                     SY109022 item;
                     foreach (Mig_SY109022_S_Result s in GridItemCollections)
                     {
                         item = Utility.GetConversionResult<SY109022>(s);
                         item.USGRUPCD = CurrentGroupUser.USGRUPCD;
-                        temp.Add(item);
+                        formRights.Add(item);
                     }
-                    Common.service.UpdateSY109022(temp);
+                    Common.service.UpdateSY109022(formRights);
 
                     OnProgressManagerHidden();
                     System.Windows.Forms.MessageBox.Show("Your data has been saved");
@@ -408,15 +408,15 @@ namespace NorreVex.ViewModel
                     // Only rows whose form code is in DeletedItem are sent; DeletedItem is null
                     // until ManipulateGridItem has run, and then no row is sent.
                     List<Mig_SY109022_S_Result> deleteItems = GridItemCollections.Where(s => DeletedItem != null && DeletedItem.Contains(s.FORMCD)).ToList<Mig_SY109022_S_Result>();
-                    List<SY109022> temp = new List<SY109022>();
+                    List<SY109022> formRights = new List<SY109022>();
                     SY109022 item;
                     foreach (Mig_SY109022_S_Result s in deleteItems)
                     {
                         item = Utility.GetConversionResult<SY109022>(s);
                         item.USGRUPCD = CurrentGroupUser.USGRUPCD;
-                        temp.Add(item);
+                        formRights.Add(item);
                     }
-                    Common.service.DeleteSY109022(temp);
+                    Common.service.DeleteSY109022(formRights);
                     OnProgressManagerHidden();
                     System.Windows.Forms.MessageBox.Show("Your data has been deleted");
                     AdjustDefaultControl();

@@ -473,14 +473,14 @@ namespace NorreVex.ViewModel
                                 {
                                     if(NewAddedItem.Contains(row.USERCD))
                                     {
-                                        SY109023 temp1 = Utility.GetConversionResult<SY109023>(row);
-                                        temp1.COMPANYCD = CurrentPlant.COMPANYCD;
-                                        temp1.PLANTCD = CurrentPlant.PLANTCD;
-                                        temp1.BACD = CurrentBusinessArea.BACD;
-                                        temp1.SALESPOINTCD = CurrentSalesPoint.SALESPOINTCD;
-                                        temp1.USGRUPCD = CurrentGroup.USGRUPCD;
+                                        SY109023 convertedItem = Utility.GetConversionResult<SY109023>(row);
+                                        convertedItem.COMPANYCD = CurrentPlant.COMPANYCD;
+                                        convertedItem.PLANTCD = CurrentPlant.PLANTCD;
+                                        convertedItem.BACD = CurrentBusinessArea.BACD;
+                                        convertedItem.SALESPOINTCD = CurrentSalesPoint.SALESPOINTCD;
+                                        convertedItem.USGRUPCD = CurrentGroup.USGRUPCD;
                      
-                                        userGroup.Add(temp1);
+                                        userGroup.Add(convertedItem);
                                     }
                                 }
                                 
@@ -512,15 +512,15 @@ namespace NorreVex.ViewModel
 
                         foreach (var row in GridItemCollections)
                         {
-                            SY109023 temp1 = Utility.GetConversionResult<SY109023>(row);
+                            SY109023 convertedItem = Utility.GetConversionResult<SY109023>(row);
                             
-                            temp1.COMPANYCD = CurrentPlant.COMPANYCD;
-                            temp1.PLANTCD = CurrentPlant.PLANTCD;
-                            temp1.BACD = CurrentBusinessArea.BACD;
-                            temp1.SALESPOINTCD = CurrentSalesPoint.SALESPOINTCD;
-                            temp1.USGRUPCD = CurrentGroup.USGRUPCD;
+                            convertedItem.COMPANYCD = CurrentPlant.COMPANYCD;
+                            convertedItem.PLANTCD = CurrentPlant.PLANTCD;
+                            convertedItem.BACD = CurrentBusinessArea.BACD;
+                            convertedItem.SALESPOINTCD = CurrentSalesPoint.SALESPOINTCD;
+                            convertedItem.USGRUPCD = CurrentGroup.USGRUPCD;
                         
-                            usergroup.Add(temp1);
+                            usergroup.Add(convertedItem);
                             
                         }
                         Common.service.SYMS003Edit(usergroup);
@@ -551,14 +551,14 @@ namespace NorreVex.ViewModel
 
                         foreach (var row in items)
                         {
-                            SY109023 temp1 = Utility.GetConversionResult<SY109023>(row);
-                            temp1.COMPANYCD = CurrentPlant.COMPANYCD;
-                            temp1.PLANTCD = CurrentPlant.PLANTCD;
-                            temp1.BACD = CurrentBusinessArea.BACD;
-                            temp1.SALESPOINTCD = CurrentSalesPoint.SALESPOINTCD;
-                            temp1.USGRUPCD = CurrentGroup.USGRUPCD;
+                            SY109023 convertedItem = Utility.GetConversionResult<SY109023>(row);
+                            convertedItem.COMPANYCD = CurrentPlant.COMPANYCD;
+                            convertedItem.PLANTCD = CurrentPlant.PLANTCD;
+                            convertedItem.BACD = CurrentBusinessArea.BACD;
+                            convertedItem.SALESPOINTCD = CurrentSalesPoint.SALESPOINTCD;
+                            convertedItem.USGRUPCD = CurrentGroup.USGRUPCD;
 
-                            usergroup.Add(temp1);
+                            usergroup.Add(convertedItem);
                         }
 
                         Common.service.SYMS003Delete(usergroup);
@@ -607,9 +607,9 @@ namespace NorreVex.ViewModel
         /// <param name="item"></param>
         public void PopulateGridItem(object item)
         {
-            var temp = GridItemCollections.Where(s => s == (Mig_SY109023_S_Result)item).FirstOrDefault();
-            temp.USERCD = CurrentUserGroup.USERCD;
-            temp.USERNM = CurrentUserGroup.USERNM;
+            var gridItem = GridItemCollections.Where(s => s == (Mig_SY109023_S_Result)item).FirstOrDefault();
+            gridItem.USERCD = CurrentUserGroup.USERCD;
+            gridItem.USERNM = CurrentUserGroup.USERNM;
             if(NewAddedItem == null)
             {
                 NewAddedItem = new List<string>();

@@ -191,22 +191,22 @@ namespace NorreVex.ViewModel
 
         private void AdjustHierarchy()
         {
-            Mig_SY101010_S_Result ca = new Mig_SY101010_S_Result();
-            ca.PLANTCD = LoginInstance.PlantCD;
-            ca.PLANTNM = LoginInstance.PlantNM;
-            ca.COMPANYCD = LoginInstance.CompanyCD;
-            CurrentPlant = ca;
+            Mig_SY101010_S_Result plant = new Mig_SY101010_S_Result();
+            plant.PLANTCD = LoginInstance.PlantCD;
+            plant.PLANTNM = LoginInstance.PlantNM;
+            plant.COMPANYCD = LoginInstance.CompanyCD;
+            CurrentPlant = plant;
 
-            Mig_SY102010_S_Result sa = new Mig_SY102010_S_Result();
-            sa.BACD = LoginInstance.BACD;
-            sa.BANM = LoginInstance.BANM;
-            CurrentBusinessArea = sa;
+            Mig_SY102010_S_Result businessArea = new Mig_SY102010_S_Result();
+            businessArea.BACD = LoginInstance.BACD;
+            businessArea.BANM = LoginInstance.BANM;
+            CurrentBusinessArea = businessArea;
 
-            Mig_SY103010_S_Result spa = new Mig_SY103010_S_Result();
-            spa.PLANTCD = LoginInstance.PlantCD;
-            spa.SALESPOINTCD = LoginInstance.SalesPointCD;
-            spa.SALESPOINTNM = LoginInstance.SalesPointNM;
-            CurrentSalesPoint = spa;
+            Mig_SY103010_S_Result salesPoint = new Mig_SY103010_S_Result();
+            salesPoint.PLANTCD = LoginInstance.PlantCD;
+            salesPoint.SALESPOINTCD = LoginInstance.SalesPointCD;
+            salesPoint.SALESPOINTNM = LoginInstance.SalesPointNM;
+            CurrentSalesPoint = salesPoint;
 
 
             if (!LoginInstance.isHO && !LoginInstance.isCabang)
