@@ -479,7 +479,7 @@ namespace NorreVex.ViewModel
 
         public void PopulateGridItem(object item)
         {
-            Mig_SY109022_S_Result gridItem = (Mig_SY109022_S_Result)GridItemCollections.Where(s => s == (Mig_SY109022_S_Result)item).FirstOrDefault();
+            Mig_SY109022_S_Result gridItem = GridItemCollections.Where(s => s == (Mig_SY109022_S_Result)item).FirstOrDefault();
             gridItem.USGRUPCD = CurrentGroupUser.USGRUPCD;
             gridItem.USGRUPNM = CurrentGroupUser.USGRUPNM;
 
