@@ -467,9 +467,9 @@ namespace NorreVex.ViewModel
                     GridItemCollections.CollectionChanged += new System.Collections.Specialized.NotifyCollectionChangedEventHandler(GridItemCollections_CollectionChanged);
                 }
 
-                Mig_SY109022_S_Result header = new Mig_SY109022_S_Result();
+                Mig_SY109022_S_Result newRow = new Mig_SY109022_S_Result();
 
-                GridItemCollections.Add(header);
+                GridItemCollections.Add(newRow);
             }
         }
 
@@ -479,7 +479,7 @@ namespace NorreVex.ViewModel
 
         public void PopulateGridItem(object item)
         {
-            Mig_SY109022_S_Result gridItem = (Mig_SY109022_S_Result)GridItemCollections.Where(s => s == (Mig_SY109022_S_Result)item).FirstOrDefault();
+            Mig_SY109022_S_Result gridItem = GridItemCollections.Where(s => s == (Mig_SY109022_S_Result)item).FirstOrDefault();
             gridItem.USGRUPCD = CurrentGroupUser.USGRUPCD;
             gridItem.USGRUPNM = CurrentGroupUser.USGRUPNM;
 
