@@ -696,10 +696,9 @@ namespace NorreVex.ViewModel
 
             foreach (var item in ListQuestion)
             {
-                var content = item as Mig_SY109061_S_Result;
-				if (content != null)
+				if (item != null)
 				{
-				    var detilContent = MappingDetail(content, true);
+				    var detilContent = MappingDetail(item, true);
 				    detilContent.Validate();
 				    if (detilContent.IsValid == false)
 				    {
@@ -719,8 +718,7 @@ namespace NorreVex.ViewModel
             // dropped without any message.
             foreach (var item in DeletedItem.Where(s => s.ISLOCAL == false))
             {
-                var content = item as Mig_SY109061_S_Result;
-				SurveyHeader detilContent = Utility.GetConversionResult<SurveyHeader>(content);
+				SurveyHeader detilContent = Utility.GetConversionResult<SurveyHeader>(item);
 
                 detilContent.Validate();
                 if (detilContent.IsValid)
@@ -1106,10 +1104,8 @@ namespace NorreVex.ViewModel
             // has no question.
             foreach (var item in conversionResult.OrderByDescending(s => s.QUES_ID))
             {
-                Func<Mig_SY109061_S_Result, bool> predicator = null;
-
                 CurrentDetail = ListQuestion.OrderBy(s => s.QUES_ID)
-                      .Where(predicator = t => int.Parse(t.QUES_ID) == int.Parse(item.QUES_ID)).FirstOrDefault();
+                      .Where(t => int.Parse(t.QUES_ID) == int.Parse(item.QUES_ID)).FirstOrDefault();
 
                 if (CurrentDetail != null)
                 {
