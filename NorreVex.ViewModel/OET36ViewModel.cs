@@ -50,8 +50,8 @@ namespace NorreVex.ViewModel
             }
         }
         /// <summary>
-        /// Rows the user removed, kept until submit, where only those not marked local are sent for
-        /// deletion.
+        /// Rows the user removed, kept until submit, where only those not marked local are collected
+        /// for deletion.
         /// </summary>
         List<Mig_SY109061_S_Result> deletedItem = new List<Mig_SY109061_S_Result>();
         public List<Mig_SY109061_S_Result> DeletedItem
@@ -389,8 +389,8 @@ namespace NorreVex.ViewModel
             AdjustHierarchy();
 
             CurrentCustomer = new Mig_OE003010_S_Result();
-            // An empty group has a null GROUP_ID, so this reset goes through the else branch and
-            // does not query questions.
+            // An empty group is not null, so this reset still runs the question load, with a null
+            // GROUP_ID.
             CurrentGroup = new Mig_SY109060DistinctGroupID_S_Result();
             CurrentSalesman = new Mig_OE002010_S_Result();
             ListQuestion.Clear();
@@ -714,7 +714,7 @@ namespace NorreVex.ViewModel
 				}
             }
 
-            // Only rows not marked local are sent for deletion. A row that fails validation is
+            // Only rows not marked local are collected for deletion. A row that fails validation is
             // dropped without any message.
             foreach (var item in DeletedItem.Where(s => s.ISLOCAL == false))
             {
