@@ -463,8 +463,7 @@ namespace NorreVex.ViewModel
         }
 
         /// <summary>
-        /// The parameters are filled first, because both the linked-report query and the customer
-        /// total read them.
+        /// The parameters are filled first, because the linked-report query reads them.
         /// </summary>
         public override System.Data.DataSet GetLinkedReportNativeDataSource()
         {
