@@ -445,14 +445,14 @@ namespace NorreVex.ViewModel
 
             temp.RemoveEventHandlerPropertyChanged();
             string Where = "";
-            dynamic x = 0;
+            dynamic lookupResult = 0;
             switch (e.PropertyName)
             {
                 case "ACCOUNT":
                     if (GridItemCollections.Where(s => s.ACCOUNT == temp.ACCOUNT).Count() <= 1)
                     {
                         Where = string.Format(" A.ACTCD = '{0}' ", EscapeSqlValue(temp.ACCOUNT));
-                        x = ((IList<Mig_GL001020_S_Result>)(dynamic)LookupAccountProcessFilter(0, 1, Where, null)).FirstOrDefault();
+                        lookupResult = ((IList<Mig_GL001020_S_Result>)(dynamic)LookupAccountProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     else
                     {
@@ -461,7 +461,7 @@ namespace NorreVex.ViewModel
                     break;
             }
 
-            if (x == null)
+            if (lookupResult == null)
             {
                 ValidationMessage = "Data Not Found";
             }
@@ -520,50 +520,50 @@ namespace NorreVex.ViewModel
             Mig_ARS01_GetData_H_Result temp = (Mig_ARS01_GetData_H_Result)sender;
 
             string Where = "";
-            dynamic x = 0;
+            dynamic lookupResult = 0;
             switch (e.PropertyName)
             {
                 case "PLANTCD":
                     if (temp.PLANTCD != null)
                     {
                         Where = string.Format("CompanyCD = '{0}' and PLANTCD = '{1}'", EscapeSqlValue(LoginInstance.CompanyCD), EscapeSqlValue(temp.PLANTCD));
-                        x = ((IList<Mig_SY101010_S_Result>)(dynamic)LookupPlantProcessFilter(0, 1, Where, null)).FirstOrDefault();
+                        lookupResult = ((IList<Mig_SY101010_S_Result>)(dynamic)LookupPlantProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
                 case "BACD":
                     if (temp.BACD != null)
                     {
                         Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')", EscapeSqlValue(CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant.PLANTCD), EscapeSqlValue(temp.BACD));
-                        x = ((IList<Mig_SY102010_S_Result>)(dynamic)LookupBAProcessFilter(0, 1, Where, null)).FirstOrDefault();
+                        lookupResult = ((IList<Mig_SY102010_S_Result>)(dynamic)LookupBAProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
                 case "SALESPOINTCD":
                     if (temp.SALESPOINTCD != null)
                     {
                         Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')", EscapeSqlValue(CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBA.BACD), EscapeSqlValue(temp.SALESPOINTCD));
-                        x = ((IList<Mig_SY103010_S_Result>)(dynamic)LookupStockPointProcessFilter(0, 1, Where, null)).FirstOrDefault();
+                        lookupResult = ((IList<Mig_SY103010_S_Result>)(dynamic)LookupStockPointProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
             }
 
-            if (x == null)
+            if (lookupResult == null)
             {
                 ValidationMessage = "Data Not Found";
             }
 
-            if (!(x is int))
+            if (!(lookupResult is int))
             {
                 CurrentHeader.RemoveEventHandlerPropertyChanged();
                 switch (e.PropertyName)
                 {
                     case "PLANTCD":
-                        CurrentPlant = x;
+                        CurrentPlant = lookupResult;
                         break;
                     case "BACD":
-                        CurrentBA = x;
+                        CurrentBA = lookupResult;
                         break;
                     case "SALESPOINTCD":
-                        CurrentStockPoint = x;
+                        CurrentStockPoint = lookupResult;
                         break;
                 }
                 CurrentHeader.AddEventHandlerPropertyChanged(CurrentHeader_PropertyChanged);

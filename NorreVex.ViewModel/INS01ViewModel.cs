@@ -515,7 +515,7 @@ namespace NorreVex.ViewModel
                 string WhereClause = "";
                 // Declared dynamic so that one variable can hold any of the three lookup result
                 // types and still be assigned to the typed Current* properties further down.
-                dynamic x = 0;
+                dynamic lookupResult = 0;
                 switch (e.PropertyName)
                 {
                     case "PLANTCD":
@@ -524,21 +524,21 @@ namespace NorreVex.ViewModel
                             // The plant lookup filters by the login company, not the company of
                             // the current plant.
                             WhereClause = string.Format("CompanyCD = '{0}' and PLANTCD = '{1}'", EscapeSql(LoginInstance.CompanyCD), EscapeSql(Current.PLANTCD));
-                            x = ((IList<Mig_SY101010_S_Result>)LookupPlantProcessFilter(0, 1, WhereClause, null)).FirstOrDefault();
+                            lookupResult = ((IList<Mig_SY101010_S_Result>)LookupPlantProcessFilter(0, 1, WhereClause, null)).FirstOrDefault();
                         }
                         break;
                     case "BACD":
                         if (Current.BACD != null)
                         {
                             WhereClause = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')", EscapeSql(CurrentPlant.COMPANYCD), EscapeSql(CurrentPlant.PLANTCD), EscapeSql(Current.BACD));
-                            x = ((IList<Mig_SY102010_S_Result>)LookupBAProcessFilter(0, 1, WhereClause, null)).FirstOrDefault();
+                            lookupResult = ((IList<Mig_SY102010_S_Result>)LookupBAProcessFilter(0, 1, WhereClause, null)).FirstOrDefault();
                         }
                         break;
                     case "SALESPOINTCD":
                         if (Current.SALESPOINTCD != null)
                         {
                             WhereClause = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')", EscapeSql(CurrentPlant.COMPANYCD), EscapeSql(CurrentPlant.PLANTCD), EscapeSql(CurrentBA.BACD), EscapeSql(Current.SALESPOINTCD));
-                            x = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, WhereClause, null)).FirstOrDefault();
+                            lookupResult = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, WhereClause, null)).FirstOrDefault();
                         }
                         break;
                     case "EXP_WMS":
@@ -574,15 +574,15 @@ namespace NorreVex.ViewModel
                 }
                 // A lookup that found no row leaves a message but does not stop the assignment
                 // below.
-                if (x == null)
+                if (lookupResult == null)
                 {
                     ValidationMessage = "Data Not Found";
                 }
 
-                // x starts as the int 0 and only changes when a code lookup runs, so a value that
+                // lookupResult starts as the int 0 and only changes when a code lookup runs, so a value that
                 // is not an int means a lookup ran. A null result also passes this test and goes
                 // on to reset the matching level.
-                if (!(x is int))
+                if (!(lookupResult is int))
                 {
                     // Detached so that assigning the level below does not raise this handler again
                     // for the same change.
@@ -590,13 +590,13 @@ namespace NorreVex.ViewModel
                     switch (e.PropertyName)
                     {
                         case "PLANTCD":
-                            CurrentPlant = x;
+                            CurrentPlant = lookupResult;
                             break;
                         case "BACD":
-                            CurrentBA = x;
+                            CurrentBA = lookupResult;
                             break;
                         case "SALESPOINTCD":
-                            CurrentStockPoint = x;
+                            CurrentStockPoint = lookupResult;
                             break;
 
                     }

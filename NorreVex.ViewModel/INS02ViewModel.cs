@@ -717,12 +717,12 @@ namespace NorreVex.ViewModel
             {
                 if (this.CurrentTransactionType.TRANSTP != null)
                 {
-                    var Status = DAL.DomainObject.Common.service.Mig_INS02_GetData(CurrentPlant.COMPANYCD, CurrentPlant.PLANTCD, CurrentBA.BACD, CurrentStockPoint.SALESPOINTCD, CurrentTransactionType.TRANSTP);
+                    var rows = DAL.DomainObject.Common.service.Mig_INS02_GetData(CurrentPlant.COMPANYCD, CurrentPlant.PLANTCD, CurrentBA.BACD, CurrentStockPoint.SALESPOINTCD, CurrentTransactionType.TRANSTP);
 
                     // CurrentHeader is replaced by a fresh object here; when no row matches it
                     // becomes an empty one holding the chosen codes, so the setters that detach
                     // the handler from CurrentHeader still have a header to work on.
-                    this.CurrentHeader = Status.FirstOrDefault();
+                    this.CurrentHeader = rows.FirstOrDefault();
 
                     if (this.CurrentHeader != null)
                     {

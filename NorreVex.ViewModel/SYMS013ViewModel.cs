@@ -384,38 +384,38 @@ namespace NorreVex.ViewModel
 
         void CurrentHeader_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            Mig_SYMS013_GetData_H_Result _Result = (Mig_SYMS013_GetData_H_Result)sender;
+            Mig_SYMS013_GetData_H_Result changedHeader = (Mig_SYMS013_GetData_H_Result)sender;
 
             var where = "";
-            object Sender = 0;
+            object lookupResult = 0;
             switch (e.PropertyName)
             {
                 case "PLANTCD":
-                    if (_Result.PLANTCD != null)
+                    if (changedHeader.PLANTCD != null)
                     {
-                        where = String.Format("CompanyCD = '{0}' and PLANTCD = '{1}'", EscapeSql(LoginInstance.CompanyCD), EscapeSql(_Result.PLANTCD));
+                        where = String.Format("CompanyCD = '{0}' and PLANTCD = '{1}'", EscapeSql(LoginInstance.CompanyCD), EscapeSql(changedHeader.PLANTCD));
                         // The rows 0 to 1 request fetches at most the first match. Any further
                         // matches are ignored.
-                        Sender = ((IList<Mig_SY101010_S_Result>)LookupPlantProcessFilter(0, 1, where, null)).FirstOrDefault();
+                        lookupResult = ((IList<Mig_SY101010_S_Result>)LookupPlantProcessFilter(0, 1, where, null)).FirstOrDefault();
                     }
                     
                     break;
                 case "BACD":
 
-                    if (_Result.BACD != null)
+                    if (changedHeader.BACD != null)
                     {
                         where = String.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')",
-                                                            EscapeSql(this.CurrentPlant.COMPANYCD), EscapeSql(this.CurrentPlant.PLANTCD), EscapeSql(_Result.BACD));
-                        Sender = ((IList<Mig_SY102010_S_Result>)LookupBAProcessFilter(0, 1, where, null)).FirstOrDefault();
+                                                            EscapeSql(this.CurrentPlant.COMPANYCD), EscapeSql(this.CurrentPlant.PLANTCD), EscapeSql(changedHeader.BACD));
+                        lookupResult = ((IList<Mig_SY102010_S_Result>)LookupBAProcessFilter(0, 1, where, null)).FirstOrDefault();
                     }
                     break;
 
                 case "SALESPOINTCD":
-                    if (_Result.SALESPOINTCD != null)
+                    if (changedHeader.SALESPOINTCD != null)
                     {
                         where = String.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')",
-                            EscapeSql(CurrentPlant.COMPANYCD), EscapeSql(CurrentPlant.PLANTCD), EscapeSql(CurrentBA.BACD), EscapeSql(_Result.SALESPOINTCD));
-                        Sender = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, where, null)).FirstOrDefault();
+                            EscapeSql(CurrentPlant.COMPANYCD), EscapeSql(CurrentPlant.PLANTCD), EscapeSql(CurrentBA.BACD), EscapeSql(changedHeader.SALESPOINTCD));
+                        lookupResult = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, where, null)).FirstOrDefault();
                     }
                     break;
 
@@ -424,16 +424,16 @@ namespace NorreVex.ViewModel
                     break;
             }
 
-            // Sender starts as the boxed int 0 to mean no lookup ran, because the field was
+            // lookupResult starts as the boxed int 0 to mean no lookup ran, because the field was
             // cleared or is not one of the three codes; null means a lookup ran and found no row.
-            if (Sender == null)
+            if (lookupResult == null)
             {
                 this.ValidationMessage = "Data Not Found";
             }
 
             // Only runs after a lookup. A null result is still assigned, and the property setters
             // turn null into an empty record with null codes.
-            if (!(Sender is int))
+            if (!(lookupResult is int))
             {
                 // Detached so that the setters below, which write codes back into CurrentHeader,
                 // do not re-enter this handler.
@@ -442,14 +442,14 @@ namespace NorreVex.ViewModel
                 switch (e.PropertyName)
                 {
                     case "PLANTCD":
-                        this.CurrentPlant = (Mig_SY101010_S_Result)Sender;
+                        this.CurrentPlant = (Mig_SY101010_S_Result)lookupResult;
                         break;
 
                     case "BACD":
-                        this.CurrentBA = (Mig_SY102010_S_Result)Sender;
+                        this.CurrentBA = (Mig_SY102010_S_Result)lookupResult;
                         break;
                     case "SALESPOINTCD":
-                        this.CurrentStockPoint = (Mig_SY103010_S_Result)Sender;
+                        this.CurrentStockPoint = (Mig_SY103010_S_Result)lookupResult;
                         break;
 
                     default:
