@@ -452,7 +452,7 @@ namespace NorreVex.ViewModel
                     if (GridItemCollections.Where(s => s.ACCOUNT == temp.ACCOUNT).Count() <= 1)
                     {
                         Where = string.Format(" A.ACTCD = '{0}' ", EscapeSqlValue(temp.ACCOUNT));
-                        lookupResult = ((IList<Mig_GL001020_S_Result>)(dynamic)LookupAccountProcessFilter(0, 1, Where, null)).FirstOrDefault();
+                        lookupResult = ((IList<Mig_GL001020_S_Result>)LookupAccountProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     else
                     {
@@ -527,21 +527,21 @@ namespace NorreVex.ViewModel
                     if (temp.PLANTCD != null)
                     {
                         Where = string.Format("CompanyCD = '{0}' and PLANTCD = '{1}'", EscapeSqlValue(LoginInstance.CompanyCD), EscapeSqlValue(temp.PLANTCD));
-                        lookupResult = ((IList<Mig_SY101010_S_Result>)(dynamic)LookupPlantProcessFilter(0, 1, Where, null)).FirstOrDefault();
+                        lookupResult = ((IList<Mig_SY101010_S_Result>)LookupPlantProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
                 case "BACD":
                     if (temp.BACD != null)
                     {
                         Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')", EscapeSqlValue(CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant.PLANTCD), EscapeSqlValue(temp.BACD));
-                        lookupResult = ((IList<Mig_SY102010_S_Result>)(dynamic)LookupBAProcessFilter(0, 1, Where, null)).FirstOrDefault();
+                        lookupResult = ((IList<Mig_SY102010_S_Result>)LookupBAProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
                 case "SALESPOINTCD":
                     if (temp.SALESPOINTCD != null)
                     {
                         Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')", EscapeSqlValue(CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBA.BACD), EscapeSqlValue(temp.SALESPOINTCD));
-                        lookupResult = ((IList<Mig_SY103010_S_Result>)(dynamic)LookupStockPointProcessFilter(0, 1, Where, null)).FirstOrDefault();
+                        lookupResult = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
             }
