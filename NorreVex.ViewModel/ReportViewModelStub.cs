@@ -1,7 +1,7 @@
 namespace NorreVex.ViewModel
 {
     /// <summary>
-    /// Has no members; the report view model below derives from ViewModelBase, not from this type.
+    /// Has no members; the report view models derive from ViewModelBase, not from this type.
     /// </summary>
     public class ReportViewModelStub
     {
