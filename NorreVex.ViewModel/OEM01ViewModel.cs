@@ -109,10 +109,10 @@ namespace NorreVex.ViewModel
             IsPrimaryInputControlEnabled = true;
             IsPrimaryLookupControlEnabled = true;
             IsAllInputControlEnabled = false;
-            // CurrentArea is assigned before AdjustHirarcy because setting CurrentPlant writes
+            // CurrentArea is assigned before AdjustHierarchy because setting CurrentPlant writes
             // into CurrentArea.
             CurrentArea = new OE001010();
-            AdjustHirarcy();
+            AdjustHierarchy();
         }
 
         public override void AdjustControl()
@@ -147,9 +147,9 @@ namespace NorreVex.ViewModel
             IsAllInputControlEnabled = true;
 
             // A fresh record is created, then stamped with the login's company and plant through
-            // AdjustHirarcy before handlers are rewired.
+            // AdjustHierarchy before handlers are rewired.
             CurrentArea = new OE001010();
-            AdjustHirarcy();
+            AdjustHierarchy();
             CurrentArea.RemoveEventHandlerPropertyChanged();
             CurrentArea.AddEventHandlerPropertyChanged(CurrentArea_PropertyChanged);
         }
@@ -166,7 +166,7 @@ namespace NorreVex.ViewModel
             IsPrimaryLookupControlEnabled = false;
             IsAllInputControlEnabled = true;
         }
-        private void AdjustHirarcy()
+        private void AdjustHierarchy()
         {
             // The plant always comes from the login session, not from a lookup, so new and reset
             // records start under the user's own plant.

@@ -75,7 +75,7 @@ namespace NorreVex.ViewModel
 
                 // COMPANYCD and PLANTCD are written with the change handler detached, so these
                 // writes never start a territory or area lookup. CurrentRayon must be non-null
-                // here, which is why callers create it before calling AdjustHirarcy.
+                // here, which is why callers create it before calling AdjustHierarchy.
                 CurrentRayon.RemoveEventHandlerPropertyChanged();
                 if (currentPlant != null)
                 {
@@ -201,12 +201,12 @@ namespace NorreVex.ViewModel
             IsAllInputControlEnabled = false;
             IsAreasEnabled = false;
 
-            // This must come before AdjustHirarcy, because setting CurrentPlant writes the plant
+            // This must come before AdjustHierarchy, because setting CurrentPlant writes the plant
             // codes into CurrentRayon.
             CurrentRayon = new OE001020();
 
             //Init hirarchy
-            AdjustHirarcy();
+            AdjustHierarchy();
             // State is NORMAL here, so the CurrentArea setter does not copy AREACD into the fresh
             // record.
             CurrentArea = new Mig_OE001010_S_Result();
@@ -256,7 +256,7 @@ namespace NorreVex.ViewModel
             CurrentRayon = new OE001020();
 
             //Init hirarchy
-            AdjustHirarcy();
+            AdjustHierarchy();
             // State is already NEW, so this empty area also clears AREACD on the new record.
             CurrentArea = new Mig_OE001010_S_Result();
 
@@ -284,7 +284,7 @@ namespace NorreVex.ViewModel
             IsAreasEnabled = false;
         }
 
-        private void AdjustHirarcy()
+        private void AdjustHierarchy()
         {
             Mig_SY101010_S_Result dataPlant = new Mig_SY101010_S_Result();
             dataPlant.PLANTCD = LoginInstance.PlantCD;

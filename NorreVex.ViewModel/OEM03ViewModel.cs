@@ -75,7 +75,7 @@ namespace NorreVex.ViewModel
                 currentPlant = value;
                 // Detached for the same reason as in CurrentRayon: writing COMPANYCD and PLANTCD
                 // must not fire the block change handler. CurrentBlock must already exist, so
-                // AdjustHirarcy is always called after CurrentBlock is replaced.
+                // AdjustHierarchy is always called after CurrentBlock is replaced.
                 CurrentBlock.RemoveEventHandlerPropertyChanged();
                 if (currentPlant != null)
                 {
@@ -160,11 +160,11 @@ namespace NorreVex.ViewModel
             IsPrimaryLookupControlEnabled = true;
             IsAllInputControlEnabled = false;
             IsRayonEnabled = false;
-            // The order matters: a new block first, then AdjustHirarcy stamps the login company
+            // The order matters: a new block first, then AdjustHierarchy stamps the login company
             // and plant onto it through CurrentPlant, then CurrentRayon is reset against that same
             // block.
             CurrentBlock = new OE001030();
-            AdjustHirarcy();
+            AdjustHierarchy();
             CurrentRayon = new Mig_OE001020_S_Result();
         }
 
@@ -202,7 +202,7 @@ namespace NorreVex.ViewModel
             // New records start with RUSE set to "N".
             CurrentBlock = new OE001030();
             CurrentBlock.RUSE = "N";
-            AdjustHirarcy();
+            AdjustHierarchy();
             CurrentRayon = new Mig_OE001020_S_Result();
             // The handler is attached last, after the defaults are set, so filling in those
             // defaults raises no lookups. It is removed first so the handler is never attached
@@ -229,7 +229,7 @@ namespace NorreVex.ViewModel
             IsRayonEnabled = false;
         }
 
-        void AdjustHirarcy()
+        void AdjustHierarchy()
         {
             Mig_SY101010_S_Result plantTemp = new Mig_SY101010_S_Result();
             plantTemp.PLANTCD = LoginInstance.PlantCD;

@@ -194,7 +194,7 @@ namespace NorreVex.ViewModel
             this.CurrentMarket = new OE001040();
             this.CurrentMarket.PropertyChanged += new PropertyChangedEventHandler(CurrentMarket_PropertyChanged);
 
-            AdjustHirarcy();
+            AdjustHierarchy();
         }
 
         public override void AdjustControl()
@@ -236,7 +236,7 @@ namespace NorreVex.ViewModel
             this.CurrentMarket = new OE001040();
             this.CurrentMarket.PropertyChanged += new PropertyChangedEventHandler(CurrentMarket_PropertyChanged);
 
-            AdjustHirarcy();
+            AdjustHierarchy();
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace NorreVex.ViewModel
         /// can be changed. A user who is neither HO nor Cabang cannot change company, plant,
         /// business area or sales point.
         /// </summary>
-        void AdjustHirarcy()
+        void AdjustHierarchy()
         {
             Mig_SY101010_S_Result objPlant = new Mig_SY101010_S_Result();
             objPlant.PLANTCD = LoginInstance.PlantCD;
