@@ -231,11 +231,11 @@ namespace NorreVex.ViewModel
 
         void AdjustHierarchy()
         {
-            Mig_SY101010_S_Result plantTemp = new Mig_SY101010_S_Result();
-            plantTemp.PLANTCD = LoginInstance.PlantCD;
-            plantTemp.PLANTNM = LoginInstance.PlantNM;
-            plantTemp.COMPANYCD = LoginInstance.CompanyCD;
-            CurrentPlant = plantTemp;
+            Mig_SY101010_S_Result plant = new Mig_SY101010_S_Result();
+            plant.PLANTCD = LoginInstance.PlantCD;
+            plant.PLANTNM = LoginInstance.PlantNM;
+            plant.COMPANYCD = LoginInstance.CompanyCD;
+            CurrentPlant = plant;
             // Users who are neither HO nor Cabang have company, plant, business area and sales
             // point input disabled. HO and Cabang users get plant input enabled.
             if (!(LoginInstance.isHO || LoginInstance.isCabang))

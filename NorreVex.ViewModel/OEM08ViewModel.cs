@@ -414,10 +414,10 @@ namespace NorreVex.ViewModel
 
                 // The sub-district is built from the detail row rather than queried again, because
                 // the detail row already holds both its code and its name.
-                var Data = new MIG_OE001070_S_Result();
-                Data.KCMCD = detail.KCMCD;
-                Data.KCMNM = detail.KCMNM;
-                this.CurrentKecamatan = Data;
+                var kecamatan = new MIG_OE001070_S_Result();
+                kecamatan.KCMCD = detail.KCMCD;
+                kecamatan.KCMNM = detail.KCMNM;
+                this.CurrentKecamatan = kecamatan;
             }
         }
 
