@@ -390,35 +390,35 @@ namespace NorreVex.ViewModel
             // Header data comes from the first formula row for this company, plant, business area,
             // sales point and report code. Without a row, only the company name, address and user
             // are supplied.
-            var f = DAL.DomainObject.Common.service.MIG_FormulaReport(LoginInstance.activeProfile.CompanyCD, MainObject.PLANTCD, mainObject.BACD, MainObject.SALESPOINTCD, "OEED45").FirstOrDefault();
+            var formula = DAL.DomainObject.Common.service.MIG_FormulaReport(LoginInstance.activeProfile.CompanyCD, MainObject.PLANTCD, mainObject.BACD, MainObject.SALESPOINTCD, "OEED45").FirstOrDefault();
 
-            if (f != null)
+            if (formula != null)
             {
                 FormulaFields.Clear();
 
                 FormulaFields.Add("User", LoginInstance.UserCD);
 
-                FormulaFields.Add("CompanyNM", f.COMPANYNM);
-                FormulaFields.Add("Address1", f.ADDRESS1);
+                FormulaFields.Add("CompanyNM", formula.COMPANYNM);
+                FormulaFields.Add("Address1", formula.ADDRESS1);
                 // A null field in the row is trimmed as empty text, so the header also builds when
                 // the row leaves some of them unset.
-                FormulaFields.Add("Mark1", (f.MARK1 ?? "").Trim());
-                FormulaFields.Add("Mark2", (f.MARK2 ?? "").Trim());
-                FormulaFields.Add("Mark3", (f.MARK3 ?? "").Trim());
-                FormulaFields.Add("Mark4", (f.MARK4 ?? "").Trim());
-                FormulaFields.Add("Mark5", (f.MARK5 ?? "").Trim());
-                FormulaFields.Add("Pic1", (f.PIC1 ?? "").Trim());
-                FormulaFields.Add("Pic2", (f.PIC2 ?? "").Trim());
-                FormulaFields.Add("Pic3", (f.PIC3 ?? "").Trim());
-                FormulaFields.Add("Pic4", (f.PIC4 ?? "").Trim());
-                FormulaFields.Add("Pic5", (f.PIC5 ?? "").Trim());
-                FormulaFields.Add("Dest1",(f.DEST1 ?? "").Trim());
-                FormulaFields.Add("Dest2", (f.DEST2 ?? "").Trim());
-                FormulaFields.Add("Dest3",(f.DEST3 ?? "").Trim());
-                FormulaFields.Add("Dest4",(f.DEST4 ?? "").Trim());
-                FormulaFields.Add("Dest5",(f.DEST5 ?? "").Trim());
-                FormulaFields.Add("Header1", f.HEADER1);
-                FormulaFields.Add("Header2", f.HEADER2);
+                FormulaFields.Add("Mark1", (formula.MARK1 ?? "").Trim());
+                FormulaFields.Add("Mark2", (formula.MARK2 ?? "").Trim());
+                FormulaFields.Add("Mark3", (formula.MARK3 ?? "").Trim());
+                FormulaFields.Add("Mark4", (formula.MARK4 ?? "").Trim());
+                FormulaFields.Add("Mark5", (formula.MARK5 ?? "").Trim());
+                FormulaFields.Add("Pic1", (formula.PIC1 ?? "").Trim());
+                FormulaFields.Add("Pic2", (formula.PIC2 ?? "").Trim());
+                FormulaFields.Add("Pic3", (formula.PIC3 ?? "").Trim());
+                FormulaFields.Add("Pic4", (formula.PIC4 ?? "").Trim());
+                FormulaFields.Add("Pic5", (formula.PIC5 ?? "").Trim());
+                FormulaFields.Add("Dest1",(formula.DEST1 ?? "").Trim());
+                FormulaFields.Add("Dest2", (formula.DEST2 ?? "").Trim());
+                FormulaFields.Add("Dest3",(formula.DEST3 ?? "").Trim());
+                FormulaFields.Add("Dest4",(formula.DEST4 ?? "").Trim());
+                FormulaFields.Add("Dest5",(formula.DEST5 ?? "").Trim());
+                FormulaFields.Add("Header1", formula.HEADER1);
+                FormulaFields.Add("Header2", formula.HEADER2);
             }
             else
             {
@@ -484,58 +484,58 @@ namespace NorreVex.ViewModel
         private void MainObject_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
 
-            var m = (PrintModelOEED45)sender;
+            var model = (PrintModelOEED45)sender;
             var query = "";
-            dynamic r = null;
+            dynamic lookupResult = null;
 
 
             switch (e.PropertyName)
             {
                 case "PLANTCD":
 
-                    if (m.PLANTCD != null)
+                    if (model.PLANTCD != null)
                     {
                         // Plant is matched against the login company rather than the company held
                         // by CurrentPlant.
-                        query = string.Format("CompanyCD = '{0}' and PLANTCD = '{1}'", EscapeSqlValue(LoginInstance.CompanyCD), EscapeSqlValue(m.PLANTCD));
+                        query = string.Format("CompanyCD = '{0}' and PLANTCD = '{1}'", EscapeSqlValue(LoginInstance.CompanyCD), EscapeSqlValue(model.PLANTCD));
 
                         // Asks for rows 0 to 1 only; the first match is enough to confirm the
                         // code.
-                        r = ((IList<Mig_SY101010_S_Result>)LookupPlantProcessFilter(0, 1, query, null)).FirstOrDefault();
+                        lookupResult = ((IList<Mig_SY101010_S_Result>)LookupPlantProcessFilter(0, 1, query, null)).FirstOrDefault();
                     }
 
                     break;
                 case "BACD":
-                    if (m.BACD != null)
+                    if (model.BACD != null)
                     {
                         // CurrentPlant is read without a null check, which relies on the plant
                         // setter never storing null.
                         query = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')"
                                                 , EscapeSqlValue(CurrentPlant.COMPANYCD)
                                                 , EscapeSqlValue(CurrentPlant.PLANTCD)
-                                                , EscapeSqlValue(m.BACD));
+                                                , EscapeSqlValue(model.BACD));
 
-                        r = ((IList<Mig_SY102010_S_Result>)LookupBAProcessFilter(0, 1, query, null)).FirstOrDefault();
+                        lookupResult = ((IList<Mig_SY102010_S_Result>)LookupBAProcessFilter(0, 1, query, null)).FirstOrDefault();
                     }
 
                     break;
                 case "SALESPOINTCD":
-                    if (m.SALESPOINTCD != null)
+                    if (model.SALESPOINTCD != null)
                     {
                         query = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')"
                                               , EscapeSqlValue(CurrentPlant.COMPANYCD)
                                               , EscapeSqlValue(CurrentPlant.PLANTCD)
                                               , EscapeSqlValue(CurrentBA.BACD)
-                                              , EscapeSqlValue(m.SALESPOINTCD));
+                                              , EscapeSqlValue(model.SALESPOINTCD));
 
-                        r = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, query, null)).FirstOrDefault();
+                        lookupResult = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, query, null)).FirstOrDefault();
                     }
 
                     break;
                 case "VEHICLEFROM":
                     // An empty vehicle code skips the lookup and leaves query empty, so no "not
                     // found" message appears below.
-                    if (!string.IsNullOrEmpty(m.VEHICLEFROM))
+                    if (!string.IsNullOrEmpty(model.VEHICLEFROM))
                     {
                         query = "COMPANYCD = '{0}' " +
                                 "AND PLANTCD = '{1}' " +
@@ -547,14 +547,14 @@ namespace NorreVex.ViewModel
                                                       EscapeSqlValue(MainObject.PLANTCD),
                                                       EscapeSqlValue(MainObject.BACD),
                                                       EscapeSqlValue(MainObject.SALESPOINTCD),
-                                                      EscapeSqlValue(m.VEHICLEFROM));
+                                                      EscapeSqlValue(model.VEHICLEFROM));
 
-                        r = ((IList<Mig_IN002020_S_Result>)LookupVehicleProcessFilter(0, 1, query, null)).FirstOrDefault();
+                        lookupResult = ((IList<Mig_IN002020_S_Result>)LookupVehicleProcessFilter(0, 1, query, null)).FirstOrDefault();
                     }
 
                     break;
                 case "VEHICLETO":
-                    if (!string.IsNullOrEmpty(m.VEHICLETO))
+                    if (!string.IsNullOrEmpty(model.VEHICLETO))
                     {
                         query = "COMPANYCD = '{0}' " +
                                 "AND PLANTCD = '{1}' " +
@@ -566,9 +566,9 @@ namespace NorreVex.ViewModel
                                                       EscapeSqlValue(MainObject.PLANTCD),
                                                       EscapeSqlValue(MainObject.BACD),
                                                       EscapeSqlValue(MainObject.SALESPOINTCD),
-                                                      EscapeSqlValue(m.VEHICLETO));
+                                                      EscapeSqlValue(model.VEHICLETO));
 
-                        r = ((IList<Mig_IN002020_S_Result>)LookupVehicleProcessFilter(0, 1, query, null)).FirstOrDefault();
+                        lookupResult = ((IList<Mig_IN002020_S_Result>)LookupVehicleProcessFilter(0, 1, query, null)).FirstOrDefault();
                     }
 
                     break;
@@ -578,7 +578,7 @@ namespace NorreVex.ViewModel
             // Only a vehicle code that was looked up reports a miss. A plant, business area or
             // sales point code that finds no row leaves the Current* selection as it was, with no
             // message.
-            if (r == null
+            if (lookupResult == null
                 && query != ""
                 &&
                 (
@@ -590,26 +590,26 @@ namespace NorreVex.ViewModel
                 ValidationMessage = "Vehicle not found!";
             }
 
-            // r is dynamic, so the assignment below binds at run time. Each case fetched the row
+            // lookupResult is dynamic, so the assignment below binds at run time. Each case fetched the row
             // type its setter expects, so the branches must stay paired with the lookups above.
-            if (r != null)
+            if (lookupResult != null)
             {
                 switch (e.PropertyName)
                 {
                     case "PLANTCD":
-                        CurrentPlant = r;
+                        CurrentPlant = lookupResult;
                         break;
                     case "BACD":
-                        CurrentBA = r;
+                        CurrentBA = lookupResult;
                         break;
                     case "SALESPOINTCD":
-                        CurrentStockPoint = r;
+                        CurrentStockPoint = lookupResult;
                         break;
                     case "VEHICLEFROM":
-                        CurrentVehicleFrom = r;
+                        CurrentVehicleFrom = lookupResult;
                         break;
                     case "VEHICLETO":
-                        CurrentVehicleTo = r;
+                        CurrentVehicleTo = lookupResult;
                         break;
 
                 }
