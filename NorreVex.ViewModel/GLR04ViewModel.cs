@@ -502,7 +502,7 @@ namespace NorreVex.ViewModel
         /// </summary>
         private void MainObject_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            PrintModelGLR04 obj = (PrintModelGLR04)sender;
+            PrintModelGLR04 model = (PrintModelGLR04)sender;
             string Where = "";
             // Result starts as the int 0 as a marker. It stays an int when the changed property is
             // not one of the five keys, or when the new value is null, and then nothing below is
@@ -511,41 +511,41 @@ namespace NorreVex.ViewModel
             switch (e.PropertyName)
             {
                 case "PLANTCD":
-                    if (obj.PLANTCD != null)
+                    if (model.PLANTCD != null)
                     {
-                        Where = string.Format("CompanyCD = '{0}' and PLANTCD = '{1}'", EscapeSqlValue(LoginInstance.CompanyCD), EscapeSqlValue(obj.PLANTCD));
+                        Where = string.Format("CompanyCD = '{0}' and PLANTCD = '{1}'", EscapeSqlValue(LoginInstance.CompanyCD), EscapeSqlValue(model.PLANTCD));
                         // The plant is looked up under the login company, not under
                         // CurrentPlant.COMPANYCD.
                         Result = ((IList<Mig_SY101010_S_Result>)LookupPlantProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
                 case "BACD":
-                    if (obj.BACD != null)
+                    if (model.BACD != null)
                     {
-                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')", EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(obj.BACD));
+                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')", EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(model.BACD));
                         Result = ((IList<Mig_SY102010_S_Result>)LookupBusinessAreaProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
                 case "SALESPOINTCD":
-                    if (obj.SALESPOINTCD != null)
+                    if (model.SALESPOINTCD != null)
                     {
-                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')", EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBusinessArea == null ? null : CurrentBusinessArea.BACD), EscapeSqlValue(obj.SALESPOINTCD));
+                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')", EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBusinessArea == null ? null : CurrentBusinessArea.BACD), EscapeSqlValue(model.SALESPOINTCD));
                         Result = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
                 case "DOCNOFROM":
-                    if (obj.DOCNOFROM != null)
+                    if (model.DOCNOFROM != null)
                     {
                         // DOCNO is a number, so it is formatted straight into the quotes without
                         // escaping.
-                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}' and DOCNO = '{4}')", EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBusinessArea == null ? null : CurrentBusinessArea.BACD), EscapeSqlValue(CurrentStockPoint == null ? null : CurrentStockPoint.SALESPOINTCD), obj.DOCNOFROM);
+                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}' and DOCNO = '{4}')", EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBusinessArea == null ? null : CurrentBusinessArea.BACD), EscapeSqlValue(CurrentStockPoint == null ? null : CurrentStockPoint.SALESPOINTCD), model.DOCNOFROM);
                         Result = ((IList<Mig_OE201011_S_Result>)LookupDOCNOProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
                 case "DOCNOTO":
-                    if (obj.DOCNOTO != null)
+                    if (model.DOCNOTO != null)
                     {
-                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}' and DOCNO = '{4}')", EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBusinessArea == null ? null : CurrentBusinessArea.BACD), EscapeSqlValue(CurrentStockPoint == null ? null : CurrentStockPoint.SALESPOINTCD), obj.DOCNOTO);
+                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}' and DOCNO = '{4}')", EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBusinessArea == null ? null : CurrentBusinessArea.BACD), EscapeSqlValue(CurrentStockPoint == null ? null : CurrentStockPoint.SALESPOINTCD), model.DOCNOTO);
                         Result = ((IList<Mig_OE201011_S_Result>)LookupDOCNOProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;

@@ -382,38 +382,38 @@ namespace NorreVex.ViewModel
 
         void MainObject_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            PrintModelOEED41 obj = (PrintModelOEED41)sender;
+            PrintModelOEED41 model = (PrintModelOEED41)sender;
             string Where = "";
             // dynamic lets one variable hold the int marker or any of the three result types.
             dynamic Result = 0;
             switch (e.PropertyName)
             {
                 case "PLANTCD":
-                    if (obj.PLANTCD != null)
+                    if (model.PLANTCD != null)
                     {
                         // Plant is matched against the login company rather than
                         // CurrentPlant.COMPANYCD. So a plant code typed by a head office user is
                         // only accepted under the user's own company.
-                        Where = string.Format("CompanyCD = '{0}' and PLANTCD = '{1}'", EscapeSqlValue(LoginInstance.CompanyCD), EscapeSqlValue(obj.PLANTCD));
+                        Where = string.Format("CompanyCD = '{0}' and PLANTCD = '{1}'", EscapeSqlValue(LoginInstance.CompanyCD), EscapeSqlValue(model.PLANTCD));
                         Result = ((IList<Mig_SY101010_S_Result>)LookupPlantProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
                 case "BACD":
-                    if (obj.BACD != null)
+                    if (model.BACD != null)
                     {
                         // If an earlier plant lookup failed and set CurrentPlant to null, the
                         // filter has no plant and the code is not found.
-                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')", EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(obj.BACD));
+                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')", EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(model.BACD));
                         Result = ((IList<Mig_SY102010_S_Result>)LookupBusinessAreaProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
                 case "SALESPOINTCD":
-                    if (obj.SALESPOINTCD != null)
+                    if (model.SALESPOINTCD != null)
                     {
                         // The filter is built from the current plant and business area, so a sales
                         // point is only found under the selected hierarchy. A null
                         // CurrentBusinessArea finds nothing.
-                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')", EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBusinessArea == null ? null : CurrentBusinessArea.BACD), EscapeSqlValue(obj.SALESPOINTCD));
+                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')", EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant == null ? null : CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBusinessArea == null ? null : CurrentBusinessArea.BACD), EscapeSqlValue(model.SALESPOINTCD));
                         Result = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
