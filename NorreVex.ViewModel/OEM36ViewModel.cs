@@ -864,50 +864,50 @@ namespace NorreVex.ViewModel
         /// </summary>
         private void CurrentHeader_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            SY109060 detail = (SY109060)sender;
+            SY109060 changedHeader = (SY109060)sender;
             String Filter = "";
             // The int 0 marks "no lookup ran". If it is still an int after the switch, no
             // selection is touched. A lookup that finds no row leaves null, and the selection
             // setter then clears that level.
-            dynamic obj = 0;
+            dynamic lookupResult = 0;
             switch (e.PropertyName)
             {
                 case "PLANTCD":
-                    if (detail.PLANTCD != null)
+                    if (changedHeader.PLANTCD != null)
                     {
                         Filter = string.Format("CompanyCD = '{0}' and PLANTCD = '{1}'",
                                                                             SqlQuote(LoginInstance.CompanyCD),
-                                                                            SqlQuote(detail.PLANTCD));
-                        obj = ((IList<Mig_SY101010_S_Result>)LookupPlantProcessFilter(0, 1, Filter, null)).FirstOrDefault();
+                                                                            SqlQuote(changedHeader.PLANTCD));
+                        lookupResult = ((IList<Mig_SY101010_S_Result>)LookupPlantProcessFilter(0, 1, Filter, null)).FirstOrDefault();
                     }
                     break;
 
                 case "BACD":
-                    if (detail.BACD != null)
+                    if (changedHeader.BACD != null)
                     {
                         Filter = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')",
                                                                             SqlQuote(CurrentPlant.COMPANYCD),
                                                                             SqlQuote(CurrentPlant.PLANTCD),
-                                                                            SqlQuote(detail.BACD)
+                                                                            SqlQuote(changedHeader.BACD)
                                                                             );
-                        obj = ((IList<Mig_SY102010_S_Result>)LookupBAProcessFilter(0, 1, Filter, null)).FirstOrDefault();
+                        lookupResult = ((IList<Mig_SY102010_S_Result>)LookupBAProcessFilter(0, 1, Filter, null)).FirstOrDefault();
                     }
                     break;
 
                 case "SALESPOINTCD":
-                    if (detail.SALESPOINTCD != null)
+                    if (changedHeader.SALESPOINTCD != null)
                     {
                         Filter = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')"
                                                                         , SqlQuote(CurrentPlant.COMPANYCD)
                                                                         , SqlQuote(CurrentPlant.PLANTCD)
                                                                         , SqlQuote(CurrentBA.BACD)
-                                                                        , SqlQuote(detail.SALESPOINTCD));
-                        obj = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, Filter, null)).FirstOrDefault();
+                                                                        , SqlQuote(changedHeader.SALESPOINTCD));
+                        lookupResult = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, Filter, null)).FirstOrDefault();
                     }
                     break;
 
                 case "GROUP_ID":
-                    if (detail.GROUP_ID != null)
+                    if (changedHeader.GROUP_ID != null)
                     {
                         // Group IDs are not looked up in New state, since a new group does not
                         // exist yet.
@@ -918,14 +918,14 @@ namespace NorreVex.ViewModel
                                                                         , SqlQuote(CurrentPlant.PLANTCD)
                                                                         , SqlQuote(CurrentBA.BACD)
                                                                         , SqlQuote(CurrentSalesPoint.SALESPOINTCD)
-                                                                        , SqlQuote(detail.GROUP_ID));
-                            obj = ((IList<Mig_SY109060DistinctGroupID_S_Result>)LookupGroupProcessFilter(0, 1, Filter, null)).FirstOrDefault();
+                                                                        , SqlQuote(changedHeader.GROUP_ID));
+                            lookupResult = ((IList<Mig_SY109060DistinctGroupID_S_Result>)LookupGroupProcessFilter(0, 1, Filter, null)).FirstOrDefault();
                         }
                     }
                     break;
 
                 case "QUES_ID":
-                    if (detail.QUES_ID != null)
+                    if (changedHeader.QUES_ID != null)
                     {
                         Filter = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}' AND GROUP_ID='{4}' and QUES_ID='{5}')"
                                                                         , SqlQuote(CurrentPlant.COMPANYCD)
@@ -933,12 +933,12 @@ namespace NorreVex.ViewModel
                                                                         , SqlQuote(CurrentBA.BACD)
                                                                         , SqlQuote(CurrentSalesPoint.SALESPOINTCD)
                                                                         , SqlQuote(CurrentGroup.GROUP_ID)
-                                                                        , SqlQuote(detail.QUES_ID)
+                                                                        , SqlQuote(changedHeader.QUES_ID)
                                                                         );
-                        obj = ((IList<Mig_SY109060_S_Result>)LookupHeaderProcessFilter(0, 1, Filter, null)).FirstOrDefault();
+                        lookupResult = ((IList<Mig_SY109060_S_Result>)LookupHeaderProcessFilter(0, 1, Filter, null)).FirstOrDefault();
                         // When a question ID is not found in the group, the question counts as
                         // new, so IsNewEdit becomes 2.
-                        if (obj == null)
+                        if (lookupResult == null)
                         {
                             IsNewEdit = 2;
                         }
@@ -949,7 +949,7 @@ namespace NorreVex.ViewModel
                 default:
                     break;
             }
-            if (!(obj is int))
+            if (!(lookupResult is int))
             {
                 // Detached while reassigning, because the selection setters write back into
                 // CurrentHeader and would otherwise re-enter this handler.
@@ -957,23 +957,23 @@ namespace NorreVex.ViewModel
                 switch (e.PropertyName)
                 {
                     case "PLANTCD":
-                        CurrentPlant = (Mig_SY101010_S_Result)obj;
+                        CurrentPlant = (Mig_SY101010_S_Result)lookupResult;
                         break;
 
                     case "BACD":
-                        CurrentBA = (Mig_SY102010_S_Result)obj;
+                        CurrentBA = (Mig_SY102010_S_Result)lookupResult;
                         break;
 
                     case "SALESPOINTCD":
-                        CurrentSalesPoint = (Mig_SY103010_S_Result)obj;
+                        CurrentSalesPoint = (Mig_SY103010_S_Result)lookupResult;
                         break;
 
                     case "GROUP_ID":
-                        CurrentGroup = (Mig_SY109060DistinctGroupID_S_Result)obj;
+                        CurrentGroup = (Mig_SY109060DistinctGroupID_S_Result)lookupResult;
                         break;
 
                     case "QUES_ID":
-                        CurrentLookHeader = (Mig_SY109060_S_Result)obj;
+                        CurrentLookHeader = (Mig_SY109060_S_Result)lookupResult;
                         break;
 
                     default:
