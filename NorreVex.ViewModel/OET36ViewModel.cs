@@ -39,13 +39,13 @@ namespace NorreVex.ViewModel
                 NotifyPropertyChanged("ListQuestion");
             }
         }
-        private Mig_SY109061_S_Result Currentdetail;
+        private Mig_SY109061_S_Result currentDetail;
         public Mig_SY109061_S_Result CurrentDetail
         {
-            get { return Currentdetail; }
+            get { return currentDetail; }
             set
             {
-                Currentdetail = value;
+                currentDetail = value;
                 NotifyPropertyChanged("CurrentDetail");
             }
         }
@@ -834,7 +834,7 @@ namespace NorreVex.ViewModel
         /// </summary>
         void CurrentHeader_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            var sdr = (SurveyHeader)sender;
+            var changedHeader = (SurveyHeader)sender;
             var sqlWhere = "";
             dynamic result = 0;
 
@@ -842,35 +842,35 @@ namespace NorreVex.ViewModel
             switch (e.PropertyName)
             {
                 case "PLANTCD":
-                    if (sdr.PLANTCD != null)
+                    if (changedHeader.PLANTCD != null)
                     {
-                        sqlWhere = string.Format("CompanyCD = '{0}' and PLANTCD = '{1}'", SqlText(LoginInstance.CompanyCD), SqlText(sdr.PLANTCD));
+                        sqlWhere = string.Format("CompanyCD = '{0}' and PLANTCD = '{1}'", SqlText(LoginInstance.CompanyCD), SqlText(changedHeader.PLANTCD));
                         result = ((IList<Mig_SY101010_S_Result>)LookupPlantProcessFilter(0, 1, sqlWhere, null)).FirstOrDefault();
                     }
                     break;
 
                 case "BACD":
-                    if (sdr.BACD != null)
+                    if (changedHeader.BACD != null)
                     {
                         sqlWhere = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')",
-                            SqlText(CurrentPlant.COMPANYCD), SqlText(CurrentPlant.PLANTCD), SqlText(sdr.BACD));
+                            SqlText(CurrentPlant.COMPANYCD), SqlText(CurrentPlant.PLANTCD), SqlText(changedHeader.BACD));
                         result = ((IList<Mig_SY102010_S_Result>)LookupBAProcessFilter(0, 1, sqlWhere, null)).FirstOrDefault();
                     }
                     break;
 
                 case "SALESPOINTCD":
-                    if (sdr.SALESPOINTCD != null)
+                    if (changedHeader.SALESPOINTCD != null)
                     {
                         sqlWhere =
                             string.Format(
                                 "(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')",
-                                SqlText(CurrentPlant.COMPANYCD), SqlText(CurrentPlant.PLANTCD), SqlText(CurrentBA.BACD), SqlText(sdr.SALESPOINTCD));
+                                SqlText(CurrentPlant.COMPANYCD), SqlText(CurrentPlant.PLANTCD), SqlText(CurrentBA.BACD), SqlText(changedHeader.SALESPOINTCD));
                         result = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, sqlWhere, null)).FirstOrDefault();
                     }
                     break;
 
                 case "GROUP_ID":
-                    if (sdr.GROUP_ID != null)
+                    if (changedHeader.GROUP_ID != null)
                     {
                         // The group is looked up only when CurrentGroup already holds an id. When
                         // the group setter itself wrote GROUP_ID, its handler is detached at that
@@ -881,7 +881,7 @@ namespace NorreVex.ViewModel
                         string.Format(
                             "(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}' AND GROUP_ID='{4}')",
                             SqlText(CurrentPlant.COMPANYCD), SqlText(CurrentPlant.PLANTCD), SqlText(CurrentBA.BACD),
-                            SqlText(CurrentSalesPoint.SALESPOINTCD), SqlText(sdr.GROUP_ID));
+                            SqlText(CurrentSalesPoint.SALESPOINTCD), SqlText(changedHeader.GROUP_ID));
                             result = ((IList<Mig_SY109060DistinctGroupID_S_Result>)LookupGroupProcessFilter(0, 1, sqlWhere, null)).FirstOrDefault();
                         }
                     }
@@ -889,25 +889,25 @@ namespace NorreVex.ViewModel
 
 
                 case "SLSCD":
-                    if (sdr.SLSCD != null)
+                    if (changedHeader.SLSCD != null)
                     {
                         sqlWhere =
                         string.Format(
                             "(COMPANYCD = '{0}' and PLANTCD = '{1}' and BACD = '{2}' and SALESPOINTCD = '{3}' and SLSCD = '{4}')",
                             SqlText(LoginInstance.CompanyCD), SqlText(CurrentPlant.PLANTCD), SqlText(CurrentBA.BACD),
-                            SqlText(CurrentSalesPoint.SALESPOINTCD), SqlText(sdr.SLSCD));
+                            SqlText(CurrentSalesPoint.SALESPOINTCD), SqlText(changedHeader.SLSCD));
                         result = ((IList<Mig_OE002010_S_Result>)LookupSalesmanProcessFilter(0, 1, sqlWhere, null)).FirstOrDefault();
                     }
                     break;
                     
                 case "CUSTCD":
-                    if (sdr.CUSTCD != null)
+                    if (changedHeader.CUSTCD != null)
                     {
                         sqlWhere =
                         string.Format(
                             "(COMPANYCD = '{0}' and PLANTCD = '{1}' and BACD = '{2}' and SALESPOINTCD = '{3}' and CUSTCD = '{4}')",
                             SqlText(LoginInstance.CompanyCD), SqlText(CurrentPlant.PLANTCD), SqlText(CurrentBA.BACD),
-                            SqlText(CurrentSalesPoint.SALESPOINTCD), SqlText(sdr.CUSTCD));
+                            SqlText(CurrentSalesPoint.SALESPOINTCD), SqlText(changedHeader.CUSTCD));
                         result = ((IList<Mig_OE003010_S_Result>)LookupCustomerProcessFilter(0, 1, sqlWhere, null)).FirstOrDefault();
                     }
                     break;
@@ -1010,9 +1010,9 @@ namespace NorreVex.ViewModel
                                          "and BACD = '{2}' and SALESPOINTCD = '{3}' and SLSCD='{4}')",
                                          SqlText(this.CurrentPlant.COMPANYCD), SqlText(this.CurrentPlant.PLANTCD), SqlText(this.CurrentBA.BACD),
                                          SqlText(this.CurrentSalesPoint.SALESPOINTCD), SqlText(this.CurrentHeader.SLSCD));
-                Mig_OE002010_S_Result result2 = Common.service.Mig_OE002010_S(0, 1, sqlWhere, null).FirstOrDefault();
+                Mig_OE002010_S_Result salesman = Common.service.Mig_OE002010_S(0, 1, sqlWhere, null).FirstOrDefault();
 
-                CurrentSalesman = result2;
+                CurrentSalesman = salesman;
 
                 IsEditEnabled = true;
                 IsCancelEnabled = true;
@@ -1037,8 +1037,8 @@ namespace NorreVex.ViewModel
                 SqlText(CurrentSalesPoint.SALESPOINTCD),
                 SqlText(CurrentHeader.GROUP_ID));
 
-            var conversionResult = Common.service.Mig_SY109060_S(null, null, sqlWhere, null);
-            foreach (var item in conversionResult)
+            var questionRows = Common.service.Mig_SY109060_S(null, null, sqlWhere, null);
+            foreach (var item in questionRows)
             {
                 var content = new Mig_SY109061_S_Result();
 
@@ -1095,14 +1095,14 @@ namespace NorreVex.ViewModel
                 SqlText(CurrentHeader.GROUP_ID),
                 SqlText(CurrentSalesman.SLSCD),
                 SqlText(CurrentCustomer.CUSTCD));
-            var conversionResult = Common.service.Mig_SY109061_S(null, null, sqlWhere, null);
+            var savedAnswers = Common.service.Mig_SY109061_S(null, null, sqlWhere, null);
 
 
             // Questions are matched by their integer value, so "01" and "1" pair up, and a
             // non-numeric id makes int.Parse throw. Because the loop runs in descending order,
             // CurrentDetail ends on the row matched for the lowest saved id. It is null if that id
             // has no question.
-            foreach (var item in conversionResult.OrderByDescending(s => s.QUES_ID))
+            foreach (var item in savedAnswers.OrderByDescending(s => s.QUES_ID))
             {
                 CurrentDetail = ListQuestion.OrderBy(s => s.QUES_ID)
                       .Where(t => int.Parse(t.QUES_ID) == int.Parse(item.QUES_ID)).FirstOrDefault();
