@@ -308,22 +308,22 @@ namespace NorreVex.ViewModel
                 var objItem = item;
                 if (objItem != null)
                 {
-                    AR100012 TempItem = new AR100012();
+                    AR100012 detailRow = new AR100012();
 
-                    TempItem = MappingDetail(objItem, NoUrut);
-                    TempItem.Validate();
-                    if (!TempItem.IsValid)
+                    detailRow = MappingDetail(objItem, NoUrut);
+                    detailRow.Validate();
+                    if (!detailRow.IsValid)
                     {
-                        ValidationMessage = "Grid Section : " + TempItem.GetErrors();
+                        ValidationMessage = "Grid Section : " + detailRow.GetErrors();
                         SetHasErrosCustomValidation(objItem);
                         return false;
                     }
                     else
                     {
                         if (objItem.ISLOCAL)
-                            AddedItems.Add(TempItem);
+                            AddedItems.Add(detailRow);
                         else
-                            EditedItems.Add(TempItem);
+                            EditedItems.Add(detailRow);
                     }
                     NoUrut = NoUrut + 1;
                 }
@@ -333,11 +333,11 @@ namespace NorreVex.ViewModel
             foreach (var item in DeletedItem.Where(s => s.ISLOCAL == false))
             {
                 var objItem = item;
-                AR100012 TempItem = Utility.GetConversionResult<AR100012>(objItem);
-                TempItem.Validate();
-                if (TempItem.IsValid)
+                AR100012 detailRow = Utility.GetConversionResult<AR100012>(objItem);
+                detailRow.Validate();
+                if (detailRow.IsValid)
                 {
-                    DeletedItems.Add(TempItem);
+                    DeletedItems.Add(detailRow);
                 }
             }
             #endregion
@@ -441,17 +441,17 @@ namespace NorreVex.ViewModel
         }
         private void Detail_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            Mig_ARS01_GetData_D_Result temp = (Mig_ARS01_GetData_D_Result)sender;
+            Mig_ARS01_GetData_D_Result changedDetail = (Mig_ARS01_GetData_D_Result)sender;
 
-            temp.RemoveEventHandlerPropertyChanged();
+            changedDetail.RemoveEventHandlerPropertyChanged();
             string Where = "";
             dynamic lookupResult = 0;
             switch (e.PropertyName)
             {
                 case "ACCOUNT":
-                    if (GridItemCollections.Where(s => s.ACCOUNT == temp.ACCOUNT).Count() <= 1)
+                    if (GridItemCollections.Where(s => s.ACCOUNT == changedDetail.ACCOUNT).Count() <= 1)
                     {
-                        Where = string.Format(" A.ACTCD = '{0}' ", EscapeSqlValue(temp.ACCOUNT));
+                        Where = string.Format(" A.ACTCD = '{0}' ", EscapeSqlValue(changedDetail.ACCOUNT));
                         lookupResult = ((IList<Mig_GL001020_S_Result>)LookupAccountProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     else
@@ -466,81 +466,81 @@ namespace NorreVex.ViewModel
                 ValidationMessage = "Data Not Found";
             }
 
-            temp.AddEventHandlerPropertyChanged(Detail_PropertyChanged);
+            changedDetail.AddEventHandlerPropertyChanged(Detail_PropertyChanged);
         }
         public void ManipulateGridItem(object item, StateDetail state)
         {
             if (State == StateForm.NEW || State == StateForm.EDIT)
             {
-                Mig_ARS01_GetData_D_Result temp = (Mig_ARS01_GetData_D_Result)item;
+                Mig_ARS01_GetData_D_Result gridItem = (Mig_ARS01_GetData_D_Result)item;
                 if (DeletedItem == null)
                     DeletedItem = new List<Mig_ARS01_GetData_D_Result>();
 
                 if (state == StateDetail.Delete)
                 {
-                    DeletedItem.Add(temp);
-                    GridItemCollections.Remove(temp);
+                    DeletedItem.Add(gridItem);
+                    GridItemCollections.Remove(gridItem);
 
                     if (GridItemCollections.Count == 0)
                         AddItemRow();
                 }
                 else if (state == StateDetail.UndoDelete)
-                    DeletedItem.Remove(temp);
+                    DeletedItem.Remove(gridItem);
             }
         }
         public void PopulateGridItem(object item)
         {
-            Mig_ARS01_GetData_D_Result temp = GridItemCollections.Where(s => s == (Mig_ARS01_GetData_D_Result)item).FirstOrDefault();
-            temp.RemoveEventHandlerPropertyChanged();
+            Mig_ARS01_GetData_D_Result gridItem = GridItemCollections.Where(s => s == (Mig_ARS01_GetData_D_Result)item).FirstOrDefault();
+            gridItem.RemoveEventHandlerPropertyChanged();
 
             if (CurrentAccount != null)
             {
-                temp.ACCOUNT = CurrentAccount.ACTCD.GetValueOrDefault().ToString();
-                temp.DESCRIPTION = CurrentAccount.ACTNM;
+                gridItem.ACCOUNT = CurrentAccount.ACTCD.GetValueOrDefault().ToString();
+                gridItem.DESCRIPTION = CurrentAccount.ACTNM;
             }
-            temp.AddEventHandlerPropertyChanged(Detail_PropertyChanged);
+            gridItem.AddEventHandlerPropertyChanged(Detail_PropertyChanged);
         }
 
         public void PopulateAssignTo(object item, string Value)
         {
-            Mig_ARS01_GetData_D_Result temp = GridItemCollections.Where(s => s == (Mig_ARS01_GetData_D_Result)item).FirstOrDefault();
-            temp.RemoveEventHandlerPropertyChanged();
-            temp.ASSIGNTO = Value;
-            temp.AddEventHandlerPropertyChanged(Detail_PropertyChanged);
+            Mig_ARS01_GetData_D_Result gridItem = GridItemCollections.Where(s => s == (Mig_ARS01_GetData_D_Result)item).FirstOrDefault();
+            gridItem.RemoveEventHandlerPropertyChanged();
+            gridItem.ASSIGNTO = Value;
+            gridItem.AddEventHandlerPropertyChanged(Detail_PropertyChanged);
         }
 
         public string GetAssignTo(object item)
         {
-            Mig_ARS01_GetData_D_Result temp = GridItemCollections.Where(s => s == (Mig_ARS01_GetData_D_Result)item).FirstOrDefault();
-            return temp.ASSIGNTO;
+            Mig_ARS01_GetData_D_Result gridItem = GridItemCollections.Where(s => s == (Mig_ARS01_GetData_D_Result)item).FirstOrDefault();
+            return gridItem.ASSIGNTO;
         }
         #endregion
         private void CurrentHeader_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            Mig_ARS01_GetData_H_Result temp = (Mig_ARS01_GetData_H_Result)sender;
+            Mig_ARS01_GetData_H_Result changedHeader = (Mig_ARS01_GetData_H_Result)sender;
 
             string Where = "";
             dynamic lookupResult = 0;
             switch (e.PropertyName)
             {
                 case "PLANTCD":
-                    if (temp.PLANTCD != null)
+                    if (changedHeader.PLANTCD != null)
                     {
-                        Where = string.Format("CompanyCD = '{0}' and PLANTCD = '{1}'", EscapeSqlValue(LoginInstance.CompanyCD), EscapeSqlValue(temp.PLANTCD));
+                        Where = string.Format("CompanyCD = '{0}' and PLANTCD = '{1}'", EscapeSqlValue(LoginInstance.CompanyCD), EscapeSqlValue(changedHeader.PLANTCD));
                         lookupResult = ((IList<Mig_SY101010_S_Result>)LookupPlantProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
                 case "BACD":
-                    if (temp.BACD != null)
+                    if (changedHeader.BACD != null)
                     {
-                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')", EscapeSqlValue(CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant.PLANTCD), EscapeSqlValue(temp.BACD));
+                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}')", EscapeSqlValue(CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant.PLANTCD), EscapeSqlValue(changedHeader.BACD));
                         lookupResult = ((IList<Mig_SY102010_S_Result>)LookupBAProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
                 case "SALESPOINTCD":
-                    if (temp.SALESPOINTCD != null)
+                    if (changedHeader.SALESPOINTCD != null)
                     {
-                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')", EscapeSqlValue(CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBA.BACD), EscapeSqlValue(temp.SALESPOINTCD));
+                        Where = string.Format("(CompanyCD = '{0}' and PlantCD = '{1}' and BACD = '{2}' and SalesPointCD = '{3}')", EscapeSqlValue(CurrentPlant.COMPANYCD), EscapeSqlValue(CurrentPlant.PLANTCD), EscapeSqlValue(CurrentBA.BACD), EscapeSqlValue(changedHeader.SALESPOINTCD));
                         lookupResult = ((IList<Mig_SY103010_S_Result>)LookupStockPointProcessFilter(0, 1, Where, null)).FirstOrDefault();
                     }
                     break;
